@@ -1,0 +1,68 @@
+// Stand-in for the first scene of the Unity project: the scene-placed objects that no code
+// creates. Like a scene file, it names its scripts; Unity resolves them when it loads the scene.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Scene
+    {
+        private static readonly Assembly Game = Assembly.Load("CaltaDex");
+
+        /// <summary>Gives the program fresh persistent and cache folders and loads the first scene.</summary>
+        public static void Load()
+        {
+            Application.persistentDataPath = NewFolder("persistent");
+            Application.temporaryCachePath = NewFolder("cache");
+            EngineHost.SceneBuilder = Build;
+            Build("Main");
+        }
+
+        private static string NewFolder(string kind)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "caltadex-" + kind + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        /// <summary>The scene's objects: the camera, the main canvas and the game view.</summary>
+        public static void Build(string sceneName)
+        {
+            GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
+            camera.AddComponent<Camera>();
+
+            GameObject canvas = Placeholder("Canvas");
+            canvas.AddComponent<Canvas>();
+            canvas.AddComponent<CanvasScaler>();
+            canvas.AddComponent<GraphicRaycaster>();
+            Add(canvas, "SoundResourceManager");
+            Add(canvas, "CaltaDex.SystemCore");
+
+            GameObject view = new GameObject("GameViewController");
+            Add(view, "CaltaDex.GameViewController");
+            Add(view, "GuildMaster.GameUpdate");
+        }
+
+        /// <summary>A scene object whose contents (children, serialized references) the scene file holds.</summary>
+        private static GameObject Placeholder(string name)
+        {
+            return UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/" + name)).Named(name);
+        }
+
+        private static GameObject Named(this GameObject g, string name)
+        {
+            g.name = name;
+            return g;
+        }
+
+        private static void Add(GameObject g, string script)
+        {
+            Type type = Game.GetType(script);
+            if (type == null) Console.Error.WriteLine("Scene: the script " + script + " is missing");
+            else g.AddComponent(type);
+        }
+    }
+}

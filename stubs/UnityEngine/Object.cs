@@ -1,0 +1,357 @@
+// Stand-in for UnityEngine.Object, GameObject, Component and Behaviour: the object hierarchy,
+// components, activation, Find, Destroy and the placeholder rule for prefab contents.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public enum HideFlags { None = 0, HideAndDontSave = 61, DontSave = 52 }
+
+    public class Object
+    {
+        private static int nextId = 1;
+        private readonly int instanceId = nextId++;
+        internal bool destroyed;
+        private string objectName = string.Empty;
+
+        public virtual string name { get { return objectName; } set { objectName = value ?? string.Empty; } }
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return instanceId; }
+
+        public override int GetHashCode() { return instanceId; }
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
+
+        /// <summary>Like Unity, a destroyed object compares equal to null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null || a.destroyed;
+            bool bNull = b is null || b.destroyed;
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object target) { Engine.MarkDontDestroy(target); }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.Clone(original, parent); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            T copy = (T)Engine.Clone(original, null);
+            Transform t = Engine.TransformOf(copy);
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return copy;
+        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            T copy = (T)Engine.Clone(original, parent);
+            Transform t = Engine.TransformOf(copy);
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return copy;
+        }
+        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+
+        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.LiveObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => g.components).OfType<T>().Where(c => c).ToArray();
+        }
+        public static Object FindObjectOfType(Type type)
+        {
+            return Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+                .FirstOrDefault(c => type.IsInstanceOfType(c));
+        }
+
+        /// <summary>Blank copy for assets; clones share nothing mutable in this stand-in.</summary>
+        internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); o.name = name + "(Clone)"; return o; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public RequireComponent(Type t) { types = new[] { t }; }
+        public RequireComponent(Type t, Type t2) { types = new[] { t, t2 }; }
+        internal readonly Type[] types;
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class DisallowMultipleComponent : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class DefaultExecutionOrder : Attribute
+    {
+        public DefaultExecutionOrder(int order) { this.order = order; }
+        public int order { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ExecuteInEditMode : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+    public class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfFlag = true;
+        /// <summary>An object made from a placeholder prefab: missing children and components appear on demand.</summary>
+        internal bool placeholder;
+        /// <summary>A prefab asset (from Resources.Load): not part of the scene.</summary>
+        internal bool asset;
+        internal bool dontDestroy;
+        private Transform transformComponent;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, false, false) { }
+        public GameObject(string name, params Type[] components) : this(name, false, false)
+        {
+            foreach (Type t in components) AddComponent(t);
+        }
+
+        internal GameObject(string name, bool placeholder, bool asset)
+        {
+            this.name = name;
+            this.placeholder = placeholder;
+            this.asset = asset;
+            transformComponent = new RectTransform();
+            transformComponent.gameObjectRef = this;
+            components.Add(transformComponent);
+            if (!asset) Engine.Register(this);
+        }
+
+        public Transform transform { get { return transformComponent; } }
+        public GameObject gameObject { get { return this; } }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public bool activeSelf { get { return activeSelfFlag; } }
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (destroyed || asset) return false;
+                for (Transform t = transformComponent; t != null; t = t.parentTransform)
+                {
+                    if (!t.gameObjectRef.activeSelfFlag) return false;
+                }
+                return true;
+            }
+        }
+        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
+
+        public bool CompareTag(string tag) { return this.tag == tag; }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            List<Behaviour> before = Engine.ActiveBehaviours(this);
+            activeSelfFlag = value;
+            Engine.ApplyActivation(this, before);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return transformComponent;
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                foreach (Type required in r.types)
+                {
+                    if (!components.Any(x => required.IsInstanceOfType(x)) && CanAdd(required)) AddComponent(required);
+                }
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.gameObjectRef = this;
+            components.Add(c);
+            if (placeholder) Engine.FillSerializedFields(c);
+            Engine.ComponentAdded(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in components)
+            {
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            }
+            if (placeholder && CanAdd(type)) return AddComponent(type);
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null && !(component is Object o && !o);
+        }
+
+        internal static bool CanAdd(Type type)
+        {
+            return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters;
+        }
+
+        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
+        public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+            if (found == null && placeholder && CanAdd(typeof(T))) return GetComponent<T>();
+            return found;
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            foreach (GameObject g in Engine.SelfAndDescendants(this, false))
+            {
+                Component c = g.components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
+                if (c != null) return c;
+            }
+            return placeholder && CanAdd(type) ? GetComponent(type) : null;
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            return Engine.SelfAndDescendants(this, includeInactive)
+                .SelectMany(g => g.components).Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
+        {
+            result.Clear();
+            result.AddRange(GetComponentsInChildren<T>(includeInactive));
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transformComponent; t != null; t = t.parentTransform)
+            {
+                T c = t.gameObjectRef.components.OfType<T>().FirstOrDefault();
+                if (c != null) return c;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            List<T> list = new List<T>();
+            for (Transform t = transformComponent; t != null; t = t.parentTransform)
+            {
+                list.AddRange(t.gameObjectRef.components.OfType<T>());
+            }
+            return list.ToArray();
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+
+        public void SendMessage(string methodName, object value)
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (c is MonoBehaviour mb) Engine.Invoke(mb, methodName, value);
+            }
+        }
+
+        public void BroadcastMessage(string methodName)
+        {
+            foreach (GameObject g in Engine.SelfAndDescendants(this, false)) g.SendMessage(methodName);
+        }
+
+        public static GameObject Find(string name) { return Engine.FindActive(name); }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return Engine.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+        }
+
+        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
+    }
+
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+    public class Component : Object
+    {
+        internal GameObject gameObjectRef;
+
+        public GameObject gameObject { get { return gameObjectRef; } }
+        public Transform transform { get { return gameObjectRef != null ? gameObjectRef.transform : null; } }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public override string name
+        {
+            get { return gameObjectRef != null ? gameObjectRef.name : base.name; }
+            set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; }
+        }
+        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
+        public bool CompareTag(string tag) { return gameObjectRef.tag == tag; }
+
+        public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
+        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
+        public bool TryGetComponent<T>(out T component) { return gameObjectRef.TryGetComponent(out component); }
+        public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return gameObjectRef.GetComponents(type); }
+        public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return gameObjectRef.GetComponentInChildren(type); }
+        public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
+        public void GetComponentsInChildren<T>(List<T> result) { gameObjectRef.GetComponentsInChildren(false, result); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObjectRef.GetComponentsInChildren(includeInactive, result); }
+        public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
+        public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
+        public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
+        public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
+        public void BroadcastMessage(string methodName) { gameObjectRef.BroadcastMessage(methodName); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledFlag = true;
+
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value) return;
+                bool wasActive = isActiveAndEnabled;
+                enabledFlag = value;
+                Engine.EnabledChanged(this, wasActive);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return enabledFlag && gameObjectRef != null && gameObjectRef.activeInHierarchy && !destroyed; } }
+    }
+}

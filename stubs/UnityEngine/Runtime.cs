@@ -1,0 +1,301 @@
+// Stand-in for Unity's runtime statics: Time (from the frame loop), Input (what the host feeds),
+// Debug, Application, Screen, Cursor, and the inspector attributes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+        internal static float levelLoadTime;
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            time += deltaTime;
+            unscaledTime += dt;
+            realtimeSinceStartup += dt;
+        }
+
+        internal static void ResetClock()
+        {
+            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127,
+        Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
+        KeypadPeriod = 266, KeypadDivide, KeypadMultiply, KeypadMinus, KeypadPlus, KeypadEnter, KeypadEquals,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
+        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+    }
+
+    /// <summary>Input as the host feeds it: keys and buttons held for frames, the wheel, the pointer position.</summary>
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
+        private static readonly HashSet<KeyCode> releaseAfterFrame = new HashSet<KeyCode>();
+        private static Vector2 wheel;
+
+        public static Vector3 mousePosition { get; set; }
+        public static Vector2 mouseScrollDelta { get { return wheel; } }
+        public static bool anyKey { get { return held.Count > 0; } }
+        public static bool anyKeyDown { get { foreach (KeyCode k in held) if (!heldLastFrame.Contains(k)) return true; return false; } }
+        public static bool mousePresent { get { return true; } }
+        public static int touchCount { get { return 0; } }
+
+        /// <summary>Host: holds a key (or mouse button, as Mouse0..) for the next frame only.</summary>
+        public static void PressForOneFrame(KeyCode key)
+        {
+            held.Add(key);
+            releaseAfterFrame.Add(key);
+        }
+
+        /// <summary>Host: the wheel turned by this much during the next frame.</summary>
+        public static void ScrollForOneFrame(float delta) { wheel = new Vector2(0, delta); }
+
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldLastFrame.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && heldLastFrame.Contains(key); }
+        public static bool GetKey(string name) { return GetKey(Parse(name)); }
+        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
+
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+
+        /// <summary>The default virtual buttons of a new Unity project.</summary>
+        private static KeyCode[] Button(string name)
+        {
+            switch (name)
+            {
+                case "Fire1": return new[] { KeyCode.Mouse0, KeyCode.LeftControl };
+                case "Fire2": return new[] { KeyCode.Mouse1, KeyCode.LeftAlt };
+                case "Fire3": return new[] { KeyCode.Mouse2, KeyCode.LeftShift };
+                case "Jump": return new[] { KeyCode.Space };
+                case "Submit": return new[] { KeyCode.Return, KeyCode.KeypadEnter, KeyCode.Space };
+                case "Cancel": return new[] { KeyCode.Escape };
+                default: throw new ArgumentException("Input Button " + name + " is not setup.");
+            }
+        }
+
+        public static bool GetButton(string name) { foreach (KeyCode k in Button(name)) if (GetKey(k)) return true; return false; }
+        public static bool GetButtonDown(string name)
+        {
+            bool any = false, before = false;
+            foreach (KeyCode k in Button(name)) { any |= GetKey(k); before |= heldLastFrame.Contains(k); }
+            return any && !before;
+        }
+        public static bool GetButtonUp(string name)
+        {
+            bool any = false, before = false;
+            foreach (KeyCode k in Button(name)) { any |= GetKey(k); before |= heldLastFrame.Contains(k); }
+            return !any && before;
+        }
+
+        public static float GetAxis(string name)
+        {
+            switch (name)
+            {
+                case "Mouse ScrollWheel": return wheel.y;
+                case "Horizontal": return (GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.LeftArrow) ? 1 : 0);
+                case "Vertical": return (GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.DownArrow) ? 1 : 0);
+                default: return 0f;
+            }
+        }
+
+        public static float GetAxisRaw(string name) { return GetAxis(name); }
+
+        private static KeyCode Parse(string name)
+        {
+            return (KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", string.Empty), true);
+        }
+
+        internal static void EndFrame()
+        {
+            heldLastFrame.Clear();
+            foreach (KeyCode k in held) heldLastFrame.Add(k);
+            foreach (KeyCode k in releaseAfterFrame) held.Remove(k);
+            releaseAfterFrame.Clear();
+            wheel = Vector2.zero;
+        }
+
+        internal static void ResetAll()
+        {
+            held.Clear();
+            heldLastFrame.Clear();
+            releaseAfterFrame.Clear();
+            wheel = Vector2.zero;
+        }
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public interface ILogger
+    {
+        bool logEnabled { get; set; }
+    }
+
+    internal sealed class Logger : ILogger
+    {
+        public bool logEnabled { get; set; } = true;
+    }
+
+    /// <summary>Logs go to standard error, so that the host's standard output stays its own.</summary>
+    public static class Debug
+    {
+        private static readonly Logger logger = new Logger();
+
+        public static ILogger unityLogger { get { return logger; } }
+        public static bool isDebugBuild { get { return true; } }
+
+        private static void Write(string kind, object message)
+        {
+            if (logger.logEnabled || kind != "Log") Console.Error.WriteLine(kind + ": " + message);
+        }
+
+        public static void Log(object message) { Write("Log", message); }
+        public static void Log(object message, Object context) { Write("Log", message); }
+        public static void LogFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
+        public static void LogWarning(object message) { Write("Log", message); }
+        public static void LogWarning(object message, Object context) { Write("Log", message); }
+        public static void LogWarningFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
+        public static void LogError(object message) { Write("Error", message); }
+        public static void LogError(object message, Object context) { Write("Error", message); }
+        public static void LogErrorFormat(string format, params object[] args) { Write("Error", string.Format(format, args)); }
+        public static void LogException(Exception exception) { Write("Exception", exception); }
+        public static void Assert(bool condition) { if (!condition) Write("Error", "Assertion failed"); }
+        public static void Assert(bool condition, object message) { if (!condition) Write("Error", message); }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+        public static void Break() { }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 43 }
+
+    public static class Application
+    {
+        private static string dataFolder = "Assets";
+        private static string persistentFolder;
+        private static string cacheFolder;
+
+        /// <summary>Host: where the game's data lies (Unity's Assets folder).</summary>
+        public static string dataPath { get { return dataFolder; } set { dataFolder = value; } }
+        public static string streamingAssetsPath { get { return dataFolder + "/StreamingAssets"; } }
+
+        public static string persistentDataPath
+        {
+            get { return persistentFolder ?? (persistentFolder = NewFolder("persistent")); }
+            set { persistentFolder = value; }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return cacheFolder ?? (cacheFolder = NewFolder("cache")); }
+            set { cacheFolder = value; }
+        }
+
+        private static string NewFolder(string kind)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "caltadex-" + kind + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isFocused { get { return true; } }
+        public static bool runInBackground { get; set; }
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
+        public static string productName { get; set; } = string.Empty;
+        public static string companyName { get; set; } = string.Empty;
+        public static string version { get; set; } = "1.0";
+
+        public static void Quit() { EngineHost.QuitRequested = true; }
+        public static void OpenURL(string url) { }
+    }
+
+    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
+
+    public struct Resolution
+    {
+        public int width;
+        public int height;
+        public int refreshRate;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; private set; } = 1280;
+        public static int height { get; private set; } = 720;
+        public static bool fullScreen { get; set; }
+        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
+        public static float dpi { get { return 96f; } }
+        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+
+        public static void SetResolution(int w, int h, bool full)
+        {
+            width = w;
+            height = h;
+            fullScreen = full;
+            fullScreenMode = full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
+        }
+
+        public static void SetResolution(int w, int h, FullScreenMode mode) { SetResolution(w, h, mode != FullScreenMode.Windowed); }
+    }
+
+    public enum CursorLockMode { None, Locked, Confined }
+
+    public static class Cursor
+    {
+        public static bool visible { get; set; } = true;
+        public static CursorLockMode lockState { get; set; }
+    }
+
+    public sealed class SerializeField : Attribute { }
+
+    public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class PropertyAttribute : Attribute { }
+
+    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
+    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+}
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { }
+    }
+}
