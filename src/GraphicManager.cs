@@ -494,9 +494,7 @@ public class SetCgCurrentValue
             {
                 if (value.CgName == _cgName)
                 {
-                    // changeFaseFlag is read through the field, not ChangeFaceFlag, so it must
-                    // already have been created through that property before this runs.
-                    if (!changeFaseFlag.ContainsKey(screenType))
+                    if (!ChangeFaceFlag.ContainsKey(screenType))
                     {
                         changeFaseFlag.Add(screenType, 1);
                     }
@@ -505,7 +503,7 @@ public class SetCgCurrentValue
                         changeFaseFlag[screenType] = 1;
                     }
                 }
-                else if (!changeFaseFlag.ContainsKey(screenType))
+                else if (!ChangeFaceFlag.ContainsKey(screenType))
                 {
                     changeFaseFlag.Add(screenType, 0);
                 }

@@ -237,6 +237,7 @@ public class SetCgPositionValue
             }
             count++;
         }
+        RemoveCgPositionValue(spType);
         ResisterCgPositionValue(screen, spType, xPosition, yPosition);
     }
 

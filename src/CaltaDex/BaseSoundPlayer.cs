@@ -185,12 +185,14 @@ namespace CaltaDex
             }
 
             var calcFadeTime = Calculator.GetCalcMillisecond(fadeTime);
+            // The target is kept for this source, since the next set-up overwrites volumeValue.
+            var targetVolume = volumeValue;
 
-            fadeInTween = audioSource.DOFade(volumeValue, calcFadeTime)
+            fadeInTween = audioSource.DOFade(targetVolume, calcFadeTime)
                 .SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
-                    audioSource.volume = volumeValue;
+                    audioSource.volume = targetVolume;
                 });
            
         }

@@ -137,7 +137,7 @@ namespace CaltaDex
 	        //テキストアニメーション待ちくりっく
 	        else
 	        {
-	            if (StatusManager.UserActionWait == CaltaDex.System.WaitScriptController.CancelType.ClickCancel)
+	            if (StatusManager.WaitCancelType == CaltaDex.System.WaitScriptController.CancelType.ClickCancel)
 	            {
 	                // Otherwise a click during a click-cancelable wait finishes the text animation
 	                // instead of advancing.

@@ -132,9 +132,9 @@ namespace CaltaDex
 
 			#region セーブフォルダ存在確認
 			string dataPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-	        // Backslash separators make this save path Windows-style: Documents\Company\Product.
-	        string directoryPath = dataPath + "\\" + iniFile.GetProfileValue("General", "Company");
-	        string directoryPath2 = directoryPath + "\\" + iniFile.GetProfileValue("General", "Product");
+	        // The save folder is Documents/Company/Product, the folder SaveUtility.SaveDataPath names.
+	        string directoryPath = dataPath + "/" + iniFile.GetProfileValue("General", "Company");
+	        string directoryPath2 = directoryPath + "/" + iniFile.GetProfileValue("General", "Product");
 
 	        if (Directory.Exists(directoryPath2))
 	        {
@@ -228,6 +228,7 @@ namespace CaltaDex
 	    			// saved object itself.
 	    			tempReadingLines.SetUserSaveData( tempSaveData.ReadingLines.ReadingCountFile );
 	            }
+	            GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines = tempReadingLines;
 
 	            //セーブ・ロード値読込
 	            SetSaveLoadValue tempSaveLoadValue = new SetSaveLoadValue();
@@ -390,9 +391,9 @@ namespace CaltaDex
 
 
 	        //リソースマネージャのパック情報を更新する
-	        ResourceManager resourceManager = GameObject.Find("ResourceManager").GetComponent<ResourceManager>();
+	        ResourceManager resourceMgr = GameObject.Find("ResourceManager").GetComponent<ResourceManager>();
 	        // Pack info is refreshed after the ini file and database are set up.
-	        resourceManager.SetupPackInfoData();
+	        resourceMgr.SetupPackInfoData();
 	        GameManager.Instance.SoundResourceManager.SetupPackInfoData();
 
 	        //アドベンチャー部分はIni読んでから始まるので、ここに記載

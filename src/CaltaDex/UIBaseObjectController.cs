@@ -119,9 +119,9 @@ namespace CaltaDex
             return ret;
         }
 
-        public void SetActive(bool flag)
+        public void SetActive(bool isActive)
         {
-            this.gameObject.SetActive(flag);
+            this.gameObject.SetActive(isActive);
         }
     }
 }

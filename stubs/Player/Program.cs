@@ -88,7 +88,7 @@ namespace Player
                     {
                         foreach (CanvasGroup cg in t.GetComponents<CanvasGroup>()) alpha *= cg.alpha;
                     }
-                    sb.Append(" alpha=").Append(alpha.ToString("0.##", CultureInfo.InvariantCulture));
+                    sb.Append(" alpha=").Append(Math.Max(0f, alpha).ToString("0.##", CultureInfo.InvariantCulture));
                 }
                 sb.Append('\n');
             }

@@ -28,18 +28,21 @@ namespace Player
             return path;
         }
 
-        /// <summary>The scene's objects: the camera, the main canvas and the game view.</summary>
+        /// <summary>The scene's objects: the camera, the main canvas with its click-blocking panel, and the game view.</summary>
         public static void Build(string sceneName)
         {
             GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
             camera.AddComponent<Camera>();
 
-            GameObject canvas = Placeholder("Canvas");
+            GameObject canvas = new GameObject("Canvas");
             canvas.AddComponent<Canvas>();
             canvas.AddComponent<CanvasScaler>();
             canvas.AddComponent<GraphicRaycaster>();
             Add(canvas, "SoundResourceManager");
             Add(canvas, "CaltaDex.SystemCore");
+            GameObject panel = Placeholder("ControlPanel");
+            panel.transform.SetParent(canvas.transform, false);
+            Add(panel, "CaltaDex.UI.ControlPanel");
 
             GameObject view = new GameObject("GameViewController");
             Add(view, "CaltaDex.GameViewController");

@@ -18,9 +18,11 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         /// <summary>A blank asset of the type, with the name; a GameObject is a placeholder prefab.</summary>
-        internal static Object Blank(Type type, string name)
+        internal static Object Blank(Type type, string name) { return Blank(type, name, null); }
+
+        private static Object Blank(Type type, string name, string path)
         {
-            if (type == typeof(GameObject) || type == typeof(Object)) return new GameObject(name, true, true);
+            if (type == typeof(GameObject) || type == typeof(Object)) return Prefab(name, path);
             if (typeof(Component).IsAssignableFrom(type))
             {
                 GameObject prefab = new GameObject(name, true, true);
@@ -42,9 +44,39 @@ namespace UnityEngine
         {
             string key = type.FullName + ":" + path;
             if (loaded.TryGetValue(key, out Object o) && o) return o;
-            o = Blank(type, Path.GetFileName(path));
+            o = Blank(type, Path.GetFileName(path), path);
             loaded[key] = o;
             return o;
+        }
+
+        /// <summary>
+        /// A placeholder prefab. Where the program ships a view of it (Assets/Resources/PATH.json:
+        /// the children that the code counts or names, and their component types), it holds them.
+        /// </summary>
+        private static GameObject Prefab(string name, string path)
+        {
+            GameObject prefab = new GameObject(name, true, true);
+            string view = path == null ? null : Path.Combine(Application.dataPath, "Resources", path + ".json");
+            if (view == null || !File.Exists(view)) return prefab;
+            JsonObject root = JsonNode.Parse(File.ReadAllText(view)).AsObject();
+            AddParts(prefab, root);
+            foreach (JsonNode child in root["children"]?.AsArray() ?? new JsonArray())
+            {
+                AddParts(prefab.transform.Find(child["path"].GetValue<string>()).gameObject, child.AsObject());
+            }
+            return prefab;
+        }
+
+        private static void AddParts(GameObject g, JsonObject part)
+        {
+            foreach (JsonNode c in part["components"]?.AsArray() ?? new JsonArray())
+            {
+                string typeName = c.GetValue<string>();
+                Type t = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Resources).Assembly).Assemblies
+                    .Select(a => a.GetType(typeName)).FirstOrDefault(x => x != null);
+                if (t == null) throw new InvalidOperationException("The view of " + g.name + " names the missing type " + typeName);
+                g.AddComponent(t);
+            }
         }
 
         /// <summary>No Resources folder ships: a folder holds no assets.</summary>

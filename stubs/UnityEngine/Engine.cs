@@ -95,9 +95,11 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // "a/b" finds b under any active a; "/a/b" only under a root a.
                 string trimmed = name.TrimStart('/');
                 string first = trimmed.Split('/')[0];
-                foreach (GameObject root in Roots().Where(r => r.name == first && r.activeInHierarchy))
+                IEnumerable<GameObject> starts = name.StartsWith("/") ? Roots() : LiveObjects();
+                foreach (GameObject root in starts.Where(r => r.name == first && r.activeInHierarchy))
                 {
                     string rest = trimmed.Substring(first.Length).TrimStart('/');
                     Transform t = rest.Length == 0 ? root.transform : root.transform.Find(rest);
@@ -163,7 +165,7 @@ namespace UnityEngine
 
         internal static void ComponentAdded(Component c)
         {
-            if (c is MonoBehaviour mb) behaviours.Add(mb);
+            if (c is MonoBehaviour mb && !c.gameObject.asset) behaviours.Add(mb);
             if (!(c is Behaviour b) || !c.gameObject.activeInHierarchy) return;
             if (c is MonoBehaviour m) Awake(m);
             if (b.enabledFlag && !b.destroyed) Enable(b);
@@ -428,7 +430,8 @@ namespace UnityEngine
                 if (c is Behaviour b && b.isActiveAndEnabled) Disable(b);
                 if (c is MonoBehaviour m && m.awoken && !m.destroyCalled) { m.destroyCalled = true; Message(m, "OnDestroy"); }
                 c.destroyed = true;
-                c.gameObject.components.Remove(c);
+                // A component made with new (a scene wrapper) is on no object.
+                c.gameObject?.components.Remove(c);
                 StopCoroutines(x => x.owner == c);
             }
             else obj.destroyed = true;

@@ -177,7 +177,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
-            if (placeholder) Engine.FillSerializedFields(c);
+            if (placeholder) { Engine.FillSerializedFields(c); c.FillPlaceholder(); }
             Engine.ComponentAdded(c);
             return c;
         }
@@ -216,21 +216,25 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
+
+        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+
+        /// <summary>
+        /// On a placeholder whose subtree holds none (inactive ones included), a child named after
+        /// the type is made holding it, as a prefab keeps such a part on a child of its own.
+        /// </summary>
+        public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            if (found == null && placeholder && CanAdd(typeof(T))) return GetComponent<T>();
-            return found;
+            Component found = FindInChildren(type, includeInactive);
+            if (found != null || !placeholder || !CanAdd(type) || FindInChildren(type, true) != null) return found;
+            return Engine.NewPlaceholder(type.Name, transformComponent).AddComponent(type);
         }
 
-        public Component GetComponentInChildren(Type type)
+        private Component FindInChildren(Type type, bool includeInactive)
         {
-            foreach (GameObject g in Engine.SelfAndDescendants(this, false))
-            {
-                Component c = g.components.FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
-                if (c != null) return c;
-            }
-            return placeholder && CanAdd(type) ? GetComponent(type) : null;
+            return Engine.SelfAndDescendants(this, includeInactive).SelectMany(g => g.components)
+                .FirstOrDefault(x => type.IsInstanceOfType(x) && !x.destroyed);
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -315,6 +319,9 @@ namespace UnityEngine
         }
         public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
         public bool CompareTag(string tag) { return gameObjectRef.tag == tag; }
+
+        /// <summary>An engine component added to a placeholder fills the references a prefab would have set.</summary>
+        internal virtual void FillPlaceholder() { }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }

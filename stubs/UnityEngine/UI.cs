@@ -192,7 +192,12 @@ namespace UnityEngine.UI
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public SpriteState spriteState { get; set; }
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        public Graphic targetGraphic { get { return target ? target : (target = GetComponent<Graphic>()); } set { target = value; } }
+        /// <summary>On a placeholder the target is the object's Image, as a prefab's selectable has.</summary>
+        public Graphic targetGraphic
+        {
+            get { return target ? target : (target = gameObject.placeholder ? GetComponent<Image>() : GetComponent<Graphic>()); }
+            set { target = value; }
+        }
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
         public Animator animator { get { return GetComponent<Animator>(); } }
 
@@ -264,6 +269,8 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public ToggleTransition toggleTransition { get; set; } = ToggleTransition.Fade;
         public Graphic graphic { get; set; }
+
+        internal override void FillPlaceholder() { if (graphic == null) graphic = transform.Find("graphic").gameObject.GetComponent<Image>(); }
 
         public ToggleGroup group
         {

@@ -28,6 +28,7 @@ namespace CaltaDex.System
             manager.EnvEffectValue = data.CommandMgr.EnvEffectValue;
             manager.EnvAutoValue = data.CommandMgr.EnvAutoValue;
             manager.VoiceVolumeValue = data.CommandMgr.VoiceVolumeValue;
+            manager.VoiceEffectValue = data.CommandMgr.VoiceEffectValue;
             manager.GoSubValue = data.CommandMgr.GoSubValue;
             manager.CgCurrentValue = data.CommandMgr.CgCurrentValue;
             manager.SetCgPositionValue = data.CommandMgr.SetCgPositionValue;

@@ -94,11 +94,11 @@ namespace CaltaDex.System
                         fileLoader.Open(Application.streamingAssetsPath + @"/system/system.ini");
                     }
 
-                    // The save folder is Documents\<Company>\<Product>\, built from the General
-                    // section; the trailing backslash lets callers append a file name directly.
+                    // The save folder is Documents/<Company>/<Product>/, built from the General
+                    // section; the trailing slash lets callers append a file name directly.
                     string mydoc = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                    string company = mydoc + "\\" + fileLoader.GetProfileValue("General", "Company");
-                    ProductName = company + "\\" + fileLoader.GetProfileValue("General", "Product") + "\\";
+                    string company = mydoc + "/" + fileLoader.GetProfileValue("General", "Company");
+                    ProductName = company + "/" + fileLoader.GetProfileValue("General", "Product") + "/";
                 }
                 return ProductName;
             }

@@ -7,7 +7,6 @@ using CaltaDex.UI;
 
 using ADVEngine;
 using CaltaDex.ADVEngine.Layer;
-using static CaltaDex.ADVEngine.GoSubValueList;
 using CaltaDex.GameDataStore;
 
 namespace CaltaDex.System
@@ -1399,9 +1398,14 @@ namespace CaltaDex.System
             {
 
 
-                // \MSGCLEAR does not advance the line here.
+                // In normal mode \MSGCLEAR does not advance the line here; its wait advances it.
+                // In auto and skip mode that wait does not, so the line advances here, as for \WAIT.
                 MsgClear(nowViewLine);
-
+                if (StatusManager.messageTextMode == StatusManager.MessageTextMode.Auto
+                    || StatusManager.messageTextMode == StatusManager.MessageTextMode.Skip)
+                {
+                    nowViewLine++;
+                }
 
             }
             else if (variableLine[0].StartsWith("\\MSGPOS"))

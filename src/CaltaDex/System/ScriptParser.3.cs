@@ -10,10 +10,6 @@ namespace CaltaDex.System
 {
     public partial class ScriptParser : MonoBehaviour
     {
-        #region [1つ前を読んだ時の立ち絵保存]
-        public string facePanelBodyRootPath;
-        #endregion
-
         /// <summary>
         /// テキスト表示に関するスクリプト、
         /// CSVから配列に格納された文字を読み込んで、

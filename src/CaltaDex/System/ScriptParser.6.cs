@@ -396,8 +396,7 @@ namespace CaltaDex.System
             SubstitutionVariable();
 
             // Arguments are index, percent and timer. With more than three, only the index is
-            // read. VO_Volume(1,60,300) registers index 1 at 60 percent with timer 300. This
-            // command only registers the value and makes no sound wrapper call.
+            // read. VO_Volume(1,60,300) sets index 1 to 60 percent with timer 300.
             switch (count)
             {
                 case 1:
@@ -444,6 +443,7 @@ namespace CaltaDex.System
             // SeCommand登録処理
             SetCommandManager manager = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
             manager.VoiceVolumeValue.RegisterVoiceVolumeValue(index, percent, timer);
+            GameManager.Instance.WrapperManager.SoundDataWrapper.SetVolumeVoice(index, percent, timer);
         }
 
         //---------------------------------------------------------------------

@@ -618,7 +618,7 @@ namespace CaltaDex.System
                     DrawPriority.ScreenType targetScreenType = DrawPriority.ScreenType.PosAll;
                     DrawPriority.SpType spType = DrawPriority.SpType.SpNon;
 
-                    var targetScreen = filterList[i].TargetScreen;
+                    var targetScreen = (filterList[i].SpType.StartsWith("Sp") && filterList[i].SpType != "SpNon") ? filterList[i].SpType : filterList[i].TargetScreen;
                     var filterName = filterList[i].FilterName;
                     colorCode = filterList[i].ColorCode;
                     var alphaValue = filterList[i].AlphaValue;

@@ -919,7 +919,7 @@ namespace CaltaDex.System
 			// is not faded again.
 			if (mtx != null && mtx.MessageAlpha() == 0.0f)
 			{
-				mtx.FadeInMessage();
+				mtx.FadeInMessage(0);
 			}
 		}
 

@@ -1058,7 +1058,7 @@ namespace CaltaDex.System
 			SetCommandManager seManager =
 				GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
 
-			seManager.SetSeValue.RegisterSeValue(variableInt1, variableString2, variableInt2, variableInt4,variableInt5);
+			seManager.SetSeValue.RegisterSeValue(variableInt1, variableString2, variableInt2, variableInt3, variableInt4,variableInt5);
 			SeValue _SeValue = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SetSeValue.GetSeValue(variableInt1);
 
 			GameManager.Instance.WrapperManager.SoundDataWrapper.PlaySe(_SeValue.PlayChannel, _SeValue.SoundName, _SeValue.RepeatFlag, _SeValue.VolumeValue, _SeValue.FadeTime
@@ -1336,8 +1336,8 @@ namespace CaltaDex.System
 			SubstitutionVariable();
 
 
-			// Arguments are name, fade, volume (default 100) and a third value (default 0). Both
-			// the register call and PlayAmbSe take volume before fade.
+			// Arguments are name, fade, volume (default 100) and a third value (default 0).
+			// PlayAmbSe takes volume before fade.
 			switch (variableInt4)
 			{
 				case 1:
@@ -1385,7 +1385,7 @@ namespace CaltaDex.System
 			SetCommandManager seManager =
 				GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
 
-			seManager.EnvValue.RegisierEnvValue(variableString1, variableInt2, variableInt1, variableInt3);
+			seManager.EnvValue.RegisierEnvValue(variableString1, variableInt1, variableInt2, variableInt3);
 
 			GameManager.Instance.WrapperManager.SoundDataWrapper.PlayAmbSe(variableString1, variableInt2, variableInt1
 				, variableInt3);

@@ -27,6 +27,11 @@ namespace CaltaDex.System {
         public VoiceConfig Voice { get; private set; }
 
         /// <summary>
+        /// ESC,右クリックの動作（値はSystemConfig.EscRightActionに入る）
+        /// </summary>
+        public enum EscRightActionType { Popup, Log, Skip, Auto, UI, None }
+
+        /// <summary>
         /// キャラクラーの人数
         /// </summary>
         public static int CharacterNum = 13;

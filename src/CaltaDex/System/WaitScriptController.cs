@@ -304,6 +304,7 @@ namespace CaltaDex.System {
         /// </summary>
         public enum UserActionWaitType{
             None,
+            Off = None,
             Dialog,
             Menu,
         }

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using CaltaDex.System;
 using CaltaDex.UI;
+using UserConfig = CaltaDex.System.UserConfigData;
 
 namespace CaltaDex.UI
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CaltaDex.AdvSystem;
+using CaltaDex.System;
 using CaltaDex.UI;
 
 namespace CaltaDex.UI

@@ -348,7 +348,7 @@ namespace CaltaDex.UI
                     eleNum = GameManager.Instance.AdvSystemCore.ScriptParser.elementNum;
                     lineNum = GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum;
                 }
-                ReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
+                SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
 
                 // ReadingCountFile is indexed by script file. A null entry means there is no read
                 // record for that file, and the order simply advances.
@@ -567,7 +567,7 @@ namespace CaltaDex.UI
             {
                 int fileNum = GameManager.Instance.AdvSystemCore.ScriptParser.elementNum;
                 int lineNum = GameManager.Instance.AdvSystemCore.ScriptParser.nowCurrentNum;
-                ReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
+                SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
                 ReadingLines readingCountFile = readingLines.ReadingCountFile[fileNum];
                 string nowText = GameManager.Instance.AdvSystemCore.ScriptParser.MessageViewText;
 

@@ -22,6 +22,7 @@ namespace CaltaDex.UI
         public enum DispValue
         {
             Open,
+            Show = Open,
             Close
         }
 
@@ -462,12 +463,12 @@ namespace CaltaDex.UI
         // 待機アイコンを更新
         private void WaitIconUpdate()
         {
-            // Nothing changes while the window is closed. In any mode other than Typewriter the
-            // icon stays hidden. In Typewriter mode it is shown once text has finished showing,
-            // and hidden while text is still appearing.
+            // Nothing changes while the window is closed. In skip and auto mode the icon stays
+            // hidden. In normal (typewriter) mode it is shown once text has finished showing, and
+            // hidden while text is still appearing.
             if (StatusManager.isShowMessageWindow)
             {
-                if (StatusManager.messageTextMode == StatusManager.MessageTextModeState.Typewriter)
+                if (StatusManager.messageTextMode == StatusManager.MessageTextMode.Normal)
                 {
                     if (!StatusManager.isMessageShowing)
                     {

@@ -7,6 +7,9 @@ namespace CaltaDex.UI
 {
     public class MultiToggleButtonController : UIBaseObjectController
     {
+        /// <summary> ボタンアレイの番号 (ボタンの並び順) </summary>
+        public enum MultiToggleButtonType { Objectone, Objecttwo }
+
         private string[] MultiToggleUIName = new string[] { "noRepeat", "allRepeat", "choiceRepeat" };
         private string menuUIName = "multiToggle";
 

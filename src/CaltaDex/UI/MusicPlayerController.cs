@@ -1,5 +1,5 @@
 using CaltaDex;
-using UserConfig = CaltaDex.System.UserSaveData.UserConfig;
+using static CaltaDex.System.UserSaveData;
 using CaltaDex.System;
 using System;
 using System.Collections;

@@ -1,7 +1,7 @@
 using CaltaDex.AdvSystem;
 using CaltaDex.Backlog;
 using CaltaDex.ConfigSystem;
-using CaltaDex.System.UserSaveData;
+using static CaltaDex.System.UserSaveData;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

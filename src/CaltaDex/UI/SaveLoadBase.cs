@@ -407,7 +407,7 @@ namespace CaltaDex.UI
 		{
 			if(filePanel.filePanelStatus != FilePanelController.FilePanelStatus.Lock) 
 			{
-				ArkCommand.Gameplay.SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
+				SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
 				SetSaveLoadValue saveLoad = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SaveLoad;
 				SetGalleryVisualReading visualReading = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryVisualReading;
 				SetGalleryEventReading eventReading = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryEventReading;
@@ -416,7 +416,7 @@ namespace CaltaDex.UI
 			} 
 			else 
 			{
-				ArkCommand.Gameplay.SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
+				SetReadingLines readingLines = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines;
 				SetSaveLoadValue saveLoad = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SaveLoad;
 				SetGalleryVisualReading visualReading = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryVisualReading;
 				SetGalleryEventReading eventReading = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GalleryEventReading;

@@ -185,7 +185,7 @@ namespace CaltaDex.UI
 
 			// Tab toggles follow the same order: 0 is Save and 1 is Load.
 			pageTab = commonSystem.Find("PageTab").GetComponent<RadioButtonController>();
-			DBUtility.GetInstance().UISetupFromDB(pageTab, LastDirectryName, "sl_btn_save", "sl_btn_load");
+			DBUtility.GetInstance().UISetupFromDB(pageTab, LastDirectryName, new string[] { "sl_btn_save", "sl_btn_load" });
 
 			// The listener is added before the tab's isOn is set further down, so that assignment
 			// also runs PageTab_ValueChange; pageType is already set by then, so the handler
@@ -541,8 +541,8 @@ namespace CaltaDex.UI
             systemCommonUI.HelpWindow.helpWindowText.SetText(DbUiData.uigishelptext);
 
             // サウンドファイルのセットアップ関連：今はStreaming再生を作ってないのでTestを利用
-            CaltaDex.AdvSystem.SingletonMonoBehaviour <AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndcursorfilename);
-            CaltaDex.AdvSystem.SingletonMonoBehaviour <AudioManager>.Instance.PlaySysSE();
+            SingletonMonoBehaviour <AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndcursorfilename);
+            SingletonMonoBehaviour <AudioManager>.Instance.PlaySysSE();
         }
 
         /// <summary>
@@ -556,8 +556,8 @@ namespace CaltaDex.UI
             UiDataSourse DbUiData = DbHolder.GetUigis(buttonUigisStr);
 
             // サウンドファイルのセットアップ関連：今はStreaming再生を作ってないのでTestを利用
-            CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
-            CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
+            SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
+            SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
         }
 
         /// <summary>
@@ -594,8 +594,8 @@ namespace CaltaDex.UI
                 }
 
                 // サウンドファイルのセットアップ関連：今はStreaming再生を作ってないのでTestを利用
-                CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
-                CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
+                SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
+                SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
             }
             // ページ切り替えボタンが最後のページだった場合
             else
@@ -612,8 +612,8 @@ namespace CaltaDex.UI
                 }
 
                 // サウンドファイルのセットアップ関連：今はStreaming再生を作ってないのでTestを利用
-                CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
-                CaltaDex.AdvSystem.SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
+                SingletonMonoBehaviour<AudioManager>.Instance.TestSysSeSetUp(DbUiData.uigissndclickfileName);
+                SingletonMonoBehaviour<AudioManager>.Instance.PlaySysSE();
             }
 
             // Saveであれば

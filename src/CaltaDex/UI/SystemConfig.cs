@@ -7,7 +7,7 @@ namespace CaltaDex.UI
     using UnityEngine.UI;
     using CaltaDex.AdvSystem;
     using UnityEngine.Events;
-    using UserConfig = CaltaDex.System.UserSaveData.UserConfig;
+    using static CaltaDex.System.UserSaveData;
 
     /// <summary>
     /// System config.
@@ -86,7 +86,7 @@ namespace CaltaDex.UI
             SystemCommonUI systemCommon = this.gameObject.transform.Find("SystemCommonUI").GetComponent<SystemCommonUI>();
             // LastDirectryName is the same folder used below to load every image of this page from
             // the database.
-            systemCommon.Initialize(this.LastDirectryName, "config");
+            systemCommon.Initialize(LastDirectryName, "config");
             // An empty exit text is set for the help window on this page.
             systemCommon.HelpWindow.ExitText = string.Empty;
 
@@ -148,8 +148,8 @@ namespace CaltaDex.UI
                 ImageController textImage = panel.GetComponentInChildren<ImageController>();
 
                 // 表示する項目を設定
-                DBUtility.GetInstance().UISetupFromDB(this.panelList[i], this.LastDirectryName, buttonName);
-                DBUtility.GetInstance().UISetupFromDB(textImage, this.LastDirectryName, text);
+                DBUtility.GetInstance().UISetupFromDB(this.panelList[i], LastDirectryName, buttonName);
+                DBUtility.GetInstance().UISetupFromDB(textImage, LastDirectryName, text);
 
                 // 設定ヘルプを持ってくる
                 DBUtility.GetInstance().SetHelpTextFromDB(systemCommon.HelpWindow, this.panelList[i], text);
@@ -164,7 +164,7 @@ namespace CaltaDex.UI
             {
                 // The example images are SystemImage1 to SystemImage10, so the loop runs from 1 to
                 // 10 inclusive.
-                DBUtility.GetInstance().UISetupFromDB(item1.transform.Find("SystemImage" + i).GetComponent<ImageController>(), this.LastDirectryName, "config_system_image" + i);
+                DBUtility.GetInstance().UISetupFromDB(item1.transform.Find("SystemImage" + i).GetComponent<ImageController>(), LastDirectryName, "config_system_image" + i);
             }
 
             // イベントを追加

@@ -132,13 +132,13 @@ namespace CaltaDex.UI
         /// This may run before SetupComponent, so the Toggle is looked up here if needed. The
         /// value-change listener is not attached by this path.
         /// </summary>
-        public void SetIsOn(bool value)
+        public void SetIsOn(bool isOn)
         {
             if (!toggle)
             {
                 toggle = GetComponent<Toggle>();
             }
-            toggle.isOn = value;
+            toggle.isOn = isOn;
         }
 
         public void SetToggleGroup(ToggleGroup group)
