@@ -47,6 +47,7 @@ namespace Player
             GameObject view = new GameObject("GameViewController");
             Add(view, "CaltaDex.GameViewController");
             Add(view, "GuildMaster.GameUpdate");
+            Add(view, "CaltaDex.System.WaitScriptController");
         }
 
         /// <summary>A scene object whose contents (children, serialized references) the scene file holds.</summary>

@@ -36,10 +36,17 @@ namespace UnityEngine
         }
 
         /// <summary>The hierarchy path of an object, "Canvas/Title/Button".</summary>
+        /// <remarks>Where siblings share a name, each segment carries its place among them: "selection[1]".</remarks>
         public static string PathOf(GameObject g)
         {
-            string path = g.name;
-            for (Transform t = g.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            string path = null;
+            for (Transform t = g.transform; t != null; t = t.parent)
+            {
+                IEnumerable<Transform> siblings = t.parent != null ? t.parent.children : Engine.Roots().Select(r => r.transform);
+                List<Transform> same = siblings.Where(x => x.name == t.name).ToList();
+                string segment = same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name;
+                path = path == null ? segment : segment + "/" + path;
+            }
             return path;
         }
 
@@ -81,9 +88,13 @@ namespace UnityEngine
 
         internal static int RootIndex(GameObject g) { return Roots().ToList().IndexOf(g); }
 
+        /// <summary>
+        /// The object and its children, depth first. Without includeInactive, an object whose own
+        /// flag is off is left out with its subtree; the parents above the object are not asked.
+        /// </summary>
         internal static IEnumerable<GameObject> SelfAndDescendants(GameObject g, bool includeInactive)
         {
-            if (g.destroyed || (!includeInactive && !g.activeInHierarchy && !g.asset)) yield break;
+            if (g.destroyed || (!includeInactive && !g.activeSelfFlag && !g.asset)) yield break;
             yield return g;
             foreach (Transform c in g.transform.children.ToArray())
             {

@@ -71,12 +71,13 @@ namespace TMPro
     {
         private static readonly Regex Tag = new Regex(@"<(/?[a-zA-Z#][^<>]*|/)>");
         private string value = string.Empty;
-        private TMP_TextInfo info;
+        private readonly TMP_TextInfo info = new TMP_TextInfo();
+        private bool parsed;
 
         public virtual string text
         {
             get { return value; }
-            set { this.value = value ?? string.Empty; info = null; }
+            set { this.value = value ?? string.Empty; parsed = false; }
         }
 
         public TMP_FontAsset font { get; set; }
@@ -110,7 +111,8 @@ namespace TMPro
         public Color32 outlineColor { get; set; } = new Color32(0, 0, 0, 255);
         public float outlineWidth { get; set; }
         public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
-        public TMP_TextInfo textInfo { get { return info ?? (info = Analyse()); } }
+        /// <summary>One object for the component's life, brought up to date with the text, as TMP keeps it.</summary>
+        public TMP_TextInfo textInfo { get { if (!parsed) { Analyse(info); parsed = true; } return info; } }
         public float preferredWidth { get { return GetPreferredValues().x; } }
         public float preferredHeight { get { return GetPreferredValues().y; } }
         public Bounds textBounds { get { Vector2 p = GetPreferredValues(); return new Bounds(Vector3.zero, new Vector3(p.x, p.y, 0)); } }
@@ -130,10 +132,11 @@ namespace TMPro
             }
         }
 
-        private TMP_TextInfo Analyse()
+        private void Analyse(TMP_TextInfo t)
         {
             string parsed = GetParsedText();
-            TMP_TextInfo t = new TMP_TextInfo { characterCount = parsed.Length };
+            t.characterCount = parsed.Length;
+            t.spaceCount = 0;
             t.characterInfo = new TMP_CharacterInfo[parsed.Length];
             int line = 0;
             List<TMP_LineInfo> lines = new List<TMP_LineInfo> { new TMP_LineInfo() };
@@ -152,13 +155,12 @@ namespace TMPro
             t.lineCount = parsed.Length == 0 ? 0 : line + 1;
             t.lineInfo = lines.ToArray();
             t.wordCount = parsed.Split(new[] { ' ', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries).Length;
-            return t;
         }
 
-        public void ForceMeshUpdate() { info = null; }
-        public void ForceMeshUpdate(bool ignoreActiveState) { info = null; }
-        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing) { info = null; }
-        public TMP_TextInfo GetTextInfo(string text) { string old = value; this.text = text; TMP_TextInfo t = textInfo; this.text = old; return t; }
+        public void ForceMeshUpdate() { parsed = false; }
+        public void ForceMeshUpdate(bool ignoreActiveState) { parsed = false; }
+        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing) { parsed = false; }
+        public TMP_TextInfo GetTextInfo(string text) { this.text = text; return textInfo; }
         public void SetText(string text) { this.text = text; }
         public void SetText(string text, float arg0) { this.text = text.Replace("{0}", arg0.ToString()); }
         public void SetText(StringBuilder text) { this.text = text.ToString(); }
