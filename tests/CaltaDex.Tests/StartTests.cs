@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using CaltaDex.AdvSystem;
+using CaltaDex.System;
 using UnityEngine;
 using Xunit;
 
@@ -5,15 +9,130 @@ namespace CaltaDex.Tests
 {
     public class StartTests
     {
+        private const string Buttons = "Canvas/TitleController/ButtonObject/";
+
+        /// <summary>Runs the body with standard error caught; returns what the game wrote there.</summary>
+        private static string Errors(Action body)
+        {
+            TextWriter old = Console.Error;
+            StringWriter caught = new StringWriter();
+            Console.SetError(caught);
+            try { body(); }
+            finally { Console.SetError(old); }
+            return caught.ToString();
+        }
+
         [Fact]
         public void StartReachesTheTitle() { Isolated.Run(StartReachesTheTitleBody); }
 
         private static void StartReachesTheTitleBody()
         {
-            Game.ToTitle();
+            // DataBaseHolder.Init, SetAdventureDatabase.Set and the title's layout rows run on the shipped data.
+            string errors = Errors(Game.ToTitle);
+            Assert.DoesNotContain("Exception", errors);
+            Assert.DoesNotContain("Error:", errors);
             Assert.Null(Game.Find("Canvas/BootController"));
             Assert.Contains("title_btn_start_off", Game.Screen());
+            Assert.Contains("title_main_bg", Game.Screen());
         }
+
+        [Fact]
+        public void RightClickGoesBackFromASubScreen() { Isolated.Run(RightClickGoesBackFromASubScreenBody); }
+
+        private static void RightClickGoesBackFromASubScreenBody()
+        {
+            Game.ToTitle();
+            string errors = Errors(() =>
+            {
+                // On the title a right click has nothing to go back to.
+                Game.Do("key Mouse1");
+                Game.Frames(60);
+                Game.Do("key LeftShift");
+                Game.Frames(60);
+                Assert.NotNull(Game.Find("Canvas/DebugSceneController"));
+                Game.Do("key Mouse1");
+                Game.Frames(60);
+            });
+            Assert.Null(Game.Find("Canvas/DebugSceneController"));
+            Assert.NotNull(Game.Find("Canvas/TitleController"));
+            Assert.False(SceneManager.Instance.IsFading);
+            Assert.DoesNotContain("Exception", errors);
+        }
+
+        [Fact]
+        public void DebugScreenJumpsToALabel() { Isolated.Run(DebugScreenJumpsToALabelBody); }
+
+        private static void DebugScreenJumpsToALabelBody()
+        {
+            Game.ToTitle();
+            Game.Do("key LeftShift");
+            Game.Frames(60);
+            string list = Game.Screen();
+            Assert.Contains("text=\"Scripts/start.snr\"", list);
+            Assert.Contains("text=\"Scripts/sub.snr\"", list);
+            Game.Click("Canvas/DebugSceneController/ScrollRect/Content/DebugSceneButton(Clone)[0]/Button");
+            Assert.Contains("Content/0/Text text=\"rp_aoi_01\"", Game.Screen());
+            Game.Click("Canvas/DebugSceneController/ScrollRect2/Content/1/Button");
+            ScriptParser parser = GameManager.Instance.AdvSystemCore.ScriptParser;
+            Assert.Equal("start.snr", parser.nowReadFileName);
+            Assert.Equal(":rp_ren_01", parser.activescriptLine[parser.NowViewLine - 1].Trim());
+            Assert.True(parser.debugModeFlag);
+            Game.Frames(120);
+            Assert.Null(Game.Find("Canvas/DebugSceneController"));
+            Assert.Contains("MessageTextController/TextMeshProUGUI text=\"So can this one.\"", Game.Screen());
+        }
+
+        [Fact]
+        public void TitleButtonsReachTheirScreens()
+        {
+            Isolated.Run(NewGameBody);
+            Isolated.Run(ContinueWithoutSaveBody);
+            Isolated.Run(LoadBody);
+            Isolated.Run(ConfigBody);
+            Isolated.Run(VisualBody);
+            Isolated.Run(EventBody);
+            Isolated.Run(MusicBody);
+        }
+
+        /// <summary>Clicks a title button and waits out the fade; the screen's object is then there.</summary>
+        private static void Opens(string button, string screen)
+        {
+            Game.ToTitle();
+            Game.Click(Buttons + button);
+            Game.Frames(60);
+            Assert.NotNull(Game.Find(screen));
+        }
+
+        private static void StartsTheScenario(string button)
+        {
+            Opens(button, "Canvas/AdventureSceneController");
+            Assert.Null(Game.Find("Canvas/TitleController"));
+            Assert.Equal("start.snr", GameManager.Instance.AdvSystemCore.ScriptParser.nowReadFileName);
+        }
+
+        private static void NewGameBody() { StartsTheScenario("title_btn_start"); }
+
+        private static void ContinueWithoutSaveBody() { StartsTheScenario("title_btn_restart"); }
+
+        private static void LoadBody()
+        {
+            Opens("title_btn_load", "Canvas/SaveLoadController");
+            Assert.Equal(SceneManager.TabType.Load, SceneManager.Instance.SceneType);
+        }
+
+        private static void ConfigBody() { Opens("title_btn_config", "Canvas/ConfigController"); }
+
+        private static void Gallery(string button, SceneManager.TabType tab)
+        {
+            Opens(button, "Canvas/CGSceneGalleryController");
+            Assert.Equal(tab, SceneManager.Instance.SceneType);
+        }
+
+        private static void VisualBody() { Gallery("title_btn_visual", SceneManager.TabType.Visual); }
+
+        private static void EventBody() { Gallery("title_btn_event", SceneManager.TabType.Event); }
+
+        private static void MusicBody() { Gallery("title_btn_music", SceneManager.TabType.Music); }
 
         [Fact]
         public void ExitAsksThenQuits() { Isolated.Run(ExitAsksThenQuitsBody); }
@@ -21,7 +140,7 @@ namespace CaltaDex.Tests
         private static void ExitAsksThenQuitsBody()
         {
             Game.ToTitle();
-            Game.Click("Canvas/TitleController/ButtonObject/title_btn_exit");
+            Game.Click(Buttons + "title_btn_exit");
             Game.Frames(60);
             Assert.Contains("ゲームを終了しますか？", Game.Screen());
             Assert.False(EngineHost.QuitRequested);
