@@ -143,7 +143,12 @@ namespace CaltaDex.Tests
             Game.Click(Buttons + "title_btn_exit");
             Game.Frames(60);
             Assert.Contains("ゲームを終了しますか？", Game.Screen());
+            Game.Click("Canvas/ExitButton_Click/NoButton");
+            Game.Frames(60);
+            Assert.Null(Game.Find("Canvas/ExitButton_Click"));
             Assert.False(EngineHost.QuitRequested);
+            Game.Click(Buttons + "title_btn_exit");
+            Game.Frames(60);
             Game.Click("Canvas/ExitButton_Click/YesButton");
             Game.Frames(60);
             Assert.True(EngineHost.QuitRequested);
