@@ -43,6 +43,7 @@ namespace Player
             GameObject panel = Placeholder("ControlPanel");
             panel.transform.SetParent(canvas.transform, false);
             Add(panel, "CaltaDex.UI.ControlPanel");
+            panel.GetComponent<Image>().color = Color.clear;
 
             GameObject view = new GameObject("GameViewController");
             Add(view, "CaltaDex.GameViewController");
