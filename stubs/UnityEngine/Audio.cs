@@ -98,7 +98,9 @@ namespace UnityEngine
             set { currentClip = value; playTime = 0f; }
         }
 
-        public float volume { get; set; } = 1f;
+        private float volumeValue = 1f;
+
+        public float volume { get { return volumeValue; } set { volumeValue = Mathf.Clamp01(value); } }
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
