@@ -137,10 +137,11 @@ namespace CaltaDex
 	        //テキストアニメーション待ちくりっく
 	        else
 	        {
-	            if (StatusManager.WaitCancelType == CaltaDex.System.WaitScriptController.CancelType.ClickCancel)
+	            if (StatusManager.WaitCancelType == CaltaDex.System.WaitScriptController.CancelType.ClickCancel
+	                || StatusManager.WaitCancelType == CaltaDex.System.WaitScriptController.CancelType.AllTypeCancel)
 	            {
-	                // Otherwise a click during a click-cancelable wait finishes the text animation
-	                // instead of advancing.
+	                // Otherwise a click during a click-cancelable wait (AllTypeCancel is one too)
+	                // finishes the text animation instead of advancing.
 	                AdvSystemCore.ScriptParser.AnimationComplete();
 	            }
 	        }

@@ -71,6 +71,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         private static string pendingScene;
         internal static event Action<float> Ticked;
+        /// <summary>After LateUpdate, before end-of-frame coroutines: canvases rebuild what changed (Canvas.willRenderCanvases).</summary>
+        internal static event Action WillRenderCanvases;
 
         private sealed class InvokeEntry
         {
@@ -520,6 +522,7 @@ namespace UnityEngine
             {
                 if (m.started && m.isActiveAndEnabled) Invoke(m, "LateUpdate");
             }
+            WillRenderCanvases?.Invoke();
             RunCoroutines(true);
             RunDestroys();
             LoadPendingScene();

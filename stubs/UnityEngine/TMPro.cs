@@ -73,11 +73,27 @@ namespace TMPro
         private string value = string.Empty;
         private readonly TMP_TextInfo info = new TMP_TextInfo();
         private bool parsed;
+        private static readonly HashSet<TMP_Text> changed = new HashSet<TMP_Text>();
+
+        /// <summary>As TMP does on the canvas rebuild, the text info of each active text whose text changed is brought up to date once a frame.</summary>
+        static TMP_Text()
+        {
+            Engine.WillRenderCanvases += () =>
+            {
+                foreach (TMP_Text t in changed.ToArray())
+                {
+                    if (t != null && !t.isActiveAndEnabled) continue;
+                    changed.Remove(t);
+                    if (t != null) t.Parse();
+                }
+            };
+            Engine.ResetHooks += () => changed.Clear();
+        }
 
         public virtual string text
         {
             get { return value; }
-            set { this.value = value ?? string.Empty; parsed = false; }
+            set { this.value = value ?? string.Empty; parsed = false; changed.Add(this); }
         }
 
         public TMP_FontAsset font { get; set; }
@@ -112,7 +128,13 @@ namespace TMPro
         public float outlineWidth { get; set; }
         public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
         /// <summary>One object for the component's life, brought up to date with the text, as TMP keeps it.</summary>
-        public TMP_TextInfo textInfo { get { if (!parsed) { Analyse(info); parsed = true; } return info; } }
+        public TMP_TextInfo textInfo { get { Parse(); return info; } }
+
+        private void Parse()
+        {
+            if (!parsed) Analyse(info);
+            parsed = true;
+        }
         public float preferredWidth { get { return GetPreferredValues().x; } }
         public float preferredHeight { get { return GetPreferredValues().y; } }
         public Bounds textBounds { get { Vector2 p = GetPreferredValues(); return new Bounds(Vector3.zero, new Vector3(p.x, p.y, 0)); } }

@@ -395,6 +395,10 @@ namespace CaltaDex.System
             }
 
             GameManager.Instance.WrapperManager.GraphicWrapper.SetDisplay(effectName, dispTime, easeType);
+
+            // As SetLoadScreen does: the pictures just put up take the kept filters, or the
+            // background's colour filter over the stands.
+            SetFilterDisp();
         }
 
         /// <summary>

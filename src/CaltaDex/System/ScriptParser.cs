@@ -330,6 +330,7 @@ namespace CaltaDex.System
 
 				SetBackLogData backLog = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.BackLogData;
 				MessageViewText = string.Empty;
+				onceFlag = false; // a new game counts its messages from the top again, as a load does
 				if (backLog != null)
 				{
 					backLog.GetBackLogData().Clear();

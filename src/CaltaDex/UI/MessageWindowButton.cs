@@ -94,7 +94,7 @@ namespace CaltaDex.UI
             skipButton.ToggleComponent.isOn = false;
 
             buttonList = new List<ButtonController>();
-            ButtonController[] childNum = GetComponentsInChildren<ButtonController>();
+            ButtonController[] childNum = GetComponentsInChildren<ButtonController>(true); // the bar is already hidden by the window's setup
 
             // j counts every ButtonController found, in the order GetComponentsInChildren returns
             // them. It matches the index each one gets in buttonList, which is why voiceNum can
