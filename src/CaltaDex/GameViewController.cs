@@ -187,6 +187,7 @@ namespace CaltaDex
 	            UserConfigData tempConfig = new UserConfigData();
 	            tempConfig.Initialize();
 	            SetReadingLines tempReadingLines = new SetReadingLines();
+	            GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines = tempReadingLines;
 	            SetSaveLoadValue tempSaveLoadValue = new SetSaveLoadValue();
 	            SetGalleryVisualReading tempGalleryVisualReading = new SetGalleryVisualReading();
 	            SetGalleryEventReading tempGalleryEventReading = new SetGalleryEventReading();

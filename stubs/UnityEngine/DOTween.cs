@@ -267,7 +267,7 @@ namespace DG.Tweening
             {
                 started = true;
                 Capture();
-                if (fire) onStart?.Invoke();
+                if (fire) Fire(onStart);
             }
             float full = FullDuration;
             time = Mathf.Clamp(time, 0f, full);
@@ -284,14 +284,21 @@ namespace DG.Tweening
             while (completedLoops < loop)
             {
                 completedLoops++;
-                if (fire) onStepComplete?.Invoke();
+                if (fire) Fire(onStepComplete);
             }
-            if (fire) onUpdate?.Invoke();
+            if (fire) Fire(onUpdate);
             if (finished && !complete)
             {
                 complete = true;
-                if (fire) { onStepComplete?.Invoke(); onComplete?.Invoke(); }
+                if (fire) { Fire(onStepComplete); Fire(onComplete); }
             }
+        }
+
+        /// <summary>As DOTween's safe mode: an exception in a callback is logged and the tween goes on.</summary>
+        private static void Fire(TweenCallback callback)
+        {
+            try { callback?.Invoke(); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         /// <summary>Advances by a frame's time: the delay first, then the tween.</summary>

@@ -193,9 +193,11 @@ namespace CaltaDex.UI
 			}
 			else
 			{
+				// An empty slot is never the newest save.
 				dateTime = default(DateTime);
 				dateText.text = string.Empty;
 				thumbnail.gameObject.SetActive(false);
+				HideNewIcon();
 			}
 
 			// The lock of a normal slot is kept in the save-slot table; a forced lock and a panel

@@ -478,9 +478,8 @@ namespace CaltaDex.UI
 
             foreach (string fileName in loadFileNames)
             {
-                // Strips the folder using a backslash. Line 461 then strips it using a forward
-                // slash, so either separator works.
-                string[] nameSplit = fileName.Split(sepSlash[0]);
+                // Strips the folder at either separator.
+                string[] nameSplit = fileName.Split(sepSlash[0], slash[0]);
                 string saveName = nameSplit[nameSplit.Length - 1];
                 // Only names starting with "Save" count, so QuickSave and AutoSave files are never
                 // picked here.
