@@ -478,7 +478,7 @@ namespace CaltaDex.UI
 
             foreach (string fileName in loadFileNames)
             {
-                // Strips the folder at either separator.
+                // Strips the folder at either separator, so the name can start with "Save".
                 string[] nameSplit = fileName.Split(sepSlash[0], slash[0]);
                 string saveName = nameSplit[nameSplit.Length - 1];
                 // Only names starting with "Save" count, so QuickSave and AutoSave files are never
