@@ -196,8 +196,8 @@ public class SetCommandManager
 		EnvEffectValue =data.CommandMgr.EnvEffectValue;
 		EnvAutoValue = data.CommandMgr.EnvAutoValue;
 		VoiceVolumeValue = data.CommandMgr.VoiceVolumeValue;
-		// VoiceEffectValue, MoveParamValue and the gallery and thumbnail objects are not taken
-		// from the save and keep their current values.
+		// VoiceEffectValue, MoveParamValue, the save-slot table and the gallery and thumbnail
+		// objects are not taken from the save and keep their current values.
 		GoSubValue = data.CommandMgr.GoSubValue;
 		CgCurrentValue = data.CommandMgr.CgCurrentValue;
 		SetCgPositionValue = data.CommandMgr.SetCgPositionValue;
@@ -208,6 +208,5 @@ public class SetCommandManager
 		ReadTextFile = data.CommandMgr.ReadTextFile;
 		BackLogData =data.CommandMgr.BackLogData;
 		FilterValue = data.CommandMgr.FilterValue;
-		SaveLoad = data.CommandMgr.SaveLoad;
 	}
 }

@@ -160,6 +160,10 @@ namespace CaltaDex.Tests
             Next(Second);
             SaveToSlot(1);
             Next(Third);
+            SaveToSlot(2);
+            Game.Click(Adv + "/ClickArea");
+            Game.Frames(100);
+            Assert.NotEqual(Third, Line());
 
             WindowButton("LoadButton");
             // An empty slot asks nothing; a slot with data asks, then the game goes on from its line.
@@ -171,6 +175,8 @@ namespace CaltaDex.Tests
             Assert.Null(Game.Find(Screen));
             Assert.Equal(Second, Line());
             Next(Third);
+            // The slot table is the user's, not the loaded slot's: the later save stays the newest.
+            Assert.True(SlotTable().SaveLoadDic[3].NewOrderNumber > SlotTable().SaveLoadDic[2].NewOrderNumber);
         }
 
         [Fact]
