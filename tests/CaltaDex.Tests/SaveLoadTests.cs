@@ -45,10 +45,10 @@ namespace CaltaDex.Tests
             Assert.Equal(expected, Line());
         }
 
-        /// <summary>A message-window button; the buttons show while the pointer is on the window.</summary>
+        /// <summary>A message-window button; the buttons show while the pointer is on the window (a click there would advance).</summary>
         private static void WindowButton(string name, int frames = 200)
         {
-            Game.Click(Window + "/Colider/Colider");
+            UnityEngine.EventSystems.ExecuteEvents.MoveTo(Game.Find(Window + "/Colider/Colider"));
             Game.Frames(5);
             Game.Click(Window + "/UIObject/MessageWindowButton/" + name);
             Game.Frames(frames);

@@ -121,12 +121,11 @@ namespace CaltaDex.UI
             messageWindow = uiObject.Find("MessageWindowController").GetComponent<MessageWindowController>();
             messageButton = uiObject.Find("MessageWindowButton").GetComponent<MessageWindowButton>();
 
-            // An empty image name reapplies the default look, so a window reused from an earlier
-            // session starts clean. The buttons are set up while still shown: the window's set-up
-            // hides them, and a hidden object's buttons are not found.
-            messageButton.SetupComponent(string.Empty);
             // 再設定時に画像指定が0で再設定
             messageWindow.SetupComponent(string.Empty);
+            // An empty image name reapplies the default look, so a window reused from an earlier
+            // session starts clean.
+            messageButton.SetupComponent(string.Empty);
             messageText.Initialize();
             
             // The click area and the window collider get the same guards: clicks are ignored while
