@@ -51,7 +51,8 @@ namespace UnityEngine
 
         /// <summary>
         /// A placeholder prefab. Where the program ships a view of it (Assets/Resources/PATH.json:
-        /// the children that the code counts or names, and their component types), it holds them.
+        /// the children that the code counts or names, and their component types), it holds them;
+        /// a listed child holds just the scripts (the program's, TextMesh Pro's) listed for it.
         /// </summary>
         private static GameObject Prefab(string name, string path)
         {
@@ -62,7 +63,9 @@ namespace UnityEngine
             AddParts(prefab, root);
             foreach (JsonNode child in root["children"]?.AsArray() ?? new JsonArray())
             {
-                AddParts(prefab.transform.Find(child["path"].GetValue<string>()).gameObject, child.AsObject());
+                GameObject part = prefab.transform.Find(child["path"].GetValue<string>()).gameObject;
+                part.viewed = true;
+                AddParts(part, child.AsObject());
             }
             return prefab;
         }

@@ -289,6 +289,7 @@ namespace UnityEngine
         private static GameObject CloneObject(GameObject source, Transform parent, bool root)
         {
             GameObject copy = new GameObject(root ? source.name + "(Clone)" : source.name, source.placeholder, false);
+            copy.viewed = source.viewed;
             copy.activeSelfFlag = false;
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localScale = source.transform.localScale;

@@ -109,6 +109,8 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         /// <summary>An object made from a placeholder prefab: missing children and components appear on demand.</summary>
         internal bool placeholder;
+        /// <summary>A prefab child that a view lists: its scripts (the program's, TextMesh Pro's) are the ones the view names.</summary>
+        internal bool viewed;
         /// <summary>A prefab asset (from Resources.Load): not part of the scene.</summary>
         internal bool asset;
         internal bool dontDestroy;
@@ -190,8 +192,10 @@ namespace UnityEngine
             {
                 if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             }
-            if (placeholder && CanAdd(type)) return AddComponent(type);
-            return null;
+            if (!placeholder || !CanAdd(type) || (viewed && !(type.Namespace ?? "").StartsWith("UnityEngine"))) return null;
+            // As in Unity, an object holds one Graphic: a second one is not added.
+            if (typeof(UI.Graphic).IsAssignableFrom(type) && components.Any(c => c is UI.Graphic && !c.destroyed)) return null;
+            return AddComponent(type);
         }
 
         public Component GetComponent(string type)

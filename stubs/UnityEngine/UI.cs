@@ -192,10 +192,10 @@ namespace UnityEngine.UI
         public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
         public SpriteState spriteState { get; set; }
         public Navigation navigation { get; set; } = Navigation.defaultNavigation;
-        /// <summary>On a placeholder the target is the object's Image, as a prefab's selectable has.</summary>
+        /// <summary>The object's graphic; on a placeholder without one, an Image, as a prefab's selectable has.</summary>
         public Graphic targetGraphic
         {
-            get { return target ? target : (target = gameObject.placeholder ? GetComponent<Image>() : GetComponent<Graphic>()); }
+            get { return target ? target : (target = GetComponent<Graphic>() ?? (gameObject.placeholder ? GetComponent<Image>() : null)); }
             set { target = value; }
         }
         public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }

@@ -134,6 +134,7 @@ namespace CaltaDex.UI
 
 				// The thumbnail's name is the key the scene gallery replays the scene by.
 				UiEventList uiEvent = dataBaseHolder.GetReplayMode(entries[index].label_name);
+				new LoadSprites().CGThumbnail(entries[index].thumbnail_image);
 				panel.SetPanelData("thumbs/" + entries[index].thumbnail_image, uiEvent != null && uiEvent.galleryReadingFlag);
 			}
 		}
