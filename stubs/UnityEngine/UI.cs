@@ -367,6 +367,8 @@ namespace UnityEngine.UI
         private bool whole;
 
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
+        /// <summary>On a placeholder the range is the one this program's prefabs give a slider whose code sets none (a volume, 0 to 100).</summary>
+        internal override void FillPlaceholder() { max = 100f; }
         public RectTransform fillRect { get; set; }
         public RectTransform handleRect { get; set; }
         public Direction direction { get; set; }

@@ -1,0 +1,366 @@
+using System;
+using System.IO;
+using CaltaDex.System;
+using CaltaDex.UI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace CaltaDex.Tests
+{
+    /// <summary>The screens a player opens from the title or the adventure screen (issue 9).</summary>
+    public class ScreenTests
+    {
+        private const string Title = "Canvas/TitleController/ButtonObject/";
+        private const string Adventure = "Canvas/AdventureSceneController/";
+        private const string Menu = "Canvas/PopUpMenuController/UI/adv_btn_popupmenu_";
+        private const string Config = "Canvas/ConfigController/ConfigScene/";
+        private const string Gallery = "Canvas/CGSceneGalleryController/";
+
+        private static string Text { get { return Adventure + "MessageWindowObject/UIObject/MessageTextController/TextMeshProUGUI"; } }
+
+        private static void NewGame()
+        {
+            Game.ToTitle();
+            Game.Click(Title + "title_btn_start");
+            Game.Frames(200);
+        }
+
+        private static void Press(string key, int frames = 60)
+        {
+            Game.Do("key " + key);
+            Game.Frames(frames);
+        }
+
+        private static void Click(string path, int frames = 60)
+        {
+            Game.Click(path);
+            Game.Frames(frames);
+        }
+
+        /// <summary>Clicks through the scenario, taking the first choice and answering the script dialog, until the title (or the dialog, if asked).</summary>
+        private static void Play(bool yes = true, bool toDialog = false)
+        {
+            // GameObject.Find by name: a search by path walks the whole hierarchy.
+            for (int i = 0; i < 200 && GameObject.Find("TitleController") == null; i++)
+            {
+                if (GameObject.Find("selection") != null) Game.Do("click Canvas/SelectObject/selection[0]");
+                else if (GameObject.Find("script_confirm") != null)
+                {
+                    if (toDialog) return;
+                    Game.Do("click Canvas/script_confirm/" + (yes ? "YesButton" : "NoButton"));
+                }
+                else Game.Do("click " + Adventure + "ClickArea");
+                Game.Frames(40);
+            }
+            Assert.False(toDialog, "no script dialog came");
+            Game.Frames(300);
+        }
+
+        /// <summary>Plays the two replayable scenes at the end of start.snr (their CGs, scenes and music), reached from the debug screen, up to the title.</summary>
+        private static void PlayTheReplayScenes()
+        {
+            Game.ToTitle();
+            Press("LeftShift");
+            Click("Canvas/DebugSceneController/ScrollRect/Content/DebugSceneButton(Clone)[0]/Button", 5);
+            Assert.Contains("Content/0/Text text=\"rp_aoi_01\"", Game.Screen());
+            Click("Canvas/DebugSceneController/ScrollRect2/Content/0/Button", 200);
+            Play();
+        }
+
+        private static string SaveFolder { get { return Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Documents", "DemoStudio", "DemoNovel"); } }
+
+        [Fact]
+        public void PopupMenuEntriesOpenTheirScreens() { Isolated.Run(PopupMenuBody); }
+
+        private static void PopupMenuBody()
+        {
+            NewGame();
+            Press("Mouse1");
+            string[] entries = { "save", "load", "qsave", "qload", "config", "title", "exit", "back", "help" };
+            Assert.All(entries, e => Assert.NotNull(Game.Find(Menu + e)));
+            Press("Mouse1");
+            Assert.Null(Game.Find("Canvas/PopUpMenuController"));
+
+            Press("Mouse1");
+            Click(Menu + "back");
+            Assert.Null(Game.Find("Canvas/PopUpMenuController"));
+
+            Press("Mouse1");
+            Click(Menu + "qsave");
+            Assert.True(File.Exists(Path.Combine(SaveFolder, "QuickSave001.dat")));
+
+            Click(Menu + "config", 200);
+            Assert.NotNull(Game.Find("Canvas/ConfigController"));
+            Click(Config + "TextConfig/SystemCommonUI/SystemButtonGrid/BackButton", 200);
+            Assert.Null(Game.Find("Canvas/ConfigController"));
+            Assert.NotNull(Game.Find(Text));
+
+            Press("Mouse1");
+            Click(Menu + "help", 200);
+            Assert.NotNull(Game.Find("Canvas/HelpSceneController"));
+            Click("Canvas/HelpSceneController/ButtonObject/BackButton", 200);
+            Assert.Null(Game.Find("Canvas/HelpSceneController"));
+
+            Press("Mouse1");
+            Click(Menu + "exit");
+            Assert.Contains("ゲームを終了しますか？", Game.Screen());
+            Click("Canvas/ExitButton_Click/NoButton");
+            Assert.Null(Game.Find("Canvas/ExitButton_Click"));
+            Assert.False(EngineHost.QuitRequested);
+
+            Click(Menu + "save", 200);
+            Assert.NotNull(Game.Find("Canvas/SaveLoadController"));
+        }
+
+        [Fact]
+        public void DialogsAnswerWithTheirButtons() { Isolated.Run(DialogsBody); }
+
+        private static void DialogsBody()
+        {
+            NewGame();
+            Press("Mouse1");
+            Click(Menu + "title");
+            Assert.Contains("Canvas/TitleButton_Click/Text text=\"タイトル画面に戻りますか？\"", Game.Screen());
+            Click("Canvas/TitleButton_Click/NoButton");
+            Assert.Null(Game.Find("Canvas/TitleButton_Click"));
+            Assert.NotNull(Game.Find("Canvas/PopUpMenuController"));
+
+            // A script dialog's No button sends the story to its No label; a notice follows and leaves by itself.
+            Press("Mouse1");
+            Play(toDialog: true);
+            Assert.Contains("この先に進みますか？", Game.Screen());
+            Click("Canvas/script_confirm/NoButton", 100);
+            Assert.Equal("You answered no.", Game.Find<TextMeshProUGUI>(Text).text);
+            for (int i = 0; i < 5 && Game.Find("Canvas/NoticeWindowController") == null; i++) Click(Adventure + "ClickArea", 30);
+            Assert.Contains("Canvas/NoticeWindowController/Text text=\"Every command family has run\"", Game.Screen());
+            Game.Frames(300);
+            Assert.Null(Game.Find("Canvas/NoticeWindowController"));
+
+            Press("Mouse1");
+            Click(Menu + "title");
+            Click("Canvas/TitleButton_Click/YesButton", 300);
+            Assert.NotNull(Game.Find("Canvas/TitleController"));
+            Assert.Null(Game.Find("Canvas/AdventureSceneController"));
+        }
+
+        [Fact]
+        public void BacklogShowsScrollsAndReplaysTheLinesSoFar() { Isolated.Run(BacklogBody); }
+
+        private static void BacklogBody()
+        {
+            NewGame();
+            for (int i = 0; i < 10 && !Game.Find<TextMeshProUGUI>(Text).text.StartsWith("I stand"); i++) Click(Adventure + "ClickArea", 100);
+            Assert.False(AudioManager.Instance.PlayNonChannelVoiceFlag);
+
+            // The wheel turned up opens the backlog with the lines shown so far, the latest at the bottom.
+            Input.ScrollForOneFrame(1f);
+            Game.Frames(100);
+            string log = "Canvas/BacklogController/LogPanelView/Content/BacklogController";
+            string screen = Game.Screen();
+            Assert.Contains(log + "0/Text text=\"Good morning! Today we walk through every command of the scenario engine.", screen);
+            Assert.Contains(log + "0/NamePlate text=\"Aoi\"", screen);
+            Assert.Contains(log + "1/Text text=\"A line with no speaker is narration.", screen);
+            Assert.Null(Game.Find(log + "1/VoiceButton"));
+
+            Scrollbar bar = Game.Find<Scrollbar>("Canvas/BacklogController/Scrollbar");
+            Click("Canvas/BacklogController/ScrollUPButton/TopButton", 5);
+            Assert.Equal(1f, bar.value);
+            Click("Canvas/BacklogController/ScrollDownButton/DownButton", 5);
+            Assert.Equal(0.95f, bar.value, 3);
+            Click("Canvas/BacklogController/ScrollUPButton/UPButton", 5);
+            Assert.Equal(1f, bar.value, 3);
+            Click("Canvas/BacklogController/ScrollDownButton/UnderButton", 5);
+            Assert.Equal(0f, bar.value);
+
+            // The first line's voice plays again.
+            Click(log + "0/VoiceButton", 5);
+            Assert.True(AudioManager.Instance.PlayNonChannelVoiceFlag);
+            Assert.Contains(AudioManager.Instance.GetComponentsInChildren<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == "aoi_0012");
+
+            Click("Canvas/BacklogController/BackButton", 100);
+            Assert.Null(Game.Find("Canvas/BacklogController"));
+            Assert.NotNull(Game.Find(Text));
+        }
+
+        [Fact]
+        public void HelpPagesChange() { Isolated.Run(HelpBody); }
+
+        private static void HelpBody()
+        {
+            NewGame();
+            Press("Mouse1");
+            Click(Menu + "help", 200);
+            string info = "Canvas/HelpSceneController/InfoImageObject/";
+            Assert.Contains(info + "help/help_info_image1 sprite=help_info_image1", Game.Screen());
+            Click("Canvas/HelpSceneController/ButtonObject/SelectHelpButton/help_btn_menu3", 10);
+            string screen = Game.Screen();
+            Assert.Contains(info + "help/help_info_image3 sprite=help_info_image3", screen);
+            Assert.DoesNotContain("help_info_image1", screen);
+            Assert.DoesNotContain("help_btn_menu5", screen);
+        }
+
+        [Fact]
+        public void ConfigPagesChangeResetAndKeepTheSettings()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "caltadex-test-" + Guid.NewGuid().ToString("N"));
+            Isolated.Run(ConfigChangeBody, home);
+            Isolated.Run(ConfigKeptBody, home);
+        }
+
+        private static void OpenConfig()
+        {
+            Game.ToTitle();
+            Click(Title + "title_btn_config", 200);
+        }
+
+        private static void Page(string tab) { Click("Canvas/ConfigController/CommonSystemPanel/PageTab/config_btn_" + tab, 5); }
+
+        private static void ConfigChangeBody()
+        {
+            OpenConfig();
+            UserConfigData config = UserSaveData.UserConfig;
+            string speed = Config + "TextConfig/SliderItem0/";
+            string sample = Config + "TextConfig/SampleTextWindow/SampleText";
+            // Text speed and auto speed: the sample text types itself out again at the new speed.
+            Game.Click(speed + "SliderObject/config_btn_msgspeed_up");
+            Game.Frames(40);
+            Assert.Equal(51, config.Text.MsgSpeedValue);
+            Assert.Contains(speed + "TextMesh/SliderValue text=\"51\"", Game.Screen());
+            string typing = Game.Find<TextMeshProUGUI>(sample).visibleText;
+            Assert.StartsWith("これは", typing);
+            Assert.NotEqual(Game.Find<TextMeshProUGUI>(sample).text, typing);
+
+            // Reset asks first, then puts every page back to the shipped values.
+            Click("Canvas/ConfigController/CommonSystemPanel/ResetButton");
+            Assert.Contains("設定を初期状態に戻しますか？", Game.Screen());
+            Click("Canvas/ResetButton_Click/YesButton");
+            Assert.Equal(50, config.Text.MsgSpeedValue);
+            Assert.Equal(50, Game.Find<Slider>(speed + "SliderObject/Slider").value);
+
+            Click(speed + "SliderObject/config_btn_msgspeed_up", 5);
+            Click(Config + "TextConfig/SliderItem1/SliderObject/config_btn_autospeed_down", 5);
+            Assert.Equal(49, config.Text.AutoSpeedValue);
+
+            Page("system");
+            Click(Config + "SystemConfig/Item1/ToggleButton/config_btn_dialog_off", 5);
+            Assert.False(config.System.isShowDialog);
+            Page("sound");
+            Click(Config + "SoundConfig/Item1/SliderObject/config_btn_bgm_down", 5);
+            Assert.Equal(79, config.Sound.BgmValue);
+            Page("voice");
+            Click(Config + "VoiceConfig/Item1/SliderObject/config_btn_voicechara1_down", 5);
+            Click(Config + "VoiceConfig/Item2/ToggleButton/config_btn_voicechara2_off", 5);
+            Assert.Equal(99, config.Voice.VoiceChara[0].VoiceVolumeValue);
+            Assert.False(config.Voice.VoiceChara[1].isVoiceOn);
+            Assert.Null(Game.Find(Config + "VoiceConfig/Item4"));
+            Page("help");
+            Assert.Contains(Config + "ShortcutkeyConfig/config/config_schotcut_image1 sprite=config_schotcut_image1", Game.Screen());
+
+            Page("text");
+            Click(Config + "TextConfig/SystemCommonUI/SystemButtonGrid/BackButton", 200);
+            Assert.Null(Game.Find("Canvas/ConfigController"));
+        }
+
+        private static void ConfigKeptBody()
+        {
+            OpenConfig();
+            UserConfigData config = UserSaveData.UserConfig;
+            Assert.Equal(51, config.Text.MsgSpeedValue);
+            Assert.Equal(49, config.Text.AutoSpeedValue);
+            Assert.False(config.System.isShowDialog);
+            Assert.Equal(79, config.Sound.BgmValue);
+            Assert.Equal(99, config.Voice.VoiceChara[0].VoiceVolumeValue);
+            Assert.False(config.Voice.VoiceChara[1].isVoiceOn);
+            Assert.Contains(Config + "TextConfig/SliderItem0/TextMesh/SliderValue text=\"51\"", Game.Screen());
+            Page("system");
+            Assert.True(Game.Find<Toggle>(Config + "SystemConfig/Item1/ToggleButton/config_btn_dialog_off").isOn);
+        }
+
+        [Fact]
+        public void CgGalleryShowsTheCgsThePlayShowed() { Isolated.Run(CgGalleryBody); }
+
+        private static void CgGalleryBody()
+        {
+            PlayTheReplayScenes();
+            Click(Title + "title_btn_visual", 200);
+            string view = Gallery + "CGGalleryController/CGViewController0/ViewPage0/Panel/";
+            string screen = Game.Screen();
+            Assert.Contains(Gallery + "CommonSystemPanel/Rate/AchievementRate text=\"50\"", screen);
+            Assert.Contains(view + "ThumbnailPanel0/thumbs/th_aoi_01 sprite=th_aoi_01", screen);
+            Assert.Contains(view + "ThumbnailPanel0/NumberText text=\"1 / 2\"", screen);
+            Assert.DoesNotContain(view + "ThumbnailPanel1/thumbs", screen);
+
+            Click(view + "ThumbnailPanel0/BackGround", 30);
+            Assert.Contains(Gallery + "CGGalleryController/CGViewVisual/CGGallery sprite=ev_aoi_01a", Game.Screen());
+            Game.Do("click " + Gallery + "CGGalleryController/CGViewVisual/GalleryButton");
+            Game.Frames(30);
+            Assert.Null(Game.Find(Gallery + "CGGalleryController/CGViewVisual/CGGallery"));
+            Assert.NotNull(Game.Find(view + "ThumbnailPanel0"));
+
+            // The second character's page.
+            Click(Gallery + "CGGalleryController/CharacterTab/btn_chara2");
+            Assert.Contains(Gallery + "CGGalleryController/CGViewController1/ViewPage0/Panel/ThumbnailPanel0/thumbs/th_ren_01 sprite=th_ren_01", Game.Screen());
+            Assert.Null(Game.Find(Gallery + "CGGalleryController/CGViewController0"));
+        }
+
+        [Fact]
+        public void SceneGalleryReplaysASceneAndComesBack() { Isolated.Run(SceneGalleryBody); }
+
+        private static void SceneGalleryBody()
+        {
+            PlayTheReplayScenes();
+            Click(Title + "title_btn_event", 200);
+            string panel = Gallery + "SceneGalleryController/CGViewController0/ViewPage0/Panel/ThumbnailPanel0/";
+            Assert.Contains(panel + "thumbs/th_rp_aoi_01 sprite=th_rp_aoi_01", Game.Screen());
+            Click(panel + "BackGround", 300);
+            Assert.Null(Game.Find(Gallery));
+            Assert.Equal("This scene can be watched again from the gallery.", Game.Find<TextMeshProUGUI>(Text).text);
+            Assert.Contains("sprite=ev_aoi_01a", Game.Screen());
+            for (int i = 0; i < 5 && Game.Find(Gallery) == null; i++)
+            {
+                Game.Do("click " + Adventure + "ClickArea");
+                Game.Frames(150);
+            }
+            Assert.NotNull(Game.Find(panel + "BackGround"));
+            Assert.Null(Game.Find(Adventure));
+        }
+
+        [Fact]
+        public void MusicPlayerPlaysPausesSkipsAndLoops() { Isolated.Run(MusicBody); }
+
+        private static void MusicBody()
+        {
+            PlayTheReplayScenes();
+            Click(Title + "title_btn_music", 200);
+            string player = Gallery + "MusicGalleryController/MusicPlayerPanel/";
+            Func<string> name = () => Game.Find<TextMeshProUGUI>(player + "gallery_area_musicname").text;
+            Assert.Equal("01.はじまりの空", name());
+            // The replayed scenes played the third track only; the second is still locked and skipped.
+            Assert.Contains("MusicView/BgmName2 text=\"02.???\"", Game.Screen());
+            Assert.Contains("MusicView/BgmName3 text=\"03.雨の記憶\"", Game.Screen());
+            Assert.Equal("80%", Game.Find<TextMeshProUGUI>(player + "gallery_area_musicvolume").text);
+
+            Click(player + "NextButton");
+            Assert.Equal("03.雨の記憶", name());
+            Assert.True(AudioManager.Instance.PlayFlag);
+            Assert.NotNull(Game.Find(player + "PlayBackMultiToggleObject/gallery_btn_pause"));
+            Click(player + "PlayBackMultiToggleObject/gallery_btn_pause");
+            Assert.False(AudioManager.Instance.PlayFlag);
+            Assert.NotNull(Game.Find(player + "PlayBackMultiToggleObject/gallery_btn_play"));
+            Click(player + "PlayBackMultiToggleObject/gallery_btn_play");
+            Assert.True(AudioManager.Instance.PlayFlag);
+            Click(player + "PreviousButton");
+            Assert.Equal("01.はじまりの空", name());
+
+            // The repeat button steps none, all, one; one loops the track.
+            Click(player + "RepeatMultiToggleObject/noRepeat", 5);
+            Click(player + "RepeatMultiToggleObject/allRepeat", 5);
+            Assert.NotNull(Game.Find(player + "RepeatMultiToggleObject/choiceRepeat"));
+            Assert.True(AudioManager.Instance.LoopFlag);
+            Click(player + "StopButton");
+            Assert.False(AudioManager.Instance.PlayFlag);
+        }
+    }
+}
