@@ -70,9 +70,10 @@ namespace Player
         public static string Screen()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (GameObject g in EngineHost.Hierarchy().Where(x => x.activeInHierarchy))
+            foreach (var entry in EngineHost.Paths().Where(x => x.Value.activeInHierarchy))
             {
-                sb.Append(EngineHost.PathOf(g));
+                GameObject g = entry.Value;
+                sb.Append(entry.Key);
                 TMP_Text tmp = g.GetComponents<TMP_Text>().FirstOrDefault();
                 Text text = g.GetComponents<Text>().FirstOrDefault();
                 if (tmp != null) sb.Append(" text=\"").Append(tmp.visibleText.Replace("\n", "\\n")).Append('"');

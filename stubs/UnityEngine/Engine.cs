@@ -27,33 +27,36 @@ namespace UnityEngine
         public static void Step(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) Engine.Step(FrameTime); }
 
         /// <summary>Every live object, roots first in creation order, each followed by its children.</summary>
-        public static IEnumerable<GameObject> Hierarchy()
+        public static IEnumerable<GameObject> Hierarchy() { return Paths().Select(p => p.Value); }
+
+        /// <summary>
+        /// Every live object in hierarchy order with its path, "Canvas/Title/Button". Where
+        /// siblings share a name, each segment carries its place among them: "selection[1]".
+        /// </summary>
+        public static IEnumerable<KeyValuePair<string, GameObject>> Paths()
         {
-            foreach (GameObject root in Engine.Roots())
+            return Paths(null, Engine.Roots().Select(r => r.transform).ToList());
+        }
+
+        private static IEnumerable<KeyValuePair<string, GameObject>> Paths(string parent, List<Transform> siblings)
+        {
+            foreach (Transform t in siblings)
             {
-                foreach (GameObject g in Engine.SelfAndDescendants(root, true)) yield return g;
+                List<Transform> same = siblings.Where(x => x.name == t.name).ToList();
+                string segment = same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name;
+                string path = parent == null ? segment : parent + "/" + segment;
+                yield return new KeyValuePair<string, GameObject>(path, t.gameObject);
+                foreach (KeyValuePair<string, GameObject> p in Paths(path, t.children.Where(c => !c.destroyed).ToList())) yield return p;
             }
         }
 
-        /// <summary>The hierarchy path of an object, "Canvas/Title/Button".</summary>
-        /// <remarks>Where siblings share a name, each segment carries its place among them: "selection[1]".</remarks>
-        public static string PathOf(GameObject g)
-        {
-            string path = null;
-            for (Transform t = g.transform; t != null; t = t.parent)
-            {
-                IEnumerable<Transform> siblings = t.parent != null ? t.parent.children : Engine.Roots().Select(r => r.transform);
-                List<Transform> same = siblings.Where(x => x.name == t.name).ToList();
-                string segment = same.Count > 1 ? t.name + "[" + same.IndexOf(t) + "]" : t.name;
-                path = path == null ? segment : segment + "/" + path;
-            }
-            return path;
-        }
+        /// <summary>The hierarchy path of an object (see Paths).</summary>
+        public static string PathOf(GameObject g) { return Paths().First(p => p.Value == g).Key; }
 
         /// <summary>Finds a live object by hierarchy path; active objects first.</summary>
         public static GameObject FindByPath(string path)
         {
-            List<GameObject> all = Hierarchy().Where(g => PathOf(g) == path).ToList();
+            List<GameObject> all = Paths().Where(p => p.Key == path).Select(p => p.Value).ToList();
             return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
         }
 
