@@ -779,6 +779,7 @@ public class BackLogData
     private string readTextFile;
     private string backLogImage;
     private string textColor;
+    private TextCurrentValue textCurrentValue;
 
     /// <summary>
     /// コンストラクタ
@@ -855,6 +856,14 @@ public class BackLogData
     {
         get { return textColor; }
         set { textColor = value; }
+    }
+    /// <summary>
+    /// 表示時のメッセージ (the backlog's scene jump resumes the game there)
+    /// </summary>
+    public TextCurrentValue TextCurrentValue
+    {
+        get { return textCurrentValue; }
+        set { textCurrentValue = value; }
     }
     #endregion
 }

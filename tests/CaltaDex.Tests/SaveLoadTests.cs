@@ -195,6 +195,13 @@ namespace CaltaDex.Tests
             WindowButton("QuickLoadButton", 400);
             Assert.Equal(Second, Line());
             Next(Third);
+
+            // The popup menu's quick load does the same.
+            Game.Do("key Mouse1");
+            Game.Frames(60);
+            Game.Click("Canvas/PopUpMenuController/UI/adv_btn_popupmenu_qload");
+            Game.Frames(400);
+            Assert.Equal(Second, Line());
         }
 
         [Fact]

@@ -185,6 +185,36 @@ namespace CaltaDex.Tests
         }
 
         [Fact]
+        public void BacklogJumpsBackToALineAndGoesOnFromIt() { Isolated.Run(BacklogJumpBody); }
+
+        private static void BacklogJumpBody()
+        {
+            NewGame();
+            for (int i = 0; i < 10 && !Game.Find<TextMeshProUGUI>(Text).text.StartsWith("I moved"); i++) Click(Adventure + "ClickArea", 100);
+            string jump = "Canvas/BacklogController/LogPanelView/Content/BacklogController0/SceneJumpButton";
+            Input.ScrollForOneFrame(1f);
+            Game.Frames(100);
+            Click(jump, 30);
+            Assert.Contains("Canvas/SceneJumpButton_Click/Text text=\"この場面に戻りますか？\"", Game.Screen());
+            Click("Canvas/SceneJumpButton_Click/YesButton", 300);
+
+            // The first line again, with its speaker; the later entries are gone, and the story goes on from there.
+            Assert.Null(Game.Find("Canvas/BacklogController"));
+            Assert.StartsWith("Good morning!", Game.Find<TextMeshProUGUI>(Text).text);
+            Assert.Equal("Aoi", Game.Find<TextMeshProUGUI>(Adventure + "MessageWindowObject/UIObject/MessageWindowController/NamePlate").text);
+            Assert.Single(GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.BackLogData.GetBackLogData());
+            Click(Adventure + "ClickArea", 100);
+            Assert.StartsWith("A line with no speaker", Game.Find<TextMeshProUGUI>(Text).text);
+
+            // With confirm dialogs off, the jump asks nothing.
+            UserSaveData.UserConfig.System.isShowDialog = false;
+            Input.ScrollForOneFrame(1f);
+            Game.Frames(100);
+            Click(jump, 300);
+            Assert.StartsWith("Good morning!", Game.Find<TextMeshProUGUI>(Text).text);
+        }
+
+        [Fact]
         public void HelpPagesChange() { Isolated.Run(HelpBody); }
 
         private static void HelpBody()

@@ -239,6 +239,52 @@ namespace CaltaDex.AdvSystem
 				StatusManager.isGameDisplay = true;
 			}
 		}
+
+		/// <summary>
+		/// バックログのシーンジャンプ
+		/// Goes back to the message of a backlog entry: the game resumes its file there the way a
+		/// load resumes at a save's message, once the confirm dialog has gone. The later entries
+		/// are dropped, as their text has not been read in the new run.
+		/// </summary>
+		public void SceneJump(BackLogData logData)
+		{
+			CoroutineHandler.StartStaticCoroutine(SceneJump_Coroutine(logData));
+		}
+
+		private IEnumerator SceneJump_Coroutine(BackLogData logData)
+		{
+			while (GameManager.Instance.DialogManager.IsCreateDialog())
+			{
+				yield return null;
+			}
+
+			SetCommandManager commandManager = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
+			List<BackLogData> backLog = commandManager.BackLogData.GetBackLogData();
+			backLog.RemoveRange(backLog.IndexOf(logData) + 1, backLog.Count - backLog.IndexOf(logData) - 1);
+			TextCurrentValue text = logData.TextCurrentValue;
+			commandManager.TextCurrentValue.SetTextCurrent(text.MessageNo, text.ReadTextFile, text.SendMessage, text.CharaName, text.CharaFace, text.CharaBody);
+
+			GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
+			GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
+			if (!GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose())
+			{
+				GameManager.Instance.WrapperManager.DialogWrapper.DialogClose();
+			}
+			StatusManager.isShowBacklog = false;
+			StatusManager.messageContinuation = StatusManager.MessageTextMode.Normal;
+			SingletonMonoBehaviour<AudioManager>.Instance.ChangeTitleBGMFlag = false;
+			SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(false);
+
+			StatusManager.isSceneFromLoad = true;
+			StatusManager.isShowMessageWindow = true;
+			SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
+			BaseScriptStatus status = GameManager.Instance.AdvSystemCore.ScriptParser.GetComponent<BaseScriptStatus>();
+			status.SetJumpStatus();
+			GameManager.Instance.AdvSystemCore.ScriptParser.ReadScript(status.FileName, string.Empty);
+			StatusManager.isSceneFromTitle = false;
+			StatusManager.isSceneFromGame = false;
+			StatusManager.isGameDisplay = false;
+		}
 		#endregion
 
 		#region その他

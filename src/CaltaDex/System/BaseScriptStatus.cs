@@ -95,6 +95,16 @@ namespace CaltaDex.System
             }
         }
 
+        /// <summary>
+        /// Resumes at the message now held in TextCurrentValue the way a load resumes at a
+        /// save's message, with no save file (the backlog's scene jump).
+        /// </summary>
+        public void SetJumpStatus()
+        {
+            this.onLoadFlag = 1;
+            this.fileName = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.TextCurrentValue.GetTextCurrentValue().ReadTextFile;
+        }
+
         public string PathToScriptURL
         {
             get

@@ -434,6 +434,7 @@ namespace CaltaDex.System
 
                     // バックログを記録しておく
                     loglist.SetBackLog(message, name1, scenarioVoicenum, nowReadFileName);
+                    loglist.GetNewBackLogData().TextCurrentValue = textcurrentvalue.GetTextCurrentValue().Copy();
 
                     loopend = true;
                 }

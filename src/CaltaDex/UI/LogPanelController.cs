@@ -37,6 +37,8 @@ namespace CaltaDex.UI
 
 		private ButtonController sceneJumpButton;
 
+		private BackLogData logData;
+
 		private const string LastDirectoryName = "backlog/";
 
 		/// <summary>
@@ -80,6 +82,7 @@ namespace CaltaDex.UI
 
 		public void SetLogData(BackLogData logData)
 		{
+			this.logData = logData;
 			logText.text = logData.SendMessage;
 			namePlate.text = logData.CharaName;
 			// An empty TextColor falls back to the font colour set for the history text view, so
@@ -156,6 +159,12 @@ namespace CaltaDex.UI
 		{
 			if (UserSaveData.UserConfig.System.isShowDialog)
 			{
+				GameManager.Instance.DialogManager.Create("SceneJumpButton_Click");
+				GameManager.Instance.DialogManager.SetYesButtonEvent(() => { AdvSystemUtility.GetInstance().SceneJump(logData); });
+			}
+			else
+			{
+				AdvSystemUtility.GetInstance().SceneJump(logData);
 			}
 		}
 	}
