@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets and rendering components: Resources, Texture2D, Sprite, Material,
-// Shader, RenderTexture, Font, TextAsset, Camera, Canvas, CanvasGroup, Renderer, Animator,
+// Shader, RenderTexture, Camera, Canvas, CanvasGroup, Renderer, Animator,
 // JsonUtility, ColorUtility, Graphics, GUI, WWW. Assets are blank placeholders that keep the name,
 // size and bytes the code gives them; nothing is drawn.
 using System;
@@ -86,19 +86,14 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object asset) { }
     }
 
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -110,25 +105,14 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
 
         public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4) { name = "whiteTexture" }; } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4) { name = "blackTexture" }; } }
 
         /// <summary>Keeps the bytes and takes the size from the PNG header (or a JPEG's frame).</summary>
         public bool LoadImage(byte[] data) { return ImageConversion.LoadImage(this, data); }
-        public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
         public byte[] EncodeToPNG() { return ImageConversion.EncodeToPNG(this); }
-        public byte[] EncodeToJPG() { return EncodeToPNG(); }
         public void ReadPixels(Rect source, int destX, int destY) { png = null; }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { png = null; }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-        public void SetPixel(int x, int y, Color color) { png = null; }
-        public Color GetPixel(int x, int y) { return Color.clear; }
-        public Color[] GetPixels() { return new Color[width * height]; }
-        public void SetPixels(Color[] colors) { png = null; }
-        public bool Resize(int w, int h) { width = w; height = h; png = null; return true; }
-        public void Reinitialize(int w, int h) { Resize(w, h); }
     }
 
     public static class ImageConversion
@@ -221,30 +205,20 @@ namespace UnityEngine
         }
     }
 
-    public enum RenderTextureFormat { ARGB32 = 0, Default = 7 }
-
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
         public static RenderTexture active { get; set; }
         public static RenderTexture GetTemporary(int width, int height) { return new RenderTexture(width, height, 0); }
-        public static RenderTexture GetTemporary(int width, int height, int depth) { return new RenderTexture(width, height, depth); }
         public static void ReleaseTemporary(RenderTexture temp) { }
-        public bool Create() { return true; }
-        public void Release() { }
     }
-
-    public enum SpriteMeshType { FullRect, Tight }
 
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
-        public Vector4 border { get; private set; }
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
 
         public Sprite() { texture = new Texture2D(1, 1); rect = new Rect(0, 0, 1, 1); }
@@ -258,13 +232,6 @@ namespace UnityEngine
         {
             return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : string.Empty };
         }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
-        {
-            Sprite s = Create(texture, rect, pivot, pixelsPerUnit);
-            s.border = border;
-            return s;
-        }
     }
 
     public struct Bounds
@@ -272,21 +239,15 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
         public Vector3 center { get; set; }
         public Vector3 size { get; set; }
-        public Vector3 extents { get { return size * 0.5f; } }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return name.GetHashCode(); }
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : string.Empty; }
         public Material(Material source)
         {
             shader = source.shader;
@@ -296,41 +257,16 @@ namespace UnityEngine
 
         public Shader shader { get; set; }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public int renderQueue { get; set; } = 3000;
 
         private T Get<T>(string n) { return values.TryGetValue(n, out object v) && v is T t ? t : default(T); }
         public void SetFloat(string n, float v) { values[n] = v; }
-        public void SetFloat(int id, float v) { values[id.ToString()] = v; }
         public float GetFloat(string n) { return Get<float>(n); }
-        public void SetInt(string n, int v) { values[n] = v; }
-        public int GetInt(string n) { return Get<int>(n); }
         public void SetColor(string n, Color v) { values[n] = v; }
         public Color GetColor(string n) { return values.ContainsKey(n) ? Get<Color>(n) : Color.white; }
         public void SetTexture(string n, Texture v) { values[n] = v; }
-        public void SetTexture(int id, Texture v) { values[id.ToString()] = v; }
-        public Texture GetTexture(string n) { return Get<Texture>(n); }
-        public void SetVector(string n, Vector4 v) { values[n] = v; }
-        public Vector4 GetVector(string n) { return Get<Vector4>(n); }
-        public bool HasProperty(string n) { return true; }
-        public void EnableKeyword(string keyword) { values["#" + keyword] = true; }
-        public void DisableKeyword(string keyword) { values.Remove("#" + keyword); }
-        public bool IsKeywordEnabled(string keyword) { return values.ContainsKey("#" + keyword); }
 
         internal override Object CloneAsset() { return new Material(this) { name = name + "(Clone)" }; }
     }
-
-    public class Font : Object { }
-
-    public class TextAsset : Object
-    {
-        public TextAsset() { }
-        public TextAsset(string text) { this.text = text; }
-        public string text { get; } = string.Empty;
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
-    }
-
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -344,17 +280,6 @@ namespace UnityEngine
         }
 
         public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public RenderTexture targetTexture { get; set; }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
-        public void Render() { }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-        public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -365,16 +290,8 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public bool pixelPerfect { get; set; }
         public AdditionalCanvasShaderChannels additionalShaderChannels { get; set; }
-        public Canvas rootCanvas { get { Canvas c = this; foreach (Canvas p in GetComponentsInParent<Canvas>()) c = p; return c; } }
-        public static void ForceUpdateCanvases() { }
     }
 
     public class CanvasGroup : Behaviour
@@ -386,36 +303,18 @@ namespace UnityEngine
         public bool ignoreParentGroups { get; set; }
     }
 
-    public class CanvasRenderer : Component
-    {
-        public float GetAlpha() { return 1f; }
-        public void SetAlpha(float a) { }
-        public void SetColor(Color c) { }
-    }
-
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material material { get; set; }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public Material[] materials { get; set; } = new Material[0];
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public void MovePosition(Vector3 position) { transform.position = position; }
     }
@@ -424,22 +323,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
-        public void Play(string stateName) { this.stateName = stateName; }
-        public void Play(string stateName, int layer) { Play(stateName); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
-        public string stateName { get; private set; } = string.Empty;
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void Rebind() { }
     }
 
     public static class Graphics
@@ -451,7 +335,6 @@ namespace UnityEngine
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static Color color { get; set; } = Color.white;
     }
 
     public static class ColorUtility
@@ -495,18 +378,6 @@ namespace UnityEngine
             byte Part(int i) { return Convert.ToByte(hex.Substring(i * 2, 2), 16); }
             color = new Color32(Part(0), Part(1), Part(2), hex.Length == 8 ? Part(3) : (byte)255);
             return true;
-        }
-
-        public static string ToHtmlStringRGB(Color color)
-        {
-            Color32 c = color;
-            return string.Format("{0:X2}{1:X2}{2:X2}", c.r, c.g, c.b);
-        }
-
-        public static string ToHtmlStringRGBA(Color color)
-        {
-            Color32 c = color;
-            return string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", c.r, c.g, c.b, c.a);
         }
     }
 
@@ -611,28 +482,14 @@ namespace UnityEngine
         public string url { get; }
         public byte[] bytes { get; }
         public string error { get; }
-        public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public override bool keepWaiting { get { return false; } }
 
-        public AudioClip GetAudioClip() { return GetAudioClip(false, false); }
-        public AudioClip GetAudioClip(bool threeD) { return GetAudioClip(threeD, false); }
         public AudioClip GetAudioClip(bool threeD, bool stream) { return GetAudioClip(threeD, stream, AudioType.UNKNOWN); }
 
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
         {
             return AudioClip.FromFile(Path.GetFileNameWithoutExtension(url), bytes);
-        }
-
-        public Texture2D texture
-        {
-            get
-            {
-                Texture2D t = new Texture2D(1, 1) { name = Path.GetFileNameWithoutExtension(url) };
-                if (bytes != null) t.LoadImage(bytes);
-                return t;
-            }
         }
 
         public void Dispose() { }

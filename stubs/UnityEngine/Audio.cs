@@ -1,6 +1,6 @@
 // Stand-in for Unity audio with no device: AudioClip keeps its name and length (read from the
 // Ogg or WAV file it was loaded from); AudioSource keeps clip, volume, loop, time and isPlaying
-// and advances time with the frame loop; AudioMixer keeps its exposed parameters and groups.
+// and advances time with the frame loop; AudioMixer keeps its groups.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,15 +16,7 @@ namespace UnityEngine
         public float length { get; private set; }
         public int frequency { get; private set; } = 44100;
         public int channels { get; private set; } = 2;
-        public int samples { get { return (int)(length * frequency); } }
         public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
-        public bool LoadAudioData() { return true; }
-        public bool UnloadAudioData() { return true; }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, channels = channels, frequency = frequency, length = (float)lengthSamples / frequency };
-        }
 
         /// <summary>A clip from file bytes: Ogg Vorbis (rate from the first page, samples from the last granule) or WAV.</summary>
         internal static AudioClip FromFile(string name, byte[] data)
@@ -70,12 +62,6 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
     public class AudioSource : Behaviour, IEngineBehaviour
     {
         private static readonly List<AudioSource> sources = new List<AudioSource>();
@@ -87,7 +73,6 @@ namespace UnityEngine
         static AudioSource()
         {
             Engine.Ticked += dt => { foreach (AudioSource s in sources.ToArray()) s.Advance(dt); };
-            Engine.ResetHooks += () => sources.Clear();
         }
 
         public AudioSource() { sources.Add(this); }
@@ -104,12 +89,7 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public int priority { get; set; } = 128;
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
-        public float panStereo { get; set; }
-        public bool bypassEffects { get; set; }
-        public bool ignoreListenerPause { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool isPlaying { get { return playing && !paused && isActiveAndEnabled; } }
 
@@ -119,15 +99,6 @@ namespace UnityEngine
             set { playTime = currentClip != null ? Mathf.Clamp(value, 0f, currentClip.length) : 0f; }
         }
 
-        public int timeSamples
-        {
-            get { return currentClip != null ? (int)(playTime * currentClip.frequency) : 0; }
-            set { if (currentClip != null) time = (float)value / currentClip.frequency; }
-        }
-
-        /// <summary>The one-shot clips playing now, with the time each has left.</summary>
-        private readonly List<KeyValuePair<AudioClip, float>> oneShots = new List<KeyValuePair<AudioClip, float>>();
-
         public void Play()
         {
             if (currentClip == null || !isActiveAndEnabled) return;
@@ -136,24 +107,11 @@ namespace UnityEngine
             paused = false;
         }
 
-        public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
-        public void PlayScheduled(double time) { Play(); }
-        public void SetScheduledEndTime(double time) { }
-
-        public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
-
-        public void PlayOneShot(AudioClip oneShot, float volumeScale)
-        {
-            if (oneShot != null && isActiveAndEnabled) oneShots.Add(new KeyValuePair<AudioClip, float>(oneShot, oneShot.length));
-        }
-
         public void Stop()
         {
             playing = false;
             paused = false;
             playTime = 0f;
-            oneShots.Clear();
         }
 
         public void Pause() { if (playing) paused = true; }
@@ -162,12 +120,6 @@ namespace UnityEngine
         private void Advance(float dt)
         {
             if (destroyed) { sources.Remove(this); return; }
-            for (int i = oneShots.Count - 1; i >= 0; i--)
-            {
-                float left = oneShots[i].Value - dt * pitch;
-                if (left <= 0) oneShots.RemoveAt(i);
-                else oneShots[i] = new KeyValuePair<AudioClip, float>(oneShots[i].Key, left);
-            }
             if (!isPlaying || currentClip == null) return;
             playTime += dt * pitch;
             if (playTime < currentClip.length) return;
@@ -187,24 +139,9 @@ namespace UnityEngine.Audio
         public AudioMixer audioMixer { get; internal set; }
     }
 
-    public class AudioMixerSnapshot : Object
-    {
-        public AudioMixer audioMixer { get; internal set; }
-        public void TransitionTo(float timeToReach) { }
-    }
-
     public class AudioMixer : Object
     {
-        private readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         private readonly Dictionary<string, AudioMixerGroup> groups = new Dictionary<string, AudioMixerGroup>();
-
-        public AudioMixerGroup outputAudioMixerGroup { get; set; }
-
-        public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
-
-        public bool GetFloat(string name, out float value) { return parameters.TryGetValue(name, out value); }
-
-        public bool ClearFloat(string name) { return parameters.Remove(name); }
 
         /// <summary>The group at that path ("Master/BGM"), made on first ask since the mixer asset is not shipped.</summary>
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
@@ -217,7 +154,5 @@ namespace UnityEngine.Audio
             }
             return new[] { g };
         }
-
-        public AudioMixerSnapshot FindSnapshot(string name) { return new AudioMixerSnapshot { name = name, audioMixer = this }; }
     }
 }

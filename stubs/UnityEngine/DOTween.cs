@@ -19,33 +19,18 @@ namespace DG.Tweening.Core
     {
         public T1 startValue;
         public T2 endValue;
-        public T2 changeValue;
         public TPlugOptions plugOptions;
         public DOGetter<T1> getter;
         public DOSetter<T1> setter;
         internal ABSTweenPlugin<T1, T2, TPlugOptions> tweenPlugin;
-        private bool from;
         private bool captured;
 
         internal override void Capture()
         {
             if (captured) return;
             captured = true;
-            T1 current = getter();
-            if (from)
-            {
-                startValue = tweenPlugin.ToStart(endValue, current);
-                endValue = tweenPlugin.ToEnd(current);
-                setter(startValue);
-            }
-            else
-            {
-                startValue = current;
-            }
-            if (isRelative && !from) endValue = tweenPlugin.Add(endValue, startValue);
+            startValue = getter();
         }
-
-        internal override void SetFrom() { from = true; }
 
         internal override void ApplyAt(float eased, float elapsed)
         {
@@ -62,7 +47,6 @@ namespace DG.Tweening.Plugins.Options
     public struct FloatOptions { public bool snapping; }
     public struct VectorOptions { public bool snapping; public AxisConstraint axisConstraint; }
     public struct ColorOptions { public bool alphaOnly; }
-    public struct QuaternionOptions { }
 }
 
 namespace DG.Tweening.Plugins.Core
@@ -70,9 +54,6 @@ namespace DG.Tweening.Plugins.Core
     public abstract class ABSTweenPlugin<T1, T2, TPlugOptions> where TPlugOptions : struct
     {
         internal abstract T1 Evaluate(ref TPlugOptions options, Tween t, T1 start, T2 end, float eased, float elapsed);
-        internal virtual T1 ToStart(T2 end, T1 current) { return (T1)(object)end; }
-        internal virtual T2 ToEnd(T1 current) { return (T2)(object)current; }
-        internal virtual T2 Add(T2 end, T1 start) { return end; }
     }
 
     internal sealed class FloatPlugin : ABSTweenPlugin<float, float, FloatOptions>
@@ -82,25 +63,6 @@ namespace DG.Tweening.Plugins.Core
             float v = s + (e - s) * eased;
             return o.snapping ? Mathf.Round(v) : v;
         }
-        internal override float Add(float end, float start) { return end + start; }
-    }
-
-    internal sealed class IntPlugin : ABSTweenPlugin<int, int, NoOptions>
-    {
-        internal override int Evaluate(ref NoOptions o, Tween t, int s, int e, float eased, float elapsed) { return (int)Math.Round(s + (e - s) * eased); }
-        internal override int Add(int end, int start) { return end + start; }
-    }
-
-    internal sealed class Vector2Plugin : ABSTweenPlugin<Vector2, Vector2, VectorOptions>
-    {
-        internal override Vector2 Evaluate(ref VectorOptions o, Tween t, Vector2 s, Vector2 e, float eased, float elapsed)
-        {
-            Vector2 v = Vector2.LerpUnclamped(s, e, eased);
-            if (o.axisConstraint == AxisConstraint.X) v.y = s.y;
-            if (o.axisConstraint == AxisConstraint.Y) v.x = s.x;
-            return o.snapping ? new Vector2(Mathf.Round(v.x), Mathf.Round(v.y)) : v;
-        }
-        internal override Vector2 Add(Vector2 end, Vector2 start) { return end + start; }
     }
 
     internal sealed class Vector3Plugin : ABSTweenPlugin<Vector3, Vector3, VectorOptions>
@@ -113,7 +75,6 @@ namespace DG.Tweening.Plugins.Core
             if (o.axisConstraint == AxisConstraint.Z) { v.x = s.x; v.y = s.y; }
             return o.snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v;
         }
-        internal override Vector3 Add(Vector3 end, Vector3 start) { return end + start; }
     }
 
     internal sealed class ColorPlugin : ABSTweenPlugin<Color, Color, ColorOptions>
@@ -123,12 +84,7 @@ namespace DG.Tweening.Plugins.Core
             Color v = new Color(s.r + (e.r - s.r) * eased, s.g + (e.g - s.g) * eased, s.b + (e.b - s.b) * eased, s.a + (e.a - s.a) * eased);
             if (o.alphaOnly) { v.r = s.r; v.g = s.g; v.b = s.b; }
             return v;
-        }
-        internal override Color ToStart(Color end, Color current)
-        {
-            return end;
-        }
-    }
+        }    }
 
     /// <summary>A Transform shake: random offsets that die out over the tween's time.</summary>
     internal sealed class ShakePlugin : ABSTweenPlugin<Vector3, Vector3, NoOptions>
@@ -186,8 +142,6 @@ namespace DG.Tweening.Plugins
             Vector3 v = start + (u * Mathf.Cos(angle) + w * Mathf.Sin(angle)) * radius + n * (o.depth * eased);
             return o.snapping ? new Vector3(Mathf.Round(v.x), Mathf.Round(v.y), Mathf.Round(v.z)) : v;
         }
-
-        internal override Vector3 ToEnd(Vector3 current) { return Vector3.forward; }
     }
 }
 
@@ -203,45 +157,31 @@ namespace DG.Tweening
         Flash, InFlash, OutFlash, InOutFlash, INTERNAL_Zero, INTERNAL_Custom
     }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
     public enum LogBehaviour { Default, Verbose, ErrorsOnly }
     public enum UpdateType { Normal, Late, Fixed, Manual }
     public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
     public enum SpiralMode { Expand, ExpandThenShrink }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
 
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
-    public interface IDOTweenInit
-    {
-        IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity);
-    }
+    public interface IDOTweenInit { }
 
     public abstract class Tween
     {
-        public object id;
         public object target;
-        public float timeScale = 1f;
         public bool isBackwards;
         public TweenCallback onComplete;
         public TweenCallback onUpdate;
         public TweenCallback onStart;
-        public TweenCallback onKill;
         public TweenCallback onStepComplete;
         public TweenCallback onRewind;
-        public TweenCallback onPlay;
-        public TweenCallback onPause;
 
         internal float duration;
         internal float delay;
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
-        internal Ease easeType = DOTween.defaultEaseType;
-        internal AnimationCurve easeCurve;
+        internal Ease easeType = Ease.OutQuad;
         internal float easeOvershoot = 1.70158f;
-        internal bool autoKill = DOTween.defaultAutoKill;
-        internal bool isRelative;
+        internal bool autoKill = true;
         internal bool independentUpdate;
         internal bool active = true;
         internal bool playing = true;
@@ -254,7 +194,6 @@ namespace DG.Tweening
         internal GameObject link;
 
         internal virtual void Capture() { }
-        internal virtual void SetFrom() { }
         internal virtual void Reset() { }
         internal abstract void ApplyAt(float eased, float elapsed);
 
@@ -276,8 +215,6 @@ namespace DG.Tweening
             bool finished = time >= full;
             if (finished) inLoop = duration;
             float fraction = duration > 0 ? Mathf.Clamp01(inLoop / duration) : 1f;
-            bool yoyoBack = loopType == LoopType.Yoyo && (loop % 2 == 1);
-            if (yoyoBack) fraction = 1f - fraction;
             float eased = EaseManager.Evaluate(this, fraction);
             ApplyAt(eased, inLoop);
             position = time;
@@ -305,7 +242,6 @@ namespace DG.Tweening
         internal void Tick(float dt)
         {
             if (!active || !playing || complete) return;
-            dt *= timeScale * DOTween.timeScale;
             if (elapsedDelay < delay)
             {
                 elapsedDelay += dt;
@@ -357,25 +293,8 @@ namespace DG.Tweening
 
         internal Sequence Append(Tween t) { lastAppendStart = duration; Add(duration, t); return this; }
         internal Sequence Join(Tween t) { Add(lastAppendStart, t); return this; }
-        internal Sequence Insert(float at, Tween t) { Add(at, t); return this; }
-
-        internal Sequence Prepend(Tween t)
-        {
-            float shift = t.delay + t.FullDuration;
-            foreach (Item i in items) i.at += shift;
-            duration += shift;
-            Add(0f, t);
-            return this;
-        }
 
         internal Sequence AppendInterval(float interval) { lastAppendStart = duration; duration += interval; return this; }
-
-        internal Sequence PrependInterval(float interval)
-        {
-            foreach (Item i in items) i.at += interval;
-            duration += interval;
-            return this;
-        }
 
         internal Sequence InsertCallback(float at, TweenCallback callback)
         {
@@ -422,23 +341,11 @@ namespace DG.Tweening
         private static readonly List<Tween> tweens = new List<Tween>();
         private static bool hooked;
 
-        public static float timeScale = 1f;
-        public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
-        public static bool defaultAutoPlay = true;
-        public static bool useSafeMode = true;
-        public static LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly;
-
-        private sealed class Init0 : IDOTweenInit
-        {
-            public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity) { return this; }
-        }
+        private sealed class Init0 : IDOTweenInit { }
 
         public static IDOTweenInit Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
             Hook();
-            if (useSafeMode.HasValue) DOTween.useSafeMode = useSafeMode.Value;
-            if (logBehaviour.HasValue) DOTween.logBehaviour = logBehaviour.Value;
             return new Init0();
         }
 
@@ -447,7 +354,6 @@ namespace DG.Tweening
             if (hooked) return;
             hooked = true;
             UnityEngine.EngineHooks.Tick += Update;
-            UnityEngine.EngineHooks.Reset += () => tweens.Clear();
         }
 
         private static void Update(float dt)
@@ -464,7 +370,6 @@ namespace DG.Tweening
         {
             Hook();
             t.duration = duration;
-            t.playing = defaultAutoPlay;
             tweens.Add(t);
             return t;
         }
@@ -478,7 +383,6 @@ namespace DG.Tweening
             t.active = false;
             tweens.Remove(t);
             if (t is Sequence s) s.KillChildren();
-            t.onKill?.Invoke();
         }
 
         private static TweenerCore<T1, T2, TOpt> Core<T1, T2, TOpt>(ABSTweenPlugin<T1, T2, TOpt> plugin, DOGetter<T1> getter, DOSetter<T1> setter, T2 end, float duration) where TOpt : struct
@@ -491,24 +395,9 @@ namespace DG.Tweening
             return Core(new FloatPlugin(), getter, setter, endValue, duration);
         }
 
-        public static TweenerCore<int, int, NoOptions> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-        {
-            return Core(new IntPlugin(), getter, setter, endValue, duration);
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-        {
-            return Core(new Vector2Plugin(), getter, setter, endValue, duration);
-        }
-
         public static TweenerCore<Vector3, Vector3, VectorOptions> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             return Core(new Vector3Plugin(), getter, setter, endValue, duration);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return Core(new ColorPlugin(), getter, setter, endValue, duration);
         }
 
         public static TweenerCore<T1, T2, TPlugOptions> To<T1, T2, TPlugOptions>(ABSTweenPlugin<T1, T2, TPlugOptions> plugin, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration) where TPlugOptions : struct
@@ -527,7 +416,7 @@ namespace DG.Tweening
 
         private static bool Matches(Tween t, object targetOrId)
         {
-            return Equals(t.target, targetOrId) || Equals(t.id, targetOrId);
+            return Equals(t.target, targetOrId);
         }
 
         public static int KillAll(bool complete = false)
@@ -557,16 +446,6 @@ namespace DG.Tweening
             foreach (Tween t in found) t.Complete();
             return found.Length;
         }
-
-        public static int Pause(object targetOrId) { int n = 0; foreach (Tween t in tweens.Where(t => Matches(t, targetOrId))) { t.playing = false; n++; } return n; }
-        public static int Play(object targetOrId) { int n = 0; foreach (Tween t in tweens.Where(t => Matches(t, targetOrId))) { t.playing = true; n++; } return n; }
-        public static int PauseAll() { foreach (Tween t in tweens) t.playing = false; return tweens.Count; }
-        public static int PlayAll() { foreach (Tween t in tweens) t.playing = true; return tweens.Count; }
-        public static bool IsTweening(object targetOrId) { return tweens.Any(t => Matches(t, targetOrId) && t.active && t.playing && !t.complete); }
-        public static int TotalPlayingTweens() { return tweens.Count(t => t.active && t.playing && !t.complete); }
-        public static List<Tween> PlayingTweens() { return tweens.Where(t => t.active && t.playing && !t.complete).ToList(); }
-        public static List<Tween> TweensByTarget(object target) { return tweens.Where(t => Equals(t.target, target)).ToList(); }
-        public static void Clear(bool destroy = false) { tweens.Clear(); }
     }
 
     public static class DOVirtual
@@ -575,24 +454,12 @@ namespace DG.Tweening
         {
             return DOTween.Sequence().AppendInterval(delay).OnStepComplete(callback).SetUpdate(UpdateType.Normal, ignoreTimeScale);
         }
-
-        public static Tweener Float(float from, float to, float duration, TweenCallback<float> onVirtualUpdate)
-        {
-            float value = from;
-            return DOTween.To(() => value, x => { value = x; onVirtualUpdate(x); }, to, duration);
-        }
-
-        public static float EasedValue(float from, float to, float lifetimePercentage, Ease easeType)
-        {
-            return from + (to - from) * EaseManager.Evaluate(easeType, lifetimePercentage, 1.70158f);
-        }
     }
 
     internal static class EaseManager
     {
         internal static float Evaluate(Tween t, float x)
         {
-            if (t.easeCurve != null) return t.easeCurve.Evaluate(x);
             return Evaluate(t.easeType, x, t.easeOvershoot);
         }
 
@@ -663,40 +530,20 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.easeType = ease; t.easeCurve = null; return t; }
-        public static T SetEase<T>(this T t, Ease ease, float overshoot) where T : Tween { t.easeType = ease; t.easeOvershoot = overshoot; return t; }
-        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.easeCurve = curve; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.easeType = ease; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
-        public static T SetAutoKill<T>(this T t) where T : Tween { t.autoKill = true; return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetRelative<T>(this T t) where T : Tween { t.isRelative = true; return t; }
-        public static T SetRelative<T>(this T t, bool isRelative) where T : Tween { t.isRelative = isRelative; return t; }
-        public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetLink<T>(this T t, GameObject gameObject) where T : Tween { t.link = gameObject; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independentUpdate = isIndependentUpdate; return t; }
-        public static T SetUpdate<T>(this T t, UpdateType updateType) where T : Tween { return t; }
         public static T SetUpdate<T>(this T t, UpdateType updateType, bool isIndependentUpdate) where T : Tween { t.independentUpdate = isIndependentUpdate; return t; }
-        public static T SetRecyclable<T>(this T t, bool recyclable) where T : Tween { return t; }
-        public static T From<T>(this T t) where T : Tweener { t.SetFrom(); return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
         public static T OnRewind<T>(this T t, TweenCallback action) where T : Tween { t.onRewind = action; return t; }
-        public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }
-        public static T OnPause<T>(this T t, TweenCallback action) where T : Tween { t.onPause = action; return t; }
-        public static TweenerCore<Vector3, Vector3, VectorOptions> SetOptions(this TweenerCore<Vector3, Vector3, VectorOptions> t, bool snapping) { t.plugOptions.snapping = snapping; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { return s.Append(t); }
         public static Sequence Join(this Sequence s, Tween t) { return s.Join(t); }
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Insert(atPosition, t); }
-        public static Sequence Prepend(this Sequence s, Tween t) { return s.Prepend(t); }
         public static Sequence AppendInterval(this Sequence s, float interval) { return s.AppendInterval(interval); }
-        public static Sequence PrependInterval(this Sequence s, float interval) { return s.PrependInterval(interval); }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { return s.AppendCallback(callback); }
         public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { return s.InsertCallback(atPosition, callback); }
     }
@@ -716,17 +563,9 @@ namespace DG.Tweening
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            if (t != null && t.active && t.playing) { t.playing = false; t.onPause?.Invoke(); }
+            if (t != null && t.active && t.playing) t.playing = false;
             return t;
         }
-
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null && t.active && !t.playing) { t.playing = true; t.onPlay?.Invoke(); }
-            return t;
-        }
-
-        public static void PlayForward(this Tween t) { if (t != null && t.active) { t.isBackwards = false; t.playing = true; } }
 
         public static void PlayBackwards(this Tween t)
         {
@@ -735,9 +574,6 @@ namespace DG.Tweening
             t.complete = false;
             t.playing = true;
         }
-
-        public static void TogglePause(this Tween t) { if (t != null && t.active) t.playing = !t.playing; }
-        public static void Flip(this Tween t) { if (t != null && t.active) t.isBackwards = !t.isBackwards; }
 
         public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1)
         {
@@ -753,49 +589,7 @@ namespace DG.Tweening
             t.playing = true;
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
-        {
-            if (t == null || !t.active) return;
-            if (t.started) t.Goto(0f, false);
-            t.complete = false;
-            t.completedLoops = 0;
-            t.elapsedDelay = includeDelay ? 0f : t.delay;
-            t.playing = false;
-            t.onRewind?.Invoke();
-        }
-
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t == null || !t.active) return;
-            t.Goto(to, false);
-            t.playing = andPlay;
-        }
-
         public static bool IsActive(this Tween t) { return t != null && t.active; }
-        public static bool IsPlaying(this Tween t) { return t != null && t.active && t.playing && !t.complete; }
-        public static bool IsComplete(this Tween t) { return t != null && t.complete; }
-        public static bool IsBackwards(this Tween t) { return t != null && t.isBackwards; }
-        public static float Duration(this Tween t, bool includeLoops = true) { return includeLoops ? t.FullDuration : t.duration; }
-        public static float Elapsed(this Tween t, bool includeLoops = true) { return includeLoops ? t.position : t.position % Mathf.Max(t.duration, 1e-6f); }
-        public static float ElapsedPercentage(this Tween t, bool includeLoops = true) { return t.duration > 0 ? Mathf.Clamp01(t.Elapsed(includeLoops) / t.Duration(includeLoops)) : 1f; }
-        public static int CompletedLoops(this Tween t) { return t.completedLoops; }
-
-        private sealed class WaitForCompletionInstruction : CustomYieldInstruction
-        {
-            private readonly Tween tween;
-            public WaitForCompletionInstruction(Tween tween) { this.tween = tween; }
-            public override bool keepWaiting { get { return tween.active && !tween.complete; } }
-        }
-
-        private sealed class WaitForKillInstruction : CustomYieldInstruction
-        {
-            private readonly Tween tween;
-            public WaitForKillInstruction(Tween tween) { this.tween = tween; }
-            public override bool keepWaiting { get { return tween.active; } }
-        }
-
-        public static CustomYieldInstruction WaitForCompletion(this Tween t) { return new WaitForCompletionInstruction(t); }
-        public static CustomYieldInstruction WaitForKill(this Tween t) { return new WaitForKillInstruction(t); }
     }
 
     public static class ShortcutExtensions
@@ -812,57 +606,14 @@ namespace DG.Tweening
             return Target(DOTween.ToAlpha(() => target.color, x => target.color = x, endValue, duration), target);
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this SpriteRenderer target, float endValue, float duration)
-        {
-            return Target(DOTween.ToAlpha(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Color, Color, ColorOptions> DOFade(this Material target, float endValue, float duration)
-        {
-            return Target(DOTween.ToAlpha(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
         public static TweenerCore<float, float, FloatOptions> DOFade(this AudioSource target, float endValue, float duration)
         {
             return Target(DOTween.To(() => target.volume, x => target.volume = x, Mathf.Clamp01(endValue), duration), target);
         }
 
-        public static TweenerCore<Color, Color, ColorOptions> DOColor(this UnityEngine.UI.Graphic target, Color endValue, float duration)
-        {
-            return Target(DOTween.To(() => target.color, x => target.color = x, endValue, duration), target);
-        }
-
         public static TweenerCore<float, float, FloatOptions> DOFloat(this Material target, float endValue, string property, float duration)
         {
             return Target(DOTween.To(() => target.GetFloat(property), x => target.SetFloat(property, x), endValue, duration), target);
-        }
-
-        public static TweenerCore<float, float, FloatOptions> DOFillAmount(this UnityEngine.UI.Image target, float endValue, float duration)
-        {
-            return Target(DOTween.To(() => target.fillAmount, x => target.fillAmount = x, Mathf.Clamp01(endValue), duration), target);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.position, x => target.position = x, endValue, duration);
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.position, x => target.position = x, new Vector3(endValue, 0, 0), duration);
-            t.plugOptions.axisConstraint = AxisConstraint.X;
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.position, x => target.position = x, new Vector3(0, endValue, 0), duration);
-            t.plugOptions.axisConstraint = AxisConstraint.Y;
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
@@ -880,55 +631,11 @@ namespace DG.Tweening
             return Target(t, target);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.localPosition, x => target.localPosition = x, new Vector3(0, endValue, 0), duration);
-            t.plugOptions.axisConstraint = AxisConstraint.Y;
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector2, Vector2, VectorOptions> t = DOTween.To(() => target.anchoredPosition, x => target.anchoredPosition = x, endValue, duration);
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
-        }
-
-        public static TweenerCore<Vector2, Vector2, VectorOptions> DOSizeDelta(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
-        {
-            TweenerCore<Vector2, Vector2, VectorOptions> t = DOTween.To(() => target.sizeDelta, x => target.sizeDelta = x, endValue, duration);
-            t.plugOptions.snapping = snapping;
-            return Target(t, target);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            return Target(DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration), target);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleX(this Transform target, float endValue, float duration)
-        {
-            TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.localScale, x => target.localScale = x, new Vector3(endValue, 0, 0), duration);
-            t.plugOptions.axisConstraint = AxisConstraint.X;
-            return Target(t, target);
-        }
-
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleY(this Transform target, float endValue, float duration)
         {
             TweenerCore<Vector3, Vector3, VectorOptions> t = DOTween.To(() => target.localScale, x => target.localScale = x, new Vector3(0, endValue, 0), duration);
             t.plugOptions.axisConstraint = AxisConstraint.Y;
             return Target(t, target);
-        }
-
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
-        {
-            return DOShakePosition(target, duration, new Vector3(strength, strength, 0), vibrato, randomness, snapping, fadeOut);
         }
 
         public static Tweener DOShakePosition(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true)
@@ -962,10 +669,6 @@ namespace DG.Tweening
         }
 
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target, complete); }
-        public static int DOKill(this Material target, bool complete = false) { return DOTween.Kill(target, complete); }
-        public static int DOComplete(this Component target, bool withCallbacks = false) { return DOTween.Complete(target, withCallbacks); }
-        public static int DOPause(this Component target) { return DOTween.Pause(target); }
-        public static int DOPlay(this Component target) { return DOTween.Play(target); }
     }
 }
 
@@ -975,6 +678,5 @@ namespace UnityEngine
     internal static class EngineHooks
     {
         internal static event Action<float> Tick { add { Engine.Ticked += value; } remove { Engine.Ticked -= value; } }
-        internal static event Action Reset { add { Engine.ResetHooks += value; } remove { Engine.ResetHooks -= value; } }
     }
 }

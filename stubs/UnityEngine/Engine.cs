@@ -50,18 +50,12 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The hierarchy path of an object (see Paths).</summary>
-        public static string PathOf(GameObject g) { return Paths().First(p => p.Value == g).Key; }
-
         /// <summary>Finds a live object by hierarchy path; active objects first.</summary>
         public static GameObject FindByPath(string path)
         {
             List<GameObject> all = Paths().Where(p => p.Key == path).Select(p => p.Value).ToList();
             return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
         }
-
-        /// <summary>Destroys every object and clears time, input and pending work (for tests).</summary>
-        public static void Reset() { Engine.Reset(); }
     }
 
     internal static class Engine
@@ -82,7 +76,6 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float time;
-            public float repeat;
         }
 
         internal static void Register(GameObject g) { objects.Add(g); }
@@ -158,13 +151,13 @@ namespace UnityEngine
             return found;
         }
 
-        internal static object Invoke(MonoBehaviour target, string name, object arg = null)
+        internal static object Invoke(MonoBehaviour target, string name)
         {
             MethodInfo m = FindMethod(target.GetType(), name);
             if (m == null) return null;
             try
             {
-                return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
+                return m.Invoke(target, new object[m.GetParameters().Length]);
             }
             catch (TargetInvocationException e)
             {
@@ -324,11 +317,6 @@ namespace UnityEngine
             if (routine != null) StopCoroutines(c => c == routine);
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            if (routine != null) StopCoroutines(c => c.owner == owner && c.routine == routine);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner) { StopCoroutines(c => c.owner == owner); }
 
         private static void StopCoroutines(Func<Coroutine, bool> which)
@@ -405,19 +393,9 @@ namespace UnityEngine
 
         // ---- invoke ----
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
-            invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invokes.Any(i => i.target == target && i.method == method);
+            invokes.Add(new InvokeEntry { target = target, method = method, time = Time.time + time });
         }
 
         private static void RunInvokes()
@@ -426,7 +404,7 @@ namespace UnityEngine
             {
                 if (!i.target) { invokes.Remove(i); continue; }
                 if (Time.time < i.time || !i.target.isActiveAndEnabled) continue;
-                if (i.repeat > 0) i.time += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 Invoke(i.target, i.method);
             }
         }
@@ -532,23 +510,6 @@ namespace UnityEngine
             LoadPendingScene();
             Input.EndFrame();
         }
-
-        internal static void Reset()
-        {
-            foreach (GameObject root in Roots()) DestroyObject(root);
-            objects.Clear();
-            behaviours.Clear();
-            coroutines.Clear();
-            pendingDestroy.Clear();
-            invokes.Clear();
-            pendingScene = null;
-            EngineHost.QuitRequested = false;
-            Time.ResetClock();
-            Input.ResetAll();
-            ResetHooks?.Invoke();
-        }
-
-        internal static event Action ResetHooks;
     }
 
     /// <summary>Engine-side behaviours (UI, audio) that react to enable and disable.</summary>

@@ -10,12 +10,9 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     public abstract class UnityEventBase
     {
-        public int GetPersistentEventCount() { return 0; }
         public abstract void RemoveAllListeners();
     }
 
@@ -28,7 +25,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public override void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
-        internal int ListenerCount { get { return calls.Count; } }
     }
 
     [Serializable]
@@ -37,20 +33,8 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
         public override void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0, T1>> calls = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { calls.Remove(call); }
-        public override void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> c in calls.ToArray()) c(arg0, arg1); }
     }
 }
 
@@ -62,21 +46,14 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
-        internal EventSystem currentInputModule;
-        public GameObject selectedObject { get; set; }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -87,15 +64,7 @@ namespace UnityEngine.EventSystems
 
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 scrollDelta { get; set; }
-        public int clickCount { get; set; } = 1;
-        public float clickTime { get; set; }
-        public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public bool dragging { get; set; }
-        public bool eligibleForClick { get; set; } = true;
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -106,7 +75,6 @@ namespace UnityEngine.EventSystems
         protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
-        public bool IsDestroyed() { return destroyed; }
     }
 
     public class EventSystem : UIBehaviour
@@ -120,9 +88,6 @@ namespace UnityEngine.EventSystems
             set { instance = value; }
         }
 
-        public GameObject currentSelectedGameObject { get { return selected; } }
-        public bool alreadySelecting { get { return false; } }
-
         public void SetSelectedGameObject(GameObject selected)
         {
             if (this.selected == selected) return;
@@ -131,10 +96,6 @@ namespace UnityEngine.EventSystems
             this.selected = selected;
             if (selected) ExecuteEvents.Execute<ISelectHandler>(selected, h => h.OnSelect(data));
         }
-
-        /// <summary>Set by the host while its pointer rests on a UI object.</summary>
-        public bool IsPointerOverGameObject() { return ExecuteEvents.hovered; }
-        public bool IsPointerOverGameObject(int pointerId) { return ExecuteEvents.hovered; }
     }
 
     public enum EventTriggerType
@@ -178,7 +139,6 @@ namespace UnityEngine.EventSystems
     public static class ExecuteEvents
     {
         private static GameObject entered;
-        internal static bool hovered;
 
         /// <summary>Calls the handler on every active, enabled component of the object that has it.</summary>
         public static bool Execute<T>(GameObject target, Action<T> functor) where T : IEventSystemHandler
@@ -233,7 +193,6 @@ namespace UnityEngine.EventSystems
             if (entered == target) return;
             if (entered) foreach (Transform t in Chain(entered)) Execute<IPointerExitHandler>(t.gameObject, h => h.OnPointerExit(data));
             entered = target;
-            hovered = target;
             if (target) foreach (Transform t in Chain(target)) Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(data));
         }
 
@@ -249,11 +208,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
-        public int buildIndex { get { return 0; } }
     }
-
-    public enum LoadSceneMode { Single, Additive }
 
     public static class SceneManager
     {
@@ -263,13 +218,5 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Loads at the end of the frame: the objects not kept are destroyed and the host builds the scene.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestScene(sceneBuildIndex.ToString()); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            Engine.RequestScene(sceneName);
-            return new AsyncOperation();
-        }
     }
 }

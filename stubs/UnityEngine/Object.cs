@@ -19,8 +19,6 @@ namespace UnityEngine
         public virtual string name { get { return objectName; } set { objectName = value ?? string.Empty; } }
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return instanceId; }
-
         public override int GetHashCode() { return instanceId; }
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
 
@@ -41,11 +39,9 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj) Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (obj) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.MarkDontDestroy(target); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.Clone(original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
@@ -54,21 +50,7 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.rotation = rotation; }
             return copy;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T copy = (T)Engine.Clone(original, parent);
-            Transform t = Engine.TransformOf(copy);
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
 
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return Engine.LiveObjects().Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components).OfType<T>().Where(c => c).ToArray();
-        }
         public static Object FindObjectOfType(Type type)
         {
             return Engine.LiveObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
@@ -79,29 +61,12 @@ namespace UnityEngine
         internal virtual Object CloneAsset() { Object o = (Object)MemberwiseClone(); o.name = name + "(Clone)"; return o; }
     }
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed class RequireComponent : Attribute
-    {
-        public RequireComponent(Type t) { types = new[] { t }; }
-        public RequireComponent(Type t, Type t2) { types = new[] { t, t2 }; }
-        internal readonly Type[] types;
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class DefaultExecutionOrder : Attribute
     {
         public DefaultExecutionOrder(int order) { this.order = order; }
         public int order { get; }
     }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
     public class GameObject : Object
     {
@@ -118,10 +83,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool placeholder, bool asset)
         {
@@ -138,7 +99,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy
         {
@@ -152,7 +112,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public bool CompareTag(string tag) { return this.tag == tag; }
 
@@ -169,13 +128,6 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             if (type == typeof(Transform) || type == typeof(RectTransform)) return transformComponent;
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type required in r.types)
-                {
-                    if (!components.Any(x => required.IsInstanceOfType(x)) && CanAdd(required)) AddComponent(required);
-                }
-            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = this;
             components.Add(c);
@@ -198,31 +150,16 @@ namespace UnityEngine
             return AddComponent(type);
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && !o);
-        }
-
         internal static bool CanAdd(Type type)
         {
             return typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && !type.ContainsGenericParameters;
         }
 
         public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return components.Where(c => type.IsInstanceOfType(c) && !c.destroyed).ToArray(); }
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         /// <summary>
         /// On a placeholder whose subtree holds none (inactive ones included), a child named after
@@ -267,47 +204,8 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            List<T> list = new List<T>();
-            for (Transform t = transformComponent; t != null; t = t.parentTransform)
-            {
-                list.AddRange(t.gameObjectRef.components.OfType<T>());
-            }
-            return list.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-        public void SendMessage(string methodName, object value)
-        {
-            foreach (Component c in components.ToArray())
-            {
-                if (c is MonoBehaviour mb) Engine.Invoke(mb, methodName, value);
-            }
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            foreach (GameObject g in Engine.SelfAndDescendants(this, false)) g.SendMessage(methodName);
-        }
-
         public static GameObject Find(string name) { return Engine.FindActive(name); }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return Engine.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Engine.LiveObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        }
-
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
-
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Component : Object
     {
@@ -315,36 +213,21 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef != null ? gameObjectRef.transform : null; } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
         public override string name
         {
             get { return gameObjectRef != null ? gameObjectRef.name : base.name; }
             set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; }
         }
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-        public bool CompareTag(string tag) { return gameObjectRef.tag == tag; }
 
         /// <summary>An engine component added to a placeholder fills the references a prefab would have set.</summary>
         internal virtual void FillPlaceholder() { }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return gameObjectRef.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return gameObjectRef.GetComponents(type); }
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return gameObjectRef.GetComponentInChildren(type); }
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
         public void GetComponentsInChildren<T>(List<T> result) { gameObjectRef.GetComponentsInChildren(false, result); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { gameObjectRef.GetComponentsInChildren(includeInactive, result); }
-        public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return gameObjectRef.GetComponentsInParent<T>(); }
-        public void SendMessage(string methodName) { gameObjectRef.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { gameObjectRef.SendMessage(methodName, value); }
-        public void BroadcastMessage(string methodName) { gameObjectRef.BroadcastMessage(methodName); }
     }
 
     public class Behaviour : Component

@@ -12,12 +12,10 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+        public static float timeSinceLevelLoad { get { return time; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
-        internal static float levelLoadTime;
 
         internal static void Advance(float dt)
         {
@@ -27,13 +25,6 @@ namespace UnityEngine
             time += deltaTime;
             unscaledTime += dt;
             realtimeSinceStartup += dt;
-        }
-
-        internal static void ResetClock()
-        {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
-            frameCount = 0;
-            timeScale = 1f;
         }
     }
 
@@ -61,10 +52,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get { return wheel; } }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (KeyCode k in held) if (!heldLastFrame.Contains(k)) return true; return false; } }
-        public static bool mousePresent { get { return true; } }
-        public static int touchCount { get { return 0; } }
 
         /// <summary>Host: holds a key (or mouse button, as Mouse0..) for the next frame only.</summary>
         public static void PressForOneFrame(KeyCode key)
@@ -78,13 +65,9 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !heldLastFrame.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && heldLastFrame.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         /// <summary>The default virtual buttons of a new Unity project.</summary>
         private static KeyCode[] Button(string name)
@@ -101,18 +84,11 @@ namespace UnityEngine
             }
         }
 
-        public static bool GetButton(string name) { foreach (KeyCode k in Button(name)) if (GetKey(k)) return true; return false; }
         public static bool GetButtonDown(string name)
         {
             bool any = false, before = false;
             foreach (KeyCode k in Button(name)) { any |= GetKey(k); before |= heldLastFrame.Contains(k); }
             return any && !before;
-        }
-        public static bool GetButtonUp(string name)
-        {
-            bool any = false, before = false;
-            foreach (KeyCode k in Button(name)) { any |= GetKey(k); before |= heldLastFrame.Contains(k); }
-            return !any && before;
         }
 
         public static float GetAxis(string name)
@@ -126,13 +102,6 @@ namespace UnityEngine
             }
         }
 
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
-
-        private static KeyCode Parse(string name)
-        {
-            return (KeyCode)Enum.Parse(typeof(KeyCode), name.Replace(" ", string.Empty), true);
-        }
-
         internal static void EndFrame()
         {
             heldLastFrame.Clear();
@@ -141,17 +110,7 @@ namespace UnityEngine
             releaseAfterFrame.Clear();
             wheel = Vector2.zero;
         }
-
-        internal static void ResetAll()
-        {
-            held.Clear();
-            heldLastFrame.Clear();
-            releaseAfterFrame.Clear();
-            wheel = Vector2.zero;
-        }
     }
-
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public interface ILogger
     {
@@ -169,7 +128,6 @@ namespace UnityEngine
         private static readonly Logger logger = new Logger();
 
         public static ILogger unityLogger { get { return logger; } }
-        public static bool isDebugBuild { get { return true; } }
 
         private static void Write(string kind, object message)
         {
@@ -177,23 +135,9 @@ namespace UnityEngine
         }
 
         public static void Log(object message) { Write("Log", message); }
-        public static void Log(object message, Object context) { Write("Log", message); }
-        public static void LogFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
-        public static void LogWarning(object message) { Write("Log", message); }
-        public static void LogWarning(object message, Object context) { Write("Log", message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write("Log", string.Format(format, args)); }
         public static void LogError(object message) { Write("Error", message); }
-        public static void LogError(object message, Object context) { Write("Error", message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write("Error", string.Format(format, args)); }
         public static void LogException(Exception exception) { Write("Exception", exception); }
-        public static void Assert(bool condition) { if (!condition) Write("Error", "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write("Error", message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void Break() { }
     }
-
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 43 }
 
     public static class Application
     {
@@ -225,28 +169,11 @@ namespace UnityEngine
         }
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isFocused { get { return true; } }
-        public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
-        public static string productName { get; set; } = string.Empty;
-        public static string companyName { get; set; } = string.Empty;
-        public static string version { get; set; } = "1.0";
 
         public static void Quit() { EngineHost.QuitRequested = true; }
-        public static void OpenURL(string url) { }
     }
 
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
-    public struct Resolution
-    {
-        public int width;
-        public int height;
-        public int refreshRate;
-    }
 
     public static class Screen
     {
@@ -254,8 +181,6 @@ namespace UnityEngine
         public static int height { get; private set; } = 720;
         public static bool fullScreen { get; set; }
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
-        public static float dpi { get { return 96f; } }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
 
         public static void SetResolution(int w, int h, bool full)
         {
@@ -264,38 +189,25 @@ namespace UnityEngine
             fullScreen = full;
             fullScreenMode = full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
         }
-
-        public static void SetResolution(int w, int h, FullScreenMode mode) { SetResolution(w, h, mode != FullScreenMode.Windowed); }
     }
-
-    public enum CursorLockMode { None, Locked, Confined }
 
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
     }
 
     public sealed class SerializeField : Attribute { }
-
-    public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class PropertyAttribute : Attribute { }
 
     public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
     public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
-    public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-    public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
 }
 
 namespace UnityEngine.Serialization
 {
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class FormerlySerializedAsAttribute : Attribute
-    {
-        public FormerlySerializedAsAttribute(string oldName) { }
-    }
+    public sealed class FormerlySerializedAsAttribute : Attribute { }
 }

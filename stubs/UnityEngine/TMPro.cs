@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,22 +21,7 @@ namespace TMPro
         Converted = 65535
     }
 
-    [Flags]
-    public enum FontStyles { Normal = 0, Bold = 1, Italic = 2, Underline = 4, LowerCase = 8, UpperCase = 16, SmallCaps = 32, Strikethrough = 64 }
-
-    public enum TextOverflowModes { Overflow, Ellipsis, Masking, Truncate, ScrollRect, Page, Linked }
-
-    public enum TextRenderFlags { DontRender = 0, Render = 255 }
-
-    public class TMP_Asset : ScriptableObject
-    {
-        public Material material { get; set; }
-    }
-
-    public class TMP_FontAsset : TMP_Asset
-    {
-        public TMP_FontAsset() { material = new Material { name = "TMP_FontAsset Material" }; }
-    }
+    public class TMP_FontAsset : ScriptableObject { }
 
     public struct TMP_CharacterInfo
     {
@@ -61,13 +45,11 @@ namespace TMPro
         public int spaceCount;
         public int wordCount;
         public int lineCount;
-        public int pageCount = 1;
-        public int linkCount;
         public TMP_CharacterInfo[] characterInfo = new TMP_CharacterInfo[0];
         public TMP_LineInfo[] lineInfo = new TMP_LineInfo[0];
     }
 
-    public abstract class TMP_Text : MaskableGraphic
+    public abstract class TMP_Text : Graphic
     {
         private static readonly Regex Tag = new Regex(@"<(/?[a-zA-Z#][^<>]*|/)>");
         private string value = string.Empty;
@@ -87,7 +69,6 @@ namespace TMPro
                     if (t != null) t.Parse();
                 }
             };
-            Engine.ResetHooks += () => changed.Clear();
         }
 
         public virtual string text
@@ -100,33 +81,14 @@ namespace TMPro
         public Material fontSharedMaterial { get; set; }
         public Material fontMaterial { get { return fontSharedMaterial; } set { fontSharedMaterial = value; } }
         public float fontSize { get; set; } = 36f;
-        public float fontSizeMin { get; set; } = 18f;
-        public float fontSizeMax { get; set; } = 72f;
-        public bool enableAutoSizing { get; set; }
-        public FontStyles fontStyle { get; set; }
         public TextAlignmentOptions alignment { get; set; } = TextAlignmentOptions.TopLeft;
-        public bool enableWordWrapping { get; set; } = true;
-        public TextOverflowModes overflowMode { get; set; }
         public bool richText { get; set; } = true;
-        public float lineSpacing { get; set; }
         public float characterSpacing { get; set; }
-        public float wordSpacing { get; set; }
         public float paragraphSpacing { get; set; }
-        public Vector4 margin { get; set; }
         public int maxVisibleCharacters { get; set; } = 99999;
         public int maxVisibleLines { get; set; } = 99999;
-        public int maxVisibleWords { get; set; } = 99999;
         public int firstVisibleCharacter { get; set; }
-        public int pageToDisplay { get; set; } = 1;
-        public bool isRightToLeftText { get; set; }
-        public bool enableKerning { get; set; } = true;
-        public bool extraPadding { get; set; }
         public bool useMaxVisibleDescender { get; set; } = true;
-        public bool havePropertiesChanged { get; set; }
-        public Color32 faceColor { get; set; } = new Color32(255, 255, 255, 255);
-        public Color32 outlineColor { get; set; } = new Color32(0, 0, 0, 255);
-        public float outlineWidth { get; set; }
-        public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
         /// <summary>One object for the component's life, brought up to date with the text, as TMP keeps it.</summary>
         public TMP_TextInfo textInfo { get { Parse(); return info; } }
 
@@ -135,10 +97,6 @@ namespace TMPro
             if (!parsed) Analyse(info);
             parsed = true;
         }
-        public float preferredWidth { get { return GetPreferredValues().x; } }
-        public float preferredHeight { get { return GetPreferredValues().y; } }
-        public Bounds textBounds { get { Vector2 p = GetPreferredValues(); return new Bounds(Vector3.zero, new Vector3(p.x, p.y, 0)); } }
-        public bool isTextOverflowing { get { return false; } }
 
         /// <summary>The text with TMP's rich text tags taken out.</summary>
         public string GetParsedText() { return richText ? Tag.Replace(value, string.Empty) : value; }
@@ -180,44 +138,8 @@ namespace TMPro
         }
 
         public void ForceMeshUpdate() { parsed = false; }
-        public void ForceMeshUpdate(bool ignoreActiveState) { parsed = false; }
-        public void ForceMeshUpdate(bool ignoreActiveState, bool forceTextReparsing) { parsed = false; }
-        public TMP_TextInfo GetTextInfo(string text) { this.text = text; return textInfo; }
         public void SetText(string text) { this.text = text; }
-        public void SetText(string text, float arg0) { this.text = text.Replace("{0}", arg0.ToString()); }
-        public void SetText(StringBuilder text) { this.text = text.ToString(); }
-        public void UpdateMeshPadding() { }
-        public void UpdateVertexData() { }
-        public void UpdateVertexData(TMP_VertexDataUpdateFlags flags) { }
-
-        /// <summary>A measure in font units: the longest line's characters by the size, the lines by the size.</summary>
-        public Vector2 GetPreferredValues()
-        {
-            string[] lines = GetParsedText().Split('\n');
-            return new Vector2(lines.Max(l => l.Length) * fontSize, lines.Length * fontSize);
-        }
-
-        public Vector2 GetPreferredValues(string text)
-        {
-            string old = value;
-            this.text = text;
-            Vector2 v = GetPreferredValues();
-            this.text = old;
-            return v;
-        }
-
-        public Vector2 GetPreferredValues(float width, float height) { return GetPreferredValues(); }
     }
-
-    [Flags]
-    public enum TMP_VertexDataUpdateFlags { None = 0, Vertices = 1, Uv0 = 2, Uv2 = 4, Uv4 = 8, Colors32 = 16, All = 255 }
 
     public class TextMeshProUGUI : TMP_Text { }
-
-    public class TextMeshPro : TMP_Text { }
-
-    public class TMP_InputField : Selectable
-    {
-        public string text { get; set; } = string.Empty;
-    }
 }

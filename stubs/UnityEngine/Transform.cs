@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentTransform;
@@ -70,8 +68,6 @@ namespace UnityEngine
             return current;
         }
 
-        public Transform FindChild(string path) { return Find(path); }
-
         public int GetSiblingIndex() { return parentTransform != null ? parentTransform.children.IndexOf(this) : Engine.RootIndex(gameObject); }
 
         public void SetSiblingIndex(int index)
@@ -87,23 +83,10 @@ namespace UnityEngine
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true;
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null);
-        }
-
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
         public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
         public Vector3 lossyScale
         {
@@ -136,33 +119,10 @@ namespace UnityEngine
             get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
             set { localRot = value; }
         }
-
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
-        public void Translate(Vector3 translation) { localPos += translation; }
-        public void Translate(float x, float y, float z) { localPos += new Vector3(x, y, z); }
-        public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers, Space relativeTo) { Rotate(eulers); }
-        public void LookAt(Transform target) { }
-        public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(p, lossyScale); }
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 s = lossyScale;
-            Vector3 d = p - position;
-            return new Vector3(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0, s.z != 0 ? d.z / s.z : 0);
-        }
     }
 
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
-        public enum Edge { Left, Right, Top, Bottom }
-
         private Vector2 size = new Vector2(100, 100);
 
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
@@ -182,8 +142,6 @@ namespace UnityEngine
         }
 
         public Vector2 sizeDelta { get { return size; } set { size = value; } }
-
-        public Rect rect { get { return new Rect(-size.x * pivot.x, -size.y * pivot.y, size.x, size.y); } }
 
         public Vector2 offsetMin
         {
@@ -205,26 +163,6 @@ namespace UnityEngine
                 size = value - min;
                 anchoredPosition = min + Vector2.Scale(size, pivot);
             }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float value)
-        {
-            size = axis == Axis.Horizontal ? new Vector2(value, size.y) : new Vector2(size.x, value);
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float sz)
-        {
-            SetSizeWithCurrentAnchors(edge == Edge.Left || edge == Edge.Right ? Axis.Horizontal : Axis.Vertical, sz);
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Vector3 p = position;
-            Rect r = rect;
-            corners[0] = p + new Vector3(r.xMin, r.yMin);
-            corners[1] = p + new Vector3(r.xMin, r.yMax);
-            corners[2] = p + new Vector3(r.xMax, r.yMax);
-            corners[3] = p + new Vector3(r.xMax, r.yMin);
         }
     }
 }
