@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using CaltaDex.System;
 using CaltaDex.UI;
 using TMPro;
@@ -279,6 +280,10 @@ namespace CaltaDex.Tests
             Page("sound");
             Click(Config + "SoundConfig/Item1/SliderObject/config_btn_bgm_down", 5);
             Assert.Equal(79, config.Sound.BgmValue);
+            // The title music playing behind the screen follows: master x BGM x its track's 80 %.
+            AudioSource music = EngineHost.FindByPath("AudioManager").GetComponentsInChildren<AudioSource>(true)
+                .First(s => s.isPlaying && s.clip != null && s.clip.name.StartsWith("bgm_title"));
+            Assert.Equal(config.Sound.MasterVolValue / 100f * 0.79f * 0.8f, music.volume, 3);
             Page("voice");
             Click(Config + "VoiceConfig/Item1/SliderObject/config_btn_voicechara1_down", 5);
             Click(Config + "VoiceConfig/Item2/ToggleButton/config_btn_voicechara2_off", 5);
