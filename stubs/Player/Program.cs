@@ -1,6 +1,6 @@
 // Stand-in for the Unity player (the host's part): loads the first scene as Unity would, runs the
 // frame loop at 1/60 s, and takes typed commands on standard input, one a line:
-//   frames N | click PATH | key NAME | mouse | screen | quit
+//   frames N | click PATH | key NAME | mouse | wheel N | screen | quit
 // It has no game logic: everything it prints was computed by the program under src/.
 using System;
 using System.Globalization;
@@ -57,6 +57,10 @@ namespace Player
                     Input.PressForOneFrame(KeyCode.Mouse0);
                     EngineHost.Step();
                     return string.Empty;
+                case "wheel":
+                    Input.ScrollForOneFrame(float.Parse(arg, CultureInfo.InvariantCulture));
+                    EngineHost.Step();
+                    return string.Empty;
                 case "screen":
                     return Screen();
                 case "quit":
@@ -66,7 +70,7 @@ namespace Player
             }
         }
 
-        /// <summary>The active hierarchy: each object's path, with its text, sprite and alpha where it has them.</summary>
+        /// <summary>The active hierarchy: each object's path, with its text, sprite, alpha and sounds where it has them.</summary>
         public static string Screen()
         {
             StringBuilder sb = new StringBuilder();
@@ -90,6 +94,12 @@ namespace Player
                         foreach (CanvasGroup cg in t.GetComponents<CanvasGroup>()) alpha *= cg.alpha;
                     }
                     sb.Append(" alpha=").Append(Math.Max(0f, alpha).ToString("0.##", CultureInfo.InvariantCulture));
+                }
+                foreach (AudioSource source in g.GetComponents<AudioSource>().Where(s => s.clip != null))
+                {
+                    sb.Append(" sound=").Append(source.clip.name).Append(source.isPlaying ? " playing" : " stopped")
+                        .Append(" volume=").Append(source.volume.ToString("0.##", CultureInfo.InvariantCulture))
+                        .Append(" time=").Append(source.time.ToString("0.##", CultureInfo.InvariantCulture));
                 }
                 sb.Append('\n');
             }

@@ -350,7 +350,7 @@ namespace CaltaDex.Tests
             Game.Do("key Return");
             Game.Frames(150);
             Assert.Equal("A line with no speaker is narration.", Text());
-            Input.ScrollForOneFrame(-1);
+            Game.Do("wheel -1");
             Game.Frames(150);
             Assert.Equal("I stand on the left now. The face panel follows my picture.", Text());
             Game.Do("key Space");
@@ -364,7 +364,7 @@ namespace CaltaDex.Tests
             Game.Do("key Mouse1");
             Game.Frames(60);
             Assert.Null(Game.Find("Canvas/BacklogController"));
-            Input.ScrollForOneFrame(1);
+            Game.Do("wheel 1");
             Game.Frames(60);
             Assert.NotNull(Game.Find("Canvas/BacklogController"));
         }

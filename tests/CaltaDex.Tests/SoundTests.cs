@@ -36,6 +36,7 @@ namespace CaltaDex.Tests
             Assert.True(loop.isPlaying);
             Assert.True(loop.loop);
             Assert.Equal(intro.volume, loop.volume);
+            Assert.Contains("sound=bgm_title stopped volume=0.51 time=0 sound=bgm_title_loop playing volume=0.51", Game.Screen());
         }
 
         [Fact]
