@@ -18,10 +18,10 @@ namespace CaltaDex
         /// <summary>
         /// Ambient sound played with the background; empty for none.
         /// </summary>
-        public string envsound_name;
+        public string envsound_name = "";
 
         /// <summary>
-        /// Colour multiplied over the standing pictures; empty for none.
+        /// Colour multiplied over the standing pictures; none when absent.
         /// </summary>
         public string color_filter;
     }

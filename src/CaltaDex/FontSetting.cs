@@ -33,17 +33,17 @@ namespace CaltaDex
         /// <summary>
         /// Colour when off; empty when the text has no states.
         /// </summary>
-        public string fontcolor_off;
+        public string fontcolor_off = "";
 
         /// <summary>
         /// Colour when on, also used for text already read; empty when none.
         /// </summary>
-        public string fontcolor_on;
+        public string fontcolor_on = "";
 
         /// <summary>
         /// Colour under the cursor; empty when none.
         /// </summary>
-        public string fontcolor_over;
+        public string fontcolor_over = "";
 
         /// <summary>
         /// Character spacing.

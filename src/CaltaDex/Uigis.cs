@@ -49,12 +49,12 @@ namespace CaltaDex
         /// <summary>
         /// Help text shown for the object.
         /// </summary>
-        public string helptext;
+        public string helptext = "";
 
         /// <summary>
         /// Colour code such as "0xffffff".
         /// </summary>
-        public string hpaddress;
+        public string hpaddress = "";
 
         /// <summary>
         /// Initial value.
@@ -89,12 +89,12 @@ namespace CaltaDex
         /// <summary>
         /// System sound file played on a click.
         /// </summary>
-        public string snd_click;
+        public string snd_click = "";
 
         /// <summary>
         /// System sound file played when the cursor enters.
         /// </summary>
-        public string snd_cursor;
+        public string snd_cursor = "";
 
         /// <summary>
         /// Voice group, from 1; -1 marks a row without one.
