@@ -4,7 +4,6 @@ namespace ADVEngine { }
 namespace ArkCommand.Gameplay { }
 namespace CaltaDex.Adv { }
 namespace CaltaDex.ADVEngine.Layer { }
-namespace CaltaDex.Asset { }
 namespace CaltaDex.Backlog { }
 namespace CaltaDex.Common { }
 namespace CaltaDex.ConfigSystem { }

@@ -196,8 +196,8 @@ public class SetCommandManager
 		EnvEffectValue =data.CommandMgr.EnvEffectValue;
 		EnvAutoValue = data.CommandMgr.EnvAutoValue;
 		VoiceVolumeValue = data.CommandMgr.VoiceVolumeValue;
-		// VoiceEffectValue, MoveParamValue, the save-slot table and the gallery and thumbnail
-		// objects are not taken from the save and keep their current values.
+		// MoveParamValue, the save-slot table and the gallery and thumbnail objects are not taken
+		// from the save and keep their current values; BaseScriptStatus.SetClass copies VoiceEffectValue.
 		GoSubValue = data.CommandMgr.GoSubValue;
 		CgCurrentValue = data.CommandMgr.CgCurrentValue;
 		SetCgPositionValue = data.CommandMgr.SetCgPositionValue;

@@ -102,9 +102,7 @@ namespace UnityEngine
 
         public Texture2D() : this(1, 1) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { this.format = format; }
-
-        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 
         /// <summary>Keeps the bytes and takes the size from the PNG header (or a JPEG's frame).</summary>
         public bool LoadImage(byte[] data) { return ImageConversion.LoadImage(this, data); }
@@ -217,7 +215,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
         public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0)); } }
 
@@ -230,14 +227,13 @@ namespace UnityEngine
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : string.Empty };
+            return new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : string.Empty };
         }
     }
 
     public struct Bounds
     {
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 center { get; set; }
+        public Bounds(Vector3 center, Vector3 size) { this.size = size; }
         public Vector3 size { get; set; }
     }
 
@@ -299,7 +295,6 @@ namespace UnityEngine
         private float alphaValue = 1f;
         public float alpha { get { return alphaValue; } set { alphaValue = Mathf.Clamp01(value); } }
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 
@@ -468,7 +463,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Reads a local file (file:// or a path); anything else fails with an error.</summary>
+    /// <summary>Reads a local file (file:// or a path); anything else has no bytes.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         public WWW(string url)
@@ -476,12 +471,10 @@ namespace UnityEngine
             this.url = url;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
             if (File.Exists(path)) bytes = File.ReadAllBytes(path);
-            else error = "Cannot read " + url;
         }
 
         public string url { get; }
         public byte[] bytes { get; }
-        public string error { get; }
         public bool isDone { get { return true; } }
         public override bool keepWaiting { get { return false; } }
 

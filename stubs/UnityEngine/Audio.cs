@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public float length { get; private set; }
         public int frequency { get; private set; } = 44100;
-        public int channels { get; private set; } = 2;
         public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
 
         /// <summary>A clip from file bytes: Ogg Vorbis (rate from the first page, samples from the last granule) or WAV.</summary>
@@ -26,11 +25,7 @@ namespace UnityEngine
             if (data.Length > 40 && data[0] == 'O' && data[1] == 'g' && data[2] == 'g' && data[3] == 'S')
             {
                 int header = 27 + data[26];
-                if (data.Length > header + 16 && data[header] == 1)
-                {
-                    clip.channels = data[header + 11];
-                    clip.frequency = BitConverter.ToInt32(data, header + 12);
-                }
+                if (data.Length > header + 16 && data[header] == 1) clip.frequency = BitConverter.ToInt32(data, header + 12);
                 long granule = 0;
                 for (int i = 0; i + 14 <= data.Length; i++)
                 {
@@ -44,7 +39,6 @@ namespace UnityEngine
             }
             else if (data.Length > 44 && data[0] == 'R' && data[1] == 'I' && data[2] == 'F' && data[3] == 'F')
             {
-                clip.channels = BitConverter.ToInt16(data, 22);
                 clip.frequency = BitConverter.ToInt32(data, 24);
                 int byteRate = BitConverter.ToInt32(data, 28);
                 for (int i = 12; i + 8 <= data.Length;)
@@ -134,10 +128,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer { get; internal set; }
-    }
+    public class AudioMixerGroup : Object { }
 
     public class AudioMixer : Object
     {
@@ -149,7 +140,7 @@ namespace UnityEngine.Audio
             string key = subPath ?? string.Empty;
             if (!groups.TryGetValue(key, out AudioMixerGroup g))
             {
-                g = new AudioMixerGroup { name = key.Split('/').Last(), audioMixer = this };
+                g = new AudioMixerGroup { name = key.Split('/').Last() };
                 groups[key] = g;
             }
             return new[] { g };

@@ -63,7 +63,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public InputButton button { get; set; }
-        public Vector2 position { get; set; }
         public GameObject pointerPress { get; set; }
     }
 
@@ -72,7 +71,6 @@ namespace UnityEngine.EventSystems
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
         protected virtual void Start() { }
-        protected virtual void OnDisable() { }
         protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
@@ -179,7 +177,7 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static void Click(GameObject target, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
         {
-            PointerEventData data = new PointerEventData(EventSystem.current) { button = button, position = Input.mousePosition };
+            PointerEventData data = new PointerEventData(EventSystem.current) { button = button };
             MoveTo(target, data);
             data.pointerPress = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? GetEventHandler<IPointerClickHandler>(target);
             ExecuteHierarchy<IPointerUpHandler>(data.pointerPress ?? target, h => h.OnPointerUp(data));

@@ -22,7 +22,6 @@ namespace E7.Introloop
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class PositiveFloatAttribute : PropertyAttribute
     {
-        public PositiveFloatAttribute(string unit) { this.unit = unit; }
-        public string unit { get; }
+        public PositiveFloatAttribute(string unit) { }
     }
 }

@@ -64,8 +64,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class DefaultExecutionOrder : Attribute
     {
-        public DefaultExecutionOrder(int order) { this.order = order; }
-        public int order { get; }
+        public DefaultExecutionOrder(int order) { }
     }
 
     public class GameObject : Object

@@ -173,21 +173,17 @@ namespace UnityEngine
         public static void Quit() { EngineHost.QuitRequested = true; }
     }
 
-    public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
         public static bool fullScreen { get; set; }
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
 
         public static void SetResolution(int w, int h, bool full)
         {
             width = w;
             height = h;
             fullScreen = full;
-            fullScreenMode = full ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
         }
     }
 

@@ -30,11 +30,8 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        private float fill = 1f;
-
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get; set; }
-        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 
         public override void SetNativeSize()
         {

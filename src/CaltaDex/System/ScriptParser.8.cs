@@ -28,10 +28,8 @@ namespace CaltaDex.System
 
             SubstitutionVariable();
 
-            var movieName = TextConversion.DoubleQuotationRemove(variableLine[0]);
-
             // This program has no movie player (PMovieController holds no members), so the movie
-            // named here is not played and the script goes on with the next line.
+            // is not played and the script goes on with the next line.
         }
 
         /// <summary>
