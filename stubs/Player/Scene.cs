@@ -2,6 +2,7 @@
 // creates. Like a scene file, it names its scripts; Unity resolves them when it loads the scene.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,18 +13,29 @@ namespace Player
     {
         private static readonly Assembly Game = Assembly.Load("CaltaDex");
 
-        /// <summary>Gives the program fresh persistent and cache folders and loads the first scene.</summary>
+        /// <summary>
+        /// Gives the program Unity's folders for the company and product (the Linux player's
+        /// ~/.config/unity3d/COMPANY/PRODUCT and TEMP/COMPANY/PRODUCT; the build's company and
+        /// product are those of system.ini) and loads the first scene.
+        /// </summary>
         public static void Load()
         {
-            Application.persistentDataPath = NewFolder("persistent");
-            Application.temporaryCachePath = NewFolder("cache");
+            string[] ini = File.ReadAllLines(Application.streamingAssetsPath + "/system/system.ini");
+            string product = Path.Combine(Value(ini, "Company"), Value(ini, "Product"));
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+            Application.persistentDataPath = Folder(Path.Combine(home, ".config", "unity3d", product));
+            Application.temporaryCachePath = Folder(Path.Combine(Path.GetTempPath(), product));
             EngineHost.SceneBuilder = Build;
             Build("Main");
         }
 
-        private static string NewFolder(string kind)
+        private static string Value(string[] ini, string key)
         {
-            string path = Path.Combine(Path.GetTempPath(), "caltadex-" + kind + "-" + Guid.NewGuid().ToString("N"));
+            return ini.Select(l => l.Split('=', 2)).First(p => p.Length == 2 && p[0].Trim() == key)[1].Trim();
+        }
+
+        private static string Folder(string path)
+        {
             Directory.CreateDirectory(path);
             return path;
         }

@@ -2,7 +2,6 @@
 // Debug, Application, Screen, Cursor, and the inspector attributes.
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -142,31 +141,14 @@ namespace UnityEngine
     public static class Application
     {
         private static string dataFolder = "Assets";
-        private static string persistentFolder;
-        private static string cacheFolder;
 
         /// <summary>Host: where the game's data lies (Unity's Assets folder).</summary>
         public static string dataPath { get { return dataFolder; } set { dataFolder = value; } }
         public static string streamingAssetsPath { get { return dataFolder + "/StreamingAssets"; } }
 
-        public static string persistentDataPath
-        {
-            get { return persistentFolder ?? (persistentFolder = NewFolder("persistent")); }
-            set { persistentFolder = value; }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return cacheFolder ?? (cacheFolder = NewFolder("cache")); }
-            set { cacheFolder = value; }
-        }
-
-        private static string NewFolder(string kind)
-        {
-            string path = Path.Combine(Path.GetTempPath(), "caltadex-" + kind + "-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(path);
-            return path;
-        }
+        /// <summary>Host: Unity's folders for the company and product.</summary>
+        public static string persistentDataPath { get; set; }
+        public static string temporaryCachePath { get; set; }
 
         public static int targetFrameRate { get; set; } = -1;
 
