@@ -189,7 +189,7 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 
 		// Only *.snr files directly in the scripts folder are listed, and their full paths become
 		// scrFiles.
-		scrFiles = Directory.GetFiles (Application.streamingAssetsPath + "/Scripts/" , "*.snr");
+		scrFiles = Directory.GetFiles (Application.streamingAssetsPath + "/scripts/" , "*.snr");
 
 		string scriptText = string.Empty;
 

@@ -194,7 +194,7 @@ public class ScriptCheckParser
         {
             string[] filename = fileName.Split(splitSlash[0]);
             string name = filename[filename.Length - 1];
-            FileInfo fi = new FileInfo(Application.streamingAssetsPath + @"/Scripts/" + name);
+            FileInfo fi = new FileInfo(Application.streamingAssetsPath + @"/scripts/" + name);
             using (StreamReader reader = new StreamReader(fi.OpenRead(), Encoding.UTF8))
             {
                 // ReadToEnd consumes everything on the first pass, so this loop body runs once.

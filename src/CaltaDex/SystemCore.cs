@@ -6,7 +6,7 @@ namespace CaltaDex
 	/// <summary>
 	/// システムコアクラス
 	/// Sits on the main canvas of the first scene; GameManager takes it from there. It ends the
-	/// game.
+	/// game, and writes the user data as the application quits.
 	/// </summary>
 	public class SystemCore : MonoBehaviour
 	{
@@ -31,6 +31,14 @@ namespace CaltaDex
 			{
 				Application.Quit();
 			}
+		}
+
+		/// <summary>
+		/// 終了時: the settings, read lines and gallery unlocks are written to UserSaveData.dat.
+		/// </summary>
+		private void OnApplicationQuit()
+		{
+			SaveUtility.Save_UserSaveData();
 		}
 	}
 }

@@ -29,6 +29,7 @@ namespace Player
                 if (answer.Length > 0) Console.Out.Write(answer);
                 Console.Out.Flush();
             }
+            EngineHost.Quit();
             return 0;
         }
 
@@ -60,6 +61,7 @@ namespace Player
                 case "screen":
                     return Screen();
                 case "quit":
+                    EngineHost.Quit();
                     return null;
                 default:
                     return "unknown command " + parts[0] + "\n";

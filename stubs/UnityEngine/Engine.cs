@@ -15,8 +15,11 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 60f;
 
-        /// <summary>Set when Application.Quit was called.</summary>
+        /// <summary>Set when the application quit (Application.Quit, or the host's Quit).</summary>
         public static bool QuitRequested { get; internal set; }
+
+        /// <summary>Quits as Unity does: OnApplicationQuit goes once to the started, active behaviours.</summary>
+        public static void Quit() { Engine.Quit(); }
 
         /// <summary>Builds the objects of a scene when it is loaded (the first one included).</summary>
         public static Action<string> SceneBuilder { get; set; }
@@ -478,6 +481,13 @@ namespace UnityEngine
             foreach (GameObject root in Roots().Where(r => !r.dontDestroy)) DestroyObject(root);
             SceneManagement.SceneManager.activeName = name;
             EngineHost.SceneBuilder?.Invoke(name);
+        }
+
+        internal static void Quit()
+        {
+            if (EngineHost.QuitRequested) return;
+            EngineHost.QuitRequested = true;
+            foreach (MonoBehaviour m in behaviours.ToArray().Where(b => b.started && b.isActiveAndEnabled)) Invoke(m, "OnApplicationQuit");
         }
 
         // ---- the frame ----

@@ -170,7 +170,7 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static void Quit() { EngineHost.QuitRequested = true; }
+        public static void Quit() { EngineHost.Quit(); }
     }
 
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -50,6 +51,17 @@ namespace CaltaDex.Tests
         }
 
         public static string Screen() { return Player.Program.Screen(); }
+
+        /// <summary>Runs the body with standard error caught; returns what the game wrote there.</summary>
+        public static string Errors(Action body)
+        {
+            TextWriter old = Console.Error;
+            StringWriter caught = new StringWriter();
+            Console.SetError(caught);
+            try { body(); }
+            finally { Console.SetError(old); }
+            return caught.ToString();
+        }
 
         /// <summary>The active object at that hierarchy path, or null.</summary>
         public static GameObject Find(string path)

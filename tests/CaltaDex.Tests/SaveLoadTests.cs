@@ -97,10 +97,10 @@ namespace CaltaDex.Tests
         {
             Game.ToTitle();
             Assert.True(File.Exists(SavePath(SaveUtility.UserSaveDataFileName)));
-            // What the config screen does on leaving: the changed config goes to the file.
+            // Quitting writes the changed config to the file.
             UserSaveData.UserConfig.Text.MsgSpeedValue = 7;
             UserSaveData.UserConfig.Sound.BgmValue = 33;
-            SaveUtility.Save_UserSaveData();
+            Game.Do("quit");
         }
 
         private static void NextStartBody()
@@ -121,7 +121,7 @@ namespace CaltaDex.Tests
             Game.Click(Slot("Save", 0, 1));
             Confirm("SaveButton_Click", "セーブしますか？", 30);
             Assert.Equal("セーブしました。", Game.Find<TextMeshProUGUI>("Canvas/NoticeWindowController/Text").text);
-            Game.Frames(270);
+            Assert.DoesNotContain("Exception", Game.Errors(() => Game.Frames(270)));
 
             // Slot 2 of page 1 holds the line, the date of its file and a thumbnail of the thumbnail size.
             PackSaveData data;

@@ -116,7 +116,7 @@ namespace CaltaDex.Tests
 
         private static void TextShowsNameFaceAndVoiceBody()
         {
-            Play("@d_text");
+            Play("d_text");
             Assert.Equal("A line with a name, a face and a voice.", Text());
             Assert.Equal("Aoi", Name());
             Assert.Equal("aoi_fp_body,aoi_fp_smile", Face());
@@ -135,7 +135,7 @@ namespace CaltaDex.Tests
 
         private static void MessageWindowCommandsBody()
         {
-            Play("@d_window");
+            Play("d_window");
             string window = Ui + "/MessageWindowController", text = Ui + "/MessageTextController";
             Assert.Equal("The window faded in.", Text());
             Assert.Equal(1f, Alpha(window));
@@ -159,7 +159,7 @@ namespace CaltaDex.Tests
 
         private static void VariablesDecideTheBranchesBody()
         {
-            Play("@d_vars");
+            Play("d_vars");
             List<string> shown = new List<string> { Text() };
             for (int i = 0; i < 4; i++)
             {
@@ -174,7 +174,7 @@ namespace CaltaDex.Tests
 
         private static void LabelsSubroutineAndMacroBody()
         {
-            Play("@d_labels");
+            Play("d_labels");
             Assert.Equal("Landed after the jump.", Text());
             Next();
             Assert.Equal("Ren here, speaking from sub.snr. The subroutine returns right after this line.", Text());
@@ -188,7 +188,7 @@ namespace CaltaDex.Tests
 
         private static void WaitBody()
         {
-            Play("@d_wait");
+            Play("d_wait");
             Next(30);
             Assert.Equal("Before the waits.", Text());
             Game.Frames(60);
@@ -204,7 +204,7 @@ namespace CaltaDex.Tests
 
         private static void GraphicsBody()
         {
-            Play("@d_graphics");
+            Play("d_graphics");
             Assert.Equal("bg_room", Sprite(Bg + "/CgImage"));
             Assert.Equal("aoi_normal", Sprite(Sp + "/CgImage"));
             Assert.Equal("smile", Sprite(Sp + "/FaceImage"));
@@ -239,7 +239,7 @@ namespace CaltaDex.Tests
 
         private static void MenuChoiceBody()
         {
-            Play("@d_menu");
+            Play("d_menu");
             Assert.Equal("Left", Game.Find<TMP_Text>("Canvas/SelectObject/selection[0]/button/TextMeshProUGUI").text);
             Assert.Equal("Right", Game.Find<TMP_Text>("Canvas/SelectObject/selection[1]/button/TextMeshProUGUI").text);
             Next(30);
@@ -255,7 +255,7 @@ namespace CaltaDex.Tests
 
         private static void DialogAnswerAndNoticeBody()
         {
-            Play("@d_dialog");
+            Play("d_dialog");
             Assert.Equal("この先に進みますか？", Game.Find<TMP_Text>("Canvas/script_confirm/Text").text);
             Game.Click("Canvas/script_confirm/YesButton");
             Game.Frames(100);
@@ -289,7 +289,7 @@ namespace CaltaDex.Tests
 
         private static void MovieAndJumpToTitleBody()
         {
-            Play("@d_end");
+            Play("d_end");
             Assert.Equal("The movie was passed over.", Text());
             Next(200);
             Assert.NotNull(Game.Find("Canvas/TitleController"));
@@ -302,7 +302,7 @@ namespace CaltaDex.Tests
 
         private static void ErrorLineShowsErrorBody()
         {
-            Play("@d_error");
+            Play("d_error");
             Assert.Equal("Missing : error", Text());
         }
 
@@ -374,7 +374,7 @@ namespace CaltaDex.Tests
 
         private static void MessageWindowButtonsBody()
         {
-            Play("@d_text");
+            Play("d_text");
             AudioSource voice = EngineHost.Hierarchy().SelectMany(g => g.GetComponents<AudioSource>()).First(s => s.clip != null && s.clip.name == "aoi_0012");
             Assert.False(voice.isPlaying);
             ClickBar("PlayVoiceButton", 1);

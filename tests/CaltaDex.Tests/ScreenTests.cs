@@ -5,6 +5,7 @@ using CaltaDex.System;
 using CaltaDex.UI;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -290,12 +291,17 @@ namespace CaltaDex.Tests
             Assert.Equal(99, config.Voice.VoiceChara[0].VoiceVolumeValue);
             Assert.False(config.Voice.VoiceChara[1].isVoiceOn);
             Assert.Null(Game.Find(Config + "VoiceConfig/Item4"));
-            Page("help");
-            Assert.Contains(Config + "ShortcutkeyConfig/config/config_schotcut_image1 sprite=config_schotcut_image1", Game.Screen());
-
-            Page("text");
+            string errors = Game.Errors(() =>
+            {
+                Page("help");
+                Assert.Contains(Config + "ShortcutkeyConfig/config/config_schotcut_image1 sprite=config_schotcut_image1", Game.Screen());
+                ExecuteEvents.MoveTo(Game.Find("Canvas/ConfigController/CommonSystemPanel/ResetButton"));
+                Page("text");
+            });
+            Assert.DoesNotContain("Exception", errors);
             Click(Config + "TextConfig/SystemCommonUI/SystemButtonGrid/BackButton", 200);
             Assert.Null(Game.Find("Canvas/ConfigController"));
+            Game.Do("quit");
         }
 
         private static void ConfigKeptBody()
@@ -329,7 +335,7 @@ namespace CaltaDex.Tests
 
             Click(view + "ThumbnailPanel0/BackGround", 30);
             Assert.Contains(Gallery + "CGGalleryController/CGViewVisual/CGGallery sprite=ev_aoi_01a", Game.Screen());
-            Game.Do("click " + Gallery + "CGGalleryController/CGViewVisual/GalleryButton");
+            Assert.DoesNotContain("Exception", Game.Errors(() => Game.Do("click " + Gallery + "CGGalleryController/CGViewVisual/GalleryButton")));
             Game.Frames(30);
             Assert.Null(Game.Find(Gallery + "CGGalleryController/CGViewVisual/CGGallery"));
             Assert.NotNull(Game.Find(view + "ThumbnailPanel0"));

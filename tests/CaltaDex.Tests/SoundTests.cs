@@ -190,7 +190,7 @@ namespace CaltaDex.Tests
             Isolated.Run(ConfigKeptBody, home);
         }
 
-        /// <summary>Changes the volumes as the sound page does, then closes the config screen.</summary>
+        /// <summary>Changes the volumes as the sound page does, then quits.</summary>
         private static void ConfigChangeBody()
         {
             Game.ToTitle();
@@ -211,7 +211,7 @@ namespace CaltaDex.Tests
             sound.SystemSeValue = 40;
             ExecuteEvents.MoveTo(Game.Find(Title + "title_btn_load"));
             Assert.Equal(0.5f * 0.4f, EngineHost.FindByPath("AudioManager/SystemSE").GetComponent<AudioSource>().volume, 3);
-            SaveUtility.Save_UserSaveData();               // what ConfigController does on close
+            Game.Do("quit");                               // quitting writes the settings
         }
 
         private static void ConfigKeptBody()

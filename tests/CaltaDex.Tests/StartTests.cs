@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using CaltaDex.AdvSystem;
 using CaltaDex.System;
 using UnityEngine;
@@ -11,24 +12,13 @@ namespace CaltaDex.Tests
     {
         private const string Buttons = "Canvas/TitleController/ButtonObject/";
 
-        /// <summary>Runs the body with standard error caught; returns what the game wrote there.</summary>
-        private static string Errors(Action body)
-        {
-            TextWriter old = Console.Error;
-            StringWriter caught = new StringWriter();
-            Console.SetError(caught);
-            try { body(); }
-            finally { Console.SetError(old); }
-            return caught.ToString();
-        }
-
         [Fact]
         public void StartReachesTheTitle() { Isolated.Run(StartReachesTheTitleBody); }
 
         private static void StartReachesTheTitleBody()
         {
             // DataBaseHolder.Init, SetAdventureDatabase.Set and the title's layout rows run on the shipped data.
-            string errors = Errors(Game.ToTitle);
+            string errors = Game.Errors(Game.ToTitle);
             Assert.DoesNotContain("Exception", errors);
             Assert.DoesNotContain("Error:", errors);
             Assert.Null(Game.Find("Canvas/BootController"));
@@ -42,7 +32,7 @@ namespace CaltaDex.Tests
         private static void RightClickGoesBackFromASubScreenBody()
         {
             Game.ToTitle();
-            string errors = Errors(() =>
+            string errors = Game.Errors(() =>
             {
                 // On the title a right click has nothing to go back to.
                 Game.Do("key Mouse1");
@@ -68,8 +58,11 @@ namespace CaltaDex.Tests
             Game.Do("key LeftShift");
             Game.Frames(60);
             string list = Game.Screen();
-            Assert.Contains("text=\"Scripts/start.snr\"", list);
-            Assert.Contains("text=\"Scripts/sub.snr\"", list);
+            Assert.Contains("text=\"start.snr\"", list);
+            Assert.Contains("text=\"sub.snr\"", list);
+            string debug = list.Split('\n').First(x => x.Contains("text=\"debug.snr\""));
+            Game.Click(debug.Substring(0, debug.IndexOf("/Text ")) + "/Button");
+            Assert.Contains("Content/0/Text text=\"d_text\"", Game.Screen());
             Game.Click("Canvas/DebugSceneController/ScrollRect/Content/DebugSceneButton(Clone)[0]/Button");
             Assert.Contains("Content/0/Text text=\"rp_aoi_01\"", Game.Screen());
             Game.Click("Canvas/DebugSceneController/ScrollRect2/Content/1/Button");

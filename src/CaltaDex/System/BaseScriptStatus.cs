@@ -10,7 +10,7 @@ namespace CaltaDex.System
     {
         private int onLoadFlag = 0;
         private int messageNo = 0;
-        private string pathToScriptURL = "/StreamingAssets/Scripts/";
+        private string pathToScriptURL = "/StreamingAssets/scripts/";
         private string fileName = string.Empty;
 
         /// <summary>

@@ -70,8 +70,6 @@ namespace CaltaDex.UI
             StatusManager.isCanNotClick = false;
             // The flag is cleared before this object goes away so later screens accept clicks
             // again.
-            // The settings changed on the pages are written to UserSaveData.dat.
-            SaveUtility.Save_UserSaveData();
             Destroy(this.gameObject);
         }
 

@@ -220,7 +220,7 @@ namespace CaltaDex.UI
             base.SetupComponent(imageUIName);
             this.ResetPanelPage();
             this.panelButton = FindChild(base.gameObject, "BackGround").GetComponent<ButtonController>();
-            this.screenShotImage = base.GetComponentInChildren<ImageController>();
+            this.screenShotImage = base.gameObject.GetComponentInChildren<ImageController>(true);
             // The counter ignores raycasts so that clicks reach the button underneath.
             this.numberText = base.transform.Find("NumberText").GetComponent<TextMeshProUGUI>();
             this.numberText.raycastTarget = false;

@@ -206,8 +206,7 @@ namespace CaltaDex.UI
 
         /// <summary>
         /// After FadeTime (0.2 s), it marks the window closed, destroys the object and runs the end
-        /// event. The end event must have been set beforehand, because the code calls action
-        /// without a null check.
+        /// event, if one was set.
         /// </summary>
         public void Close()
         {
@@ -217,7 +216,7 @@ namespace CaltaDex.UI
             DOVirtual.DelayedCall(FadeTime, () => Destroy(gameObject));
             DOVirtual.DelayedCall(FadeTime, () =>
             {
-                action();
+                action?.Invoke();
                 action = null;
             });
         }

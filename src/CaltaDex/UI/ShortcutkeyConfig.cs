@@ -20,6 +20,7 @@ namespace CaltaDex.UI
 
         public override void Initialize()
 		{
+            transform.Find("SystemCommonUI").GetComponent<SystemCommonUI>().Initialize(LastDirectryName, "config");
             for(int i = 1; i <= ShortcutimageMax; ++i)
             { 
                 var shortcutimage_ = transform.Find("shortcut_image" + i.ToString());
