@@ -152,7 +152,7 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; } = -1;
 
-        public static void Quit() { EngineHost.QuitRequested = true; }
+        public static void Quit() { EngineHost.Quit(); }
     }
 
     public static class Screen
