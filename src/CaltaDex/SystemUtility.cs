@@ -86,6 +86,9 @@ namespace CaltaDex
 			{
 				SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(true);
 				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new TitleSceneController(), SceneManager.FadeType.Cross);
+				GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
+				GameManager.Instance.WrapperManager.WaitWrapper.WaitCancel();
+				GameManager.Instance.AdvSystemCore.ResetAdvSystemCore();
 				GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
 				GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
 				if (!GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose())

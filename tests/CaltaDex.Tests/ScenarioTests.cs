@@ -21,9 +21,9 @@ namespace CaltaDex.Tests
         private const string Sp = "Canvas/GraphicScreen/PosSp/GraphicObject";
         private const string Bg = "Canvas/GraphicScreen/PosBg/GraphicObject";
 
-        private static void Play(string label)
+        private static void Play(string label, bool toTitle = true)
         {
-            Game.ToTitle();
+            if (toTitle) Game.ToTitle();
             GameManager.Instance.AdvSystemCore.LoadScenarioFile("debug.snr", label, string.Empty, -1, true);
             SceneManager.Instance.SetScene(new AdventureSceneController(), SceneManager.FadeType.Black);
             Game.Frames(200);
@@ -248,6 +248,18 @@ namespace CaltaDex.Tests
             Game.Frames(100);
             Assert.Equal("Went right.", Text());
             Assert.Null(Game.Find("Canvas/SelectObject"));
+            // Title from an open choice: its wait ends, and New game plays from the first line.
+            Next(300);
+            Play("@d_menu", false);
+            Game.Do("key Mouse1");
+            Game.Frames(60);
+            Game.Click("Canvas/PopUpMenuController/UI/adv_btn_popupmenu_title");
+            Game.Frames(60);
+            Game.Click("Canvas/TitleButton_Click/YesButton");
+            Game.Frames(300);
+            NewGame();
+            Assert.Equal("Good morning! Today we walk through every command of the scenario engine.", Text());
+            Assert.Equal("bg_room", Sprite(Bg + "/CgImage"));
         }
 
         [Fact]

@@ -159,6 +159,10 @@ namespace CaltaDex.UI
                         //タイトルに戻るシーン
                         SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new CaltaDex.AdvSystem.TitleSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Cross);
 
+                        //スクリプトの待ちを解除（選択肢・ダイアログ・時間待ち）
+                        GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
+                        GameManager.Instance.WrapperManager.WaitWrapper.WaitCancel();
+                        GameManager.Instance.AdvSystemCore.ResetAdvSystemCore();
                         //メニューをクリア
                         GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
 
