@@ -178,6 +178,7 @@ namespace CaltaDex.Tests
             Assert.Equal("Landed after the jump.", Text());
             Next();
             Assert.Equal("Ren here, speaking from sub.snr. The subroutine returns right after this line.", Text());
+            Assert.Equal("Ren", Name());
             Next();
             Assert.Equal("Back from the subroutine; the macro set the street.", Text());
             Assert.Equal("bg_street", Sprite(Bg + "/CgImage"));

@@ -75,7 +75,7 @@ namespace CaltaDex.Tests
             Game.Click("Canvas/DebugSceneController/ScrollRect2/Content/1/Button");
             ScriptParser parser = GameManager.Instance.AdvSystemCore.ScriptParser;
             Assert.Equal("start.snr", parser.nowReadFileName);
-            Assert.Equal(":rp_ren_01", parser.activescriptLine[parser.NowViewLine - 1].Trim());
+            Assert.Equal(":rp_ren_01", parser.activescriptLine[parser.NowViewLine].Trim());
             Assert.True(parser.debugModeFlag);
             Game.Frames(120);
             Assert.Null(Game.Find("Canvas/DebugSceneController"));

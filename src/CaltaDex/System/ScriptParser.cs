@@ -507,9 +507,9 @@ namespace CaltaDex.System
 				{
 					int labelNum = Label[_Label];
 
-					// Play starts on the line after the label, so the label line itself is not
-					// executed.
-					nowViewLine = labelNum + 1;
+					// Play starts on the label line, which the dispatch passes over (or advances
+					// past after a jump), as a jump within the file does.
+					nowViewLine = labelNum;
 				}
 				else
 				{
