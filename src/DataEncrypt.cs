@@ -37,6 +37,19 @@ public class DataEncrypt
     }
 
     /// <summary>
+    /// セーブデータと同じ形でメモリに書き出す / 読み戻す
+    /// </summary>
+    public byte[] Pack<T>(T data)
+    {
+        return MessagePackSerializer.Serialize(data, Options);
+    }
+
+    public T Unpack<T>(byte[] data)
+    {
+        return MessagePackSerializer.Deserialize<T>(data, Options);
+    }
+
+    /// <summary>
     /// セーブデータの読み込み
     /// </summary>
     /// <param name="fileName">ファイル名 (SaveUtility.SaveDataPath からの名前)</param>

@@ -779,7 +779,7 @@ public class BackLogData
     private string readTextFile;
     private string backLogImage;
     private string textColor;
-    private TextCurrentValue textCurrentValue;
+    private byte[] saveData;
 
     /// <summary>
     /// コンストラクタ
@@ -858,12 +858,12 @@ public class BackLogData
         set { textColor = value; }
     }
     /// <summary>
-    /// 表示時のメッセージ (the backlog's scene jump resumes the game there)
+    /// 表示時の状態をセーブと同じ形にしたもの (the backlog's scene jump loads it)
     /// </summary>
-    public TextCurrentValue TextCurrentValue
+    public byte[] SaveData
     {
-        get { return textCurrentValue; }
-        set { textCurrentValue = value; }
+        get { return saveData; }
+        set { saveData = value; }
     }
     #endregion
 }

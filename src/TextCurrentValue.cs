@@ -80,12 +80,4 @@ public class TextCurrentValue
 		set { charaBody = value; }
 	}
 	#endregion
-
-	/// <summary>
-	/// この時点の値の写し (kept by the backlog entry of the message)
-	/// </summary>
-	public TextCurrentValue Copy()
-	{
-		return (TextCurrentValue)MemberwiseClone();
-	}
 }

@@ -199,8 +199,9 @@ namespace CaltaDex.Tests
             Assert.Contains("Canvas/SceneJumpButton_Click/Text text=\"この場面に戻りますか？\"", Game.Screen());
             Click("Canvas/SceneJumpButton_Click/YesButton", 300);
 
-            // The first line again, with its speaker; the later entries are gone, and the story goes on from there.
+            // The first line again, with its speaker and its pictures (Aoi not yet standing); the later entries are gone, and the story goes on from there.
             Assert.Null(Game.Find("Canvas/BacklogController"));
+            Assert.Null(Game.Find("Canvas/GraphicScreen/PosSp/GraphicObject"));
             Assert.StartsWith("Good morning!", Game.Find<TextMeshProUGUI>(Text).text);
             Assert.Equal("Aoi", Game.Find<TextMeshProUGUI>(Adventure + "MessageWindowObject/UIObject/MessageWindowController/NamePlate").text);
             Assert.Single(GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.BackLogData.GetBackLogData());

@@ -242,9 +242,10 @@ namespace CaltaDex.AdvSystem
 
 		/// <summary>
 		/// バックログのシーンジャンプ
-		/// Goes back to the message of a backlog entry: the game resumes its file there the way a
-		/// load resumes at a save's message, once the confirm dialog has gone. The later entries
-		/// are dropped, as their text has not been read in the new run.
+		/// Goes back to the message of a backlog entry: once the confirm dialog has gone, the state
+		/// packed at that message (variables, pictures, music, text) is restored and the game
+		/// resumes its file there, as a load does with a save. The later entries are dropped, as
+		/// their text has not been read in the new run.
 		/// </summary>
 		public void SceneJump(BackLogData logData)
 		{
@@ -259,10 +260,15 @@ namespace CaltaDex.AdvSystem
 			}
 
 			SetCommandManager commandManager = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
-			List<BackLogData> backLog = commandManager.BackLogData.GetBackLogData();
+			SetBackLogData log = commandManager.BackLogData;
+			List<BackLogData> backLog = log.GetBackLogData();
 			backLog.RemoveRange(backLog.IndexOf(logData) + 1, backLog.Count - backLog.IndexOf(logData) - 1);
-			TextCurrentValue text = logData.TextCurrentValue;
-			commandManager.TextCurrentValue.SetTextCurrent(text.MessageNo, text.ReadTextFile, text.SendMessage, text.CharaName, text.CharaFace, text.CharaBody);
+			PackSaveData saveData = new DataEncrypt().Unpack<PackSaveData>(logData.SaveData);
+			SingletonMonoBehaviour<GlobalManager>.Instance.ResetAllVariable(saveData.saveVariableData.saveIngames,
+			                                                                saveData.saveVariableData.savePermans,
+			                                                                saveData.saveVariableData.saveLocalVariable);
+			GameManager.Instance.AdvSystemCore.ResetCommndClassList(saveData);
+			commandManager.BackLogData = log;
 
 			GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
 			GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();

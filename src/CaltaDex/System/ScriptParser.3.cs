@@ -434,7 +434,11 @@ namespace CaltaDex.System
 
                     // バックログを記録しておく
                     loglist.SetBackLog(message, name1, scenarioVoicenum, nowReadFileName);
-                    loglist.GetNewBackLogData().TextCurrentValue = textcurrentvalue.GetTextCurrentValue().Copy();
+                    // この時点の状態をセーブと同じ形で残す (the log itself left out, so entries do not nest)
+                    SetCommandManager commandManager = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager;
+                    commandManager.BackLogData = new SetBackLogData();
+                    loglist.GetNewBackLogData().SaveData = new DataEncrypt().Pack(new PackSaveData(commandManager, new SaveVariableData(), null, DateTime.Now, new SaveListManager()));
+                    commandManager.BackLogData = loglist;
 
                     loopend = true;
                 }
