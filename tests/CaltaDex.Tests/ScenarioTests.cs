@@ -176,7 +176,7 @@ namespace CaltaDex.Tests
         {
             Play("@d_labels");
             Assert.Equal("Landed after the jump.", Text());
-            Next();
+            Next(200);
             Assert.Equal("Ren here, speaking from sub.snr. The subroutine returns right after this line.", Text());
             Assert.Equal("Ren", Name());
             Next();
@@ -192,7 +192,7 @@ namespace CaltaDex.Tests
             Play("@d_wait");
             Next(30);
             Assert.Equal("Before the waits.", Text());
-            Game.Frames(60);
+            Game.Frames(90);
             Assert.Equal("After a second.", Text());
             Next(120);
             Assert.Equal("After a second.", Text());

@@ -263,6 +263,8 @@ namespace CaltaDex.Tests
             string typing = Game.Find<TextMeshProUGUI>(sample).visibleText;
             Assert.StartsWith("これは", typing);
             Assert.NotEqual(Game.Find<TextMeshProUGUI>(sample).text, typing);
+            Game.Frames(10);
+            Assert.Equal(typing.Length + 5, Game.Find<TextMeshProUGUI>(sample).visibleText.Length);
 
             // Reset asks first, then puts every page back to the shipped values.
             Click("Canvas/ConfigController/CommonSystemPanel/ResetButton");

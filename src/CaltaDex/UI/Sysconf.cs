@@ -31,9 +31,10 @@ namespace CaltaDex.UI
 
         /// <summary>
         /// 文字表示速度の基準値; the per-character delay in seconds is this percentage of the
-        /// speed factor.
+        /// speed factor: 1/(speed+1) s, so speeds 10, 50 and 90 take 6, 2 and 1 frames a
+        /// character at 60 frames a second.
         /// </summary>
-        public readonly int MESSAGE_SHOWSPEED = 10;
+        public readonly int MESSAGE_SHOWSPEED = 100;
 
         /// <summary>
         /// メッセージウィンドウの最大行数
