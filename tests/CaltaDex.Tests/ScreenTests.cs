@@ -200,8 +200,9 @@ namespace CaltaDex.Tests
             Assert.Contains("Canvas/SceneJumpButton_Click/Text text=\"この場面に戻りますか？\"", Game.Screen());
             Click("Canvas/SceneJumpButton_Click/YesButton", 300);
 
-            // The first line again, with its speaker; the later entries are gone, and the story goes on from there.
+            // The first line again, with its speaker and its pictures (Aoi not yet standing); the later entries are gone, and the story goes on from there.
             Assert.Null(Game.Find("Canvas/BacklogController"));
+            Assert.Null(Game.Find("Canvas/GraphicScreen/PosSp/GraphicObject"));
             Assert.StartsWith("Good morning!", Game.Find<TextMeshProUGUI>(Text).text);
             Assert.Equal("Aoi", Game.Find<TextMeshProUGUI>(Adventure + "MessageWindowObject/UIObject/MessageWindowController/NamePlate").text);
             Assert.Single(GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.BackLogData.GetBackLogData());
@@ -263,6 +264,8 @@ namespace CaltaDex.Tests
             string typing = Game.Find<TextMeshProUGUI>(sample).visibleText;
             Assert.StartsWith("これは", typing);
             Assert.NotEqual(Game.Find<TextMeshProUGUI>(sample).text, typing);
+            Game.Frames(10);
+            Assert.Equal(typing.Length + 5, Game.Find<TextMeshProUGUI>(sample).visibleText.Length);
 
             // Reset asks first, then puts every page back to the shipped values.
             Click("Canvas/ConfigController/CommonSystemPanel/ResetButton");
