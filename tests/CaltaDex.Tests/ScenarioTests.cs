@@ -251,7 +251,7 @@ namespace CaltaDex.Tests
             Assert.Null(Game.Find("Canvas/SelectObject"));
             // Title from an open choice: its wait ends, and New game plays from the first line.
             Next(300);
-            Play("@d_menu", false);
+            Play("d_menu", false);
             Game.Do("key Mouse1");
             Game.Frames(60);
             Game.Click("Canvas/PopUpMenuController/UI/adv_btn_popupmenu_title");
