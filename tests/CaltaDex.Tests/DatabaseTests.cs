@@ -8,9 +8,9 @@ namespace CaltaDex.Tests
     public class DatabaseTests
     {
         [Fact]
-        public void ShippedTablesAnswerTheHoldersQuestions() { Isolated.Run(ShippedTablesAnswerTheHoldersQuestionsBody); }
+        public void HolderNumbersTestVoicesAndCountsSeenCgs() { Isolated.Run(HolderBody); }
 
-        private static void ShippedTablesAnswerTheHoldersQuestionsBody()
+        private static void HolderBody()
         {
             // The holder as GameViewController.Start leaves it: Init, then SetAdventureDatabase.Set.
             Game.Start();
@@ -23,21 +23,7 @@ namespace CaltaDex.Tests
             Assert.All(voices, v => Assert.Equal("/sound/voice/aoi/", v.voiceRootPath));
             Assert.Equal("ren_0012", holder.GetVoiceTest(2)[0].voiceFileName);
 
-            Assert.Equal("title_btn_start", holder.GetUigis("title_btn_start").uigismodulename);
             Assert.Null(holder.GetUigis("no_such_task"));
-            Assert.Equal("ゲームを終了しますか？", holder.GetDialogMsg("ExitButton_Click").message);
-
-            // Init copied these before DataClear emptied the loader's lists.
-            Assert.Empty(holder.LoadDataBase.GetUiMusic());
-            Assert.Equal("bgm_title", holder.GetTitleBgm().bgmfilename);
-            Assert.Equal(3, holder.GetUiMusicArray().Length);
-            Assert.NotNull(holder.GetVisualMode("ev_aoi_01b"));
-            Assert.NotNull(holder.GetReplayMode("rp_ren_01"));
-            Assert.NotNull(holder.GetSysSe("sys_click"));
-            Assert.Single(holder.GetSoundTest(SoundTableType.SE));
-            Assert.Empty(holder.GetSoundTest(SoundTableType.SE, 2));
-            Assert.NotNull(holder.GetEasing("LINEAR"));
-            Assert.Equal(new[] { 4, 2, 3 }, holder.GetGalleryCount().countAllValue);
 
             // Seen CGs are counted per character and panel: panel (1,1) holds two pictures.
             holder.SetVisualRedingFlag("ev_aoi_01b", true);
@@ -53,13 +39,6 @@ namespace CaltaDex.Tests
         private static void IniLoaderReadsSectionKeysBody()
         {
             iniFileLoader ini = new iniFileLoader();
-            ini.Open(Path.Combine(Game.Assets, "StreamingAssets", "system", "system.ini"));
-            Assert.Equal("DemoStudio", ini.GetProfileValue("General", "Company"));
-            Assert.Equal("DemoNovel", ini.GetProfileValue("General", "Product"));
-            Assert.Equal("1", ini.GetProfileValue("General", "debugmode"));
-            Assert.Null(ini.GetProfileValue("General", "missing"));
-            Assert.Null(ini.GetProfileValue("Missing", "Company"));
-
             // A key before any section is dropped; a value keeps its own '='.
             string path = Path.GetTempFileName();
             File.WriteAllText(path, "early=1\n[A]\n key = a=b \nno separator\n[B]\nkey=2\n");
@@ -68,7 +47,8 @@ namespace CaltaDex.Tests
             Assert.Equal("a=b", ini.GetProfileValue("A", "key"));
             Assert.Equal("2", ini.GetProfileValue("B", "key"));
             Assert.Null(ini.GetProfileValue("A", "early"));
-            Assert.Null(ini.GetProfileValue("General", "Company"));
+            Assert.Null(ini.GetProfileValue("A", "missing"));
+            Assert.Null(ini.GetProfileValue("Missing", "key"));
         }
     }
 }

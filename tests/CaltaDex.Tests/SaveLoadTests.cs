@@ -86,31 +86,6 @@ namespace CaltaDex.Tests
         }
 
         [Fact]
-        public void FirstStartWritesUserSaveDataAndTheNextKeepsTheConfig()
-        {
-            string home = Path.Combine(Path.GetTempPath(), "caltadex-test-" + global::System.Guid.NewGuid().ToString("N"));
-            Isolated.Run(FirstStartBody, home);
-            Isolated.Run(NextStartBody, home);
-        }
-
-        private static void FirstStartBody()
-        {
-            Game.ToTitle();
-            Assert.True(File.Exists(SavePath(SaveUtility.UserSaveDataFileName)));
-            // Quitting writes the changed config to the file.
-            UserSaveData.UserConfig.Text.MsgSpeedValue = 7;
-            UserSaveData.UserConfig.Sound.BgmValue = 33;
-            Game.Do("quit");
-        }
-
-        private static void NextStartBody()
-        {
-            Game.ToTitle();
-            Assert.Equal(7, UserSaveData.UserConfig.Text.MsgSpeedValue);
-            Assert.Equal(33, UserSaveData.UserConfig.Sound.BgmValue);
-        }
-
-        [Fact]
         public void SaveScreenSavesToSlotsOfItsPages() { Isolated.Run(SaveScreenBody); }
 
         private static void SaveScreenBody()
@@ -187,7 +162,11 @@ namespace CaltaDex.Tests
             ToAdventure();
             WindowButton("QuickSaveButton", 60);
             Next(Second);
-            WindowButton("QuickSaveButton", 60);
+            // The popup menu's quick save, as the window's.
+            Game.Do("key Mouse1");
+            Game.Frames(60);
+            Game.Click("Canvas/PopUpMenuController/UI/adv_btn_popupmenu_qsave");
+            Game.Frames(60);
             Assert.True(File.Exists(SavePath("QuickSave001.dat")));
             Assert.True(File.Exists(SavePath("QuickSave002.dat")));
             Next(Third);
@@ -218,17 +197,31 @@ namespace CaltaDex.Tests
             Next(Second);
             SaveToSlot(1);
             Next(Third);
-            // The newest save has the lower number.
+            // The newest save has the lower number; it keeps the music, the looping SE and the background's ambient sound.
+            SoundTests.Run("@save_state");
+            Game.Frames(30);
             SaveToSlot(0);
         }
 
         private static void ContinueBody()
         {
+            // The title's Load opens the load screen with the saves; a right click goes back.
             Game.ToTitle();
+            Game.Click("Canvas/TitleController/ButtonObject/title_btn_load");
+            Game.Frames(60);
+            Assert.True(Game.Find<FilePanelController>(Slot("Load", 0, 0)).isData);
+            Game.Do("key Mouse1");
+            Game.Frames(200);
             Game.Click("Canvas/TitleController/ButtonObject/title_btn_restart");
             Game.Frames(400);
             Assert.Null(Game.Find("Canvas/TitleController"));
             Assert.Equal(Third, Line());
+            Assert.False(SoundTests.IsPlaying("bgm_title"));
+            Assert.True(SoundTests.Source("bgm_sad").isPlaying);
+            Assert.Equal(0.7f * SoundTests.Bgm * 0.7f, SoundTests.Source("bgm_sad").volume, 3);
+            Assert.True(SoundTests.Source("se_footsteps").isPlaying && SoundTests.Source("se_footsteps").loop);
+            Assert.False(SoundTests.IsPlaying("se_chime"));            // it played once; only loops come back
+            Assert.True(SoundTests.Source("amb_street").isPlaying);    // \ENV_AUTO("ON") on bg_street
         }
 
         [Fact]

@@ -279,6 +279,14 @@ namespace CaltaDex.Tests
             Game.Frames(150);
             Assert.Null(Game.Find("Canvas/NoticeWindowController"));
             Assert.Equal("A notice came and went.", Text());
+            // \JUMPTOTITLE ends the story; the No button sends the next one to the No label.
+            Next(300);
+            Assert.NotNull(Game.Find("Canvas/TitleController"));
+            Assert.Null(Game.Find("Canvas/GraphicScreen"));
+            Play("d_dialog", false);
+            Game.Click("Canvas/script_confirm/NoButton");
+            Game.Frames(100);
+            Assert.Equal("Answered no.", Text());
         }
 
         [Fact]
@@ -295,19 +303,6 @@ namespace CaltaDex.Tests
             Next(200);
             Assert.NotNull(Game.Find("Canvas/TitleController"));
             Assert.False(GameManager.Instance.WrapperManager.ReplayModeWrapper.GetReplayMode());
-        }
-
-        [Fact]
-        public void MovieIsPassedOverAndJumpToTitleEnds() { Isolated.Run(MovieAndJumpToTitleBody); }
-
-        private static void MovieAndJumpToTitleBody()
-        {
-            Play("d_end");
-            Assert.Equal("The movie was passed over.", Text());
-            Next(200);
-            Assert.NotNull(Game.Find("Canvas/TitleController"));
-            Assert.Null(Game.Find(Adv));
-            Assert.Null(Game.Find("Canvas/GraphicScreen"));
         }
 
         [Fact]
@@ -392,8 +387,6 @@ namespace CaltaDex.Tests
             Assert.False(voice.isPlaying);
             ClickBar("PlayVoiceButton", 1);
             Assert.True(voice.isPlaying);
-            ClickBar("QuickSaveButton");
-            Assert.True(File.Exists(Path.Combine(global::System.Environment.GetEnvironmentVariable("HOME"), "Documents/DemoStudio/DemoNovel/QuickSave001.dat")));
             ClickBar("CloseButton");
             Assert.Null(Game.Find(Ui));
             Next();

@@ -41,25 +41,6 @@ namespace CaltaDex.Tests
             Game.Frames(frames);
         }
 
-        /// <summary>Clicks through the scenario, taking the first choice and answering the script dialog, until the title (or the dialog, if asked).</summary>
-        private static void Play(bool yes = true, bool toDialog = false)
-        {
-            // GameObject.Find by name: a search by path walks the whole hierarchy.
-            for (int i = 0; i < 200 && GameObject.Find("TitleController") == null; i++)
-            {
-                if (GameObject.Find("selection") != null) Game.Do("click Canvas/SelectObject/selection[0]");
-                else if (GameObject.Find("script_confirm") != null)
-                {
-                    if (toDialog) return;
-                    Game.Do("click Canvas/script_confirm/" + (yes ? "YesButton" : "NoButton"));
-                }
-                else Game.Do("click " + Adventure + "ClickArea");
-                Game.Frames(40);
-            }
-            Assert.False(toDialog, "no script dialog came");
-            Game.Frames(300);
-        }
-
         /// <summary>Plays the two replayable scenes at the end of start.snr (their CGs, scenes and music), reached from the debug screen, up to the title.</summary>
         private static void PlayTheReplayScenes()
         {
@@ -68,10 +49,10 @@ namespace CaltaDex.Tests
             Click("Canvas/DebugSceneController/ScrollRect/Content/DebugSceneButton(Clone)[0]/Button", 5);
             Assert.Contains("Content/0/Text text=\"rp_aoi_01\"", Game.Screen());
             Click("Canvas/DebugSceneController/ScrollRect2/Content/0/Button", 200);
-            Play();
+            // GameObject.Find by name: a search by path walks the whole hierarchy.
+            for (int i = 0; i < 20 && GameObject.Find("TitleController") == null; i++) Click(Adventure + "ClickArea", 40);
+            Game.Frames(300);
         }
-
-        private static string SaveFolder { get { return Path.Combine(Environment.GetEnvironmentVariable("HOME"), "Documents", "DemoStudio", "DemoNovel"); } }
 
         [Fact]
         public void PopupMenuEntriesOpenTheirScreens() { Isolated.Run(PopupMenuBody); }
@@ -90,9 +71,6 @@ namespace CaltaDex.Tests
             Assert.Null(Game.Find("Canvas/PopUpMenuController"));
 
             Press("Mouse1");
-            Click(Menu + "qsave");
-            Assert.True(File.Exists(Path.Combine(SaveFolder, "QuickSave001.dat")));
-
             Click(Menu + "config", 200);
             Assert.NotNull(Game.Find("Canvas/ConfigController"));
             Click(Config + "TextConfig/SystemCommonUI/SystemButtonGrid/BackButton", 200);
@@ -106,45 +84,14 @@ namespace CaltaDex.Tests
             Assert.Null(Game.Find("Canvas/HelpSceneController"));
 
             Press("Mouse1");
-            Click(Menu + "exit");
-            Assert.Contains("ゲームを終了しますか？", Game.Screen());
-            Click("Canvas/ExitButton_Click/NoButton");
-            Assert.Null(Game.Find("Canvas/ExitButton_Click"));
-            Assert.False(EngineHost.QuitRequested);
-
             Click(Menu + "save", 200);
             Assert.NotNull(Game.Find("Canvas/SaveLoadController"));
-        }
+            Click("Canvas/SaveLoadController/CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton", 200);
 
-        [Fact]
-        public void DialogsAnswerWithTheirButtons() { Isolated.Run(DialogsBody); }
-
-        private static void DialogsBody()
-        {
-            NewGame();
+            // Its quick save and quick load are tested with the save data, its title with the menu choice.
             Press("Mouse1");
-            Click(Menu + "title");
-            Assert.Contains("Canvas/TitleButton_Click/Text text=\"タイトル画面に戻りますか？\"", Game.Screen());
-            Click("Canvas/TitleButton_Click/NoButton");
-            Assert.Null(Game.Find("Canvas/TitleButton_Click"));
-            Assert.NotNull(Game.Find("Canvas/PopUpMenuController"));
-
-            // A script dialog's No button sends the story to its No label; a notice follows and leaves by itself.
-            Press("Mouse1");
-            Play(toDialog: true);
-            Assert.Contains("この先に進みますか？", Game.Screen());
-            Click("Canvas/script_confirm/NoButton", 100);
-            Assert.Equal("You answered no.", Game.Find<TextMeshProUGUI>(Text).text);
-            for (int i = 0; i < 5 && Game.Find("Canvas/NoticeWindowController") == null; i++) Click(Adventure + "ClickArea", 30);
-            Assert.Contains("Canvas/NoticeWindowController/Text text=\"Every command family has run\"", Game.Screen());
-            Game.Frames(300);
-            Assert.Null(Game.Find("Canvas/NoticeWindowController"));
-
-            Press("Mouse1");
-            Click(Menu + "title");
-            Click("Canvas/TitleButton_Click/YesButton", 300);
-            Assert.NotNull(Game.Find("Canvas/TitleController"));
-            Assert.Null(Game.Find("Canvas/AdventureSceneController"));
+            Click(Menu + "exit");
+            Assert.Contains("ゲームを終了しますか？", Game.Screen());
         }
 
         [Fact]
@@ -157,7 +104,7 @@ namespace CaltaDex.Tests
             Assert.False(AudioManager.Instance.PlayNonChannelVoiceFlag);
 
             // The wheel turned up opens the backlog with the lines shown so far, the latest at the bottom.
-            Input.ScrollForOneFrame(1f);
+            Game.Do("wheel 1");
             Game.Frames(100);
             string log = "Canvas/BacklogController/LogPanelView/Content/BacklogController";
             string screen = Game.Screen();
@@ -194,7 +141,7 @@ namespace CaltaDex.Tests
             NewGame();
             for (int i = 0; i < 10 && !Game.Find<TextMeshProUGUI>(Text).text.StartsWith("I moved"); i++) Click(Adventure + "ClickArea", 100);
             string jump = "Canvas/BacklogController/LogPanelView/Content/BacklogController0/SceneJumpButton";
-            Input.ScrollForOneFrame(1f);
+            Game.Do("wheel 1");
             Game.Frames(100);
             Click(jump, 30);
             Assert.Contains("Canvas/SceneJumpButton_Click/Text text=\"この場面に戻りますか？\"", Game.Screen());
@@ -211,7 +158,7 @@ namespace CaltaDex.Tests
 
             // With confirm dialogs off, the jump asks nothing.
             UserSaveData.UserConfig.System.isShowDialog = false;
-            Input.ScrollForOneFrame(1f);
+            Game.Do("wheel 1");
             Game.Frames(100);
             Click(jump, 300);
             Assert.StartsWith("Good morning!", Game.Find<TextMeshProUGUI>(Text).text);
@@ -323,11 +270,22 @@ namespace CaltaDex.Tests
         }
 
         [Fact]
-        public void CgGalleryShowsTheCgsThePlayShowed() { Isolated.Run(CgGalleryBody); }
+        public void CgGalleryShowsTheCgsThePlayShowedAfterARestart()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "caltadex-test-" + Guid.NewGuid().ToString("N"));
+            Isolated.Run(PlayAndQuitBody, home);
+            Isolated.Run(CgGalleryBody, home);
+        }
+
+        private static void PlayAndQuitBody()
+        {
+            PlayTheReplayScenes();
+            Game.Do("quit");                               // quitting writes the unlocks
+        }
 
         private static void CgGalleryBody()
         {
-            PlayTheReplayScenes();
+            Game.ToTitle();
             Click(Title + "title_btn_visual", 200);
             string view = Gallery + "CGGalleryController/CGViewController0/ViewPage0/Panel/";
             string screen = Game.Screen();

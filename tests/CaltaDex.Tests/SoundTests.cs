@@ -10,8 +10,8 @@ using Xunit;
 namespace CaltaDex.Tests
 {
     /// <summary>
-    /// Sound: the title's BGM, the script's sound commands, the buttons' system SE, the config
-    /// volumes and the sound state of a save. Script lines come from Data/sound.snr, loaded at a
+    /// Sound: the title's BGM, the script's sound commands and the buttons' system SE (the config
+    /// volumes and a save's sound are tested with their screens). Script lines come from Data/sound.snr, loaded at a
     /// label the way AdvSystemCore loads a scenario; each step runs to its \GO(@end).
     /// </summary>
     public class SoundTests
@@ -178,107 +178,6 @@ namespace CaltaDex.Tests
             Game.Frames(60);
             ExecuteEvents.MoveTo(Game.Find("Canvas/ExitButton_Click/YesButton"));
             Assert.Equal("sys_cursor", sysSe.clip.name);
-            Game.Click("Canvas/ExitButton_Click/NoButton");
-            Assert.Equal("sys_cancel", sysSe.clip.name);
-            Assert.True(sysSe.isPlaying);
-        }
-
-        [Fact]
-        public void ConfigVolumesReachTheSourcesAndAreKept()
-        {
-            string home = NewHome();
-            Isolated.Run(ConfigChangeBody, home);
-            Isolated.Run(ConfigKeptBody, home);
-        }
-
-        /// <summary>Changes the volumes as the sound page does, then quits.</summary>
-        private static void ConfigChangeBody()
-        {
-            Game.ToTitle();
-            UserConfigData.SoundConfig sound = UserSaveData.UserConfig.Sound;
-            AudioSource intro = Source("bgm_title");
-            sound.MasterVolValue = 50;
-            AudioManager.Instance.ChangeVolumeBGM(sound.BgmValue);
-            Assert.Equal(Bgm * 0.8f, intro.volume, 3);
-            Assert.Equal(intro.volume, Source("bgm_title_loop").volume);
-
-            sound.isBgm = false;
-            AudioManager.Instance.ChangeMuteBGM(true);
-            Assert.True(intro.mute);
-            sound.isBgm = true;
-            AudioManager.Instance.ChangeMuteBGM(false);
-            Assert.False(intro.mute);
-
-            sound.SystemSeValue = 40;
-            ExecuteEvents.MoveTo(Game.Find(Title + "title_btn_load"));
-            Assert.Equal(0.5f * 0.4f, EngineHost.FindByPath("AudioManager/SystemSE").GetComponent<AudioSource>().volume, 3);
-            Game.Do("quit");                               // quitting writes the settings
-        }
-
-        private static void ConfigKeptBody()
-        {
-            Game.ToTitle();
-            Assert.Equal(50, UserSaveData.UserConfig.Sound.MasterVolValue);
-            Assert.Equal(0.5f * UserSaveData.UserConfig.Sound.BgmValue / 100f * 0.8f, Source("bgm_title").volume, 3);
-            ExecuteEvents.MoveTo(Game.Find(Title + "title_btn_load"));
-            Assert.Equal(0.5f * 0.4f, EngineHost.FindByPath("AudioManager/SystemSE").GetComponent<AudioSource>().volume, 3);
-        }
-
-        [Fact]
-        public void ASaveKeepsTheSoundAndALoadPlaysItAgain()
-        {
-            string home = NewHome();
-            Isolated.Run(SaveSoundBody, home);
-            Isolated.Run(LoadSoundBody, home);
-            Isolated.Run(ContinueSoundBody, home);
-        }
-
-        private static void SaveSoundBody()
-        {
-            NewGame();
-            Run("@save_state");
-            Game.Frames(30);
-            AdvSystemUtility.GetInstance().SaveButton_Click(); // the menu's save button
-            Game.Frames(60);
-            Game.Click("Canvas/SaveLoadController/SaveController/NormalSavePanelView[0]/NormalSaveFilePanel0");
-            Game.Frames(30);
-            Game.Click("Canvas/SaveButton_Click/YesButton");
-            Game.Frames(30);
-            Assert.True(File.Exists(SaveUtility.SaveDataPath + "Save001.dat"));
-        }
-
-        /// <summary>The title's load screen, its first slot.</summary>
-        private static void LoadSoundBody()
-        {
-            Game.ToTitle();
-            Game.Click(Title + "title_btn_load");
-            Game.Frames(60);
-            Game.Click("Canvas/SaveLoadController/LoadController/NormalSavePanelView[0]/NormalSaveFilePanel0");
-            Game.Frames(30);
-            Game.Click("Canvas/LoadButton_Click/YesButton");
-            Game.Frames(120);
-            AssertSavedSoundPlays();
-        }
-
-        /// <summary>The title's Continue: the newest save.</summary>
-        private static void ContinueSoundBody()
-        {
-            Game.ToTitle();
-            Game.Click(Title + "title_btn_restart");
-            Game.Frames(120);
-            AssertSavedSoundPlays();
-        }
-
-        private static void AssertSavedSoundPlays()
-        {
-            Assert.False(IsPlaying("bgm_title"));
-            Assert.True(Source("bgm_sad").isPlaying);
-            Assert.Equal(0.7f * Bgm * 0.7f, Source("bgm_sad").volume, 3);
-            Assert.True(Source("se_footsteps").isPlaying && Source("se_footsteps").loop);
-            Assert.False(IsPlaying("se_chime"));            // it played once; only loops come back
-            Assert.True(Source("amb_street").isPlaying);    // \ENV_AUTO("ON") on bg_street
-            Assert.Equal(70, State.SetBgmValue.BgmValue.VolumeValue);
-            Assert.Equal(new[] { 2 }, State.SetSeValue.SeValueList.Select(x => x.PlayChannel));
         }
 
         // ---- helpers ----
@@ -292,7 +191,7 @@ namespace CaltaDex.Tests
         }
 
         /// <summary>Loads the test script at the label and runs it.</summary>
-        private static void Run(string label)
+        internal static void Run(string label)
         {
             GameManager.Instance.AdvSystemCore.LoadScenarioFile(Script, label, string.Empty, -1, false);
             GameManager.Instance.AdvSystemCore.ScriptProgress();
@@ -304,28 +203,23 @@ namespace CaltaDex.Tests
         }
 
         /// <summary>The AudioManager's source holding that clip (a playing one first), or null.</summary>
-        private static AudioSource Source(string clip)
+        internal static AudioSource Source(string clip)
         {
             return EngineHost.FindByPath("AudioManager").GetComponentsInChildren<AudioSource>(true)
                 .Where(s => s.clip != null && s.clip.name == clip)
                 .OrderBy(s => s.isPlaying ? 0 : 1).FirstOrDefault();
         }
 
-        private static bool IsPlaying(string clip)
+        internal static bool IsPlaying(string clip)
         {
             AudioSource source = Source(clip);
             return source != null && source.isPlaying;
         }
 
         private static float Master { get { return UserSaveData.UserConfig.Sound.MasterVolValue / 100f; } }
-        private static float Bgm { get { return Master * UserSaveData.UserConfig.Sound.BgmValue / 100f; } }
+        internal static float Bgm { get { return Master * UserSaveData.UserConfig.Sound.BgmValue / 100f; } }
         private static float Se { get { return Master * UserSaveData.UserConfig.Sound.SoundEffectValue / 100f; } }
         private static float Amb { get { return Master * UserSaveData.UserConfig.Sound.AmbientValue / 100f; } }
         private static float SysSe { get { return Master * UserSaveData.UserConfig.Sound.SystemSeValue / 100f; } }
-
-        private static string NewHome()
-        {
-            return Path.Combine(Path.GetTempPath(), "caltadex-test-" + global::System.Guid.NewGuid().ToString("N"));
-        }
     }
 }

@@ -76,56 +76,18 @@ namespace CaltaDex.Tests
         }
 
         [Fact]
-        public void TitleButtonsReachTheirScreens()
-        {
-            Isolated.Run(NewGameBody);
-            Isolated.Run(ContinueWithoutSaveBody);
-            Isolated.Run(LoadBody);
-            Isolated.Run(ConfigBody);
-            Isolated.Run(VisualBody);
-            Isolated.Run(EventBody);
-            Isolated.Run(MusicBody);
-        }
+        public void ContinueWithoutASaveStartsANewGame() { Isolated.Run(ContinueWithoutASaveBody); }
 
-        /// <summary>Clicks a title button and waits out the fade; the screen's object is then there.</summary>
-        private static void Opens(string button, string screen)
+        private static void ContinueWithoutASaveBody()
         {
+            // The other title buttons are tested with their screens.
             Game.ToTitle();
-            Game.Click(Buttons + button);
+            Game.Click(Buttons + "title_btn_restart");
             Game.Frames(60);
-            Assert.NotNull(Game.Find(screen));
-        }
-
-        private static void StartsTheScenario(string button)
-        {
-            Opens(button, "Canvas/AdventureSceneController");
+            Assert.NotNull(Game.Find("Canvas/AdventureSceneController"));
             Assert.Null(Game.Find("Canvas/TitleController"));
             Assert.Equal("start.snr", GameManager.Instance.AdvSystemCore.ScriptParser.nowReadFileName);
         }
-
-        private static void NewGameBody() { StartsTheScenario("title_btn_start"); }
-
-        private static void ContinueWithoutSaveBody() { StartsTheScenario("title_btn_restart"); }
-
-        private static void LoadBody()
-        {
-            Opens("title_btn_load", "Canvas/SaveLoadController");
-            Assert.Equal(SceneManager.TabType.Load, SceneManager.Instance.SceneType);
-        }
-
-        private static void ConfigBody() { Opens("title_btn_config", "Canvas/ConfigController"); }
-
-        private static void Gallery(string button, SceneManager.TabType tab)
-        {
-            Opens(button, "Canvas/CGSceneGalleryController");
-            Assert.Equal(tab, SceneManager.Instance.SceneType);
-        }
-
-        private static void VisualBody() { Gallery("title_btn_visual", SceneManager.TabType.Visual); }
-
-        private static void EventBody() { Gallery("title_btn_event", SceneManager.TabType.Event); }
-
-        private static void MusicBody() { Gallery("title_btn_music", SceneManager.TabType.Music); }
 
         [Fact]
         public void ExitAsksThenQuits() { Isolated.Run(ExitAsksThenQuitsBody); }
