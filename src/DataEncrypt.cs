@@ -33,7 +33,7 @@ public class DataEncrypt
     /// <param name="data">保存するデータ</param>
     public void Pack<T>(string fileName, T data)
     {
-        File.WriteAllBytes(SaveUtility.SaveDataPath + fileName, MessagePackSerializer.Serialize(data, Options));
+        File.WriteAllBytes(SaveUtility.SaveDataPath + fileName, Pack(data));
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class DataEncrypt
 
         try
         {
-            data = MessagePackSerializer.Deserialize<T>(File.ReadAllBytes(path), Options);
+            data = Unpack<T>(File.ReadAllBytes(path));
         }
         catch (MessagePackSerializationException)
         {

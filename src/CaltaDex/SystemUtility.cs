@@ -84,21 +84,7 @@ namespace CaltaDex
 			}
 			else
 			{
-				SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(true);
-				SingletonMonoBehaviour<SceneManager>.Instance.SetScene(new TitleSceneController(), SceneManager.FadeType.Cross);
-				GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
-				GameManager.Instance.WrapperManager.WaitWrapper.WaitCancel();
-				GameManager.Instance.AdvSystemCore.ResetAdvSystemCore();
-				GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
-				GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
-				if (!GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose())
-				{
-					GameManager.Instance.WrapperManager.DialogWrapper.DialogClose();
-				}
-				if (AdventureController.GetMessageWindow() != null)
-				{
-					AdventureController.GetMessageWindow().FacePanelRemove();
-				}
+				GameManager.Instance.DialogManager.TitleBack();
 			}
 		}
 

@@ -2,7 +2,6 @@
 // creates. Like a scene file, it names its scripts; Unity resolves them when it loads the scene.
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,18 +19,14 @@ namespace Player
         /// </summary>
         public static void Load()
         {
-            string[] ini = File.ReadAllLines(Application.streamingAssetsPath + "/system/system.ini");
-            string product = Path.Combine(Value(ini, "Company"), Value(ini, "Product"));
+            CaltaDex.System.iniFileLoader ini = new CaltaDex.System.iniFileLoader();
+            ini.Open(Application.streamingAssetsPath + "/system/system.ini");
+            string product = Path.Combine(ini.GetProfileValue("General", "Company"), ini.GetProfileValue("General", "Product"));
             string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
             Application.persistentDataPath = Folder(Path.Combine(home, ".config", "unity3d", product));
             Application.temporaryCachePath = Folder(Path.Combine(Path.GetTempPath(), product));
             EngineHost.SceneBuilder = Build;
             Build("Main");
-        }
-
-        private static string Value(string[] ini, string key)
-        {
-            return ini.Select(l => l.Split('=', 2)).First(p => p.Length == 2 && p[0].Trim() == key)[1].Trim();
         }
 
         private static string Folder(string path)

@@ -153,43 +153,50 @@ namespace CaltaDex.UI
                     // wait.
                     if (name == "Title")
                     {
-                        //BGMストップ処理
-                        SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(true);
-
-                        //タイトルに戻るシーン
-                        SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new CaltaDex.AdvSystem.TitleSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Cross);
-
-                        //スクリプトの待ちを解除（選択肢・ダイアログ・時間待ち）
-                        GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
-                        GameManager.Instance.WrapperManager.WaitWrapper.WaitCancel();
-                        GameManager.Instance.AdvSystemCore.ResetAdvSystemCore();
-                        //メニューをクリア
-                        GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
-
-                        //オブジェクト生成データを削除
-                        GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
-
-                        //文章表示基準枠
-                        if (!GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose())
-                        {
-                            // Closes the text frame only if it is still open, so the close is not
-                            // repeated.
-                            GameManager.Instance.WrapperManager.DialogWrapper.DialogClose();
-                        }
-
-                        //顔グラ
-                        if(AdventureController.GetMessageWindow() != null)
-                        {
-                            // The message window may already be gone, so its face panel is removed
-                            // only when it exists.
-                            AdventureController.GetMessageWindow().FacePanelRemove();
-                        }
-
+                        TitleBack();
                     }
                     yield break;
                 }
                 yield return null;
             }            
+        }
+
+        /// <summary>
+        /// タイトルに戻る (after the confirm dialog's Yes, or at once with confirm dialogs off)
+        /// </summary>
+        public void TitleBack()
+        {
+            //BGMストップ処理
+            SingletonMonoBehaviour<AudioManager>.Instance.AllStopSound(true);
+
+            //タイトルに戻るシーン
+            SingletonMonoBehaviour<CaltaDex.AdvSystem.SceneManager>.Instance.SetScene(new CaltaDex.AdvSystem.TitleSceneController(), CaltaDex.AdvSystem.SceneManager.FadeType.Cross);
+
+            //スクリプトの待ちを解除（選択肢・ダイアログ・時間待ち）
+            GameManager.Instance.WrapperManager.WaitWrapper.StopUserActionWait();
+            GameManager.Instance.WrapperManager.WaitWrapper.WaitCancel();
+            GameManager.Instance.AdvSystemCore.ResetAdvSystemCore();
+            //メニューをクリア
+            GameManager.Instance.WrapperManager.SelectWrapper.DeleteMenu();
+
+            //オブジェクト生成データを削除
+            GameManager.Instance.WrapperManager.GraphicWrapper.Destroy();
+
+            //文章表示基準枠
+            if (!GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose())
+            {
+                // Closes the text frame only if it is still open, so the close is not
+                // repeated.
+                GameManager.Instance.WrapperManager.DialogWrapper.DialogClose();
+            }
+
+            //顔グラ
+            if(AdventureController.GetMessageWindow() != null)
+            {
+                // The message window may already be gone, so its face panel is removed
+                // only when it exists.
+                AdventureController.GetMessageWindow().FacePanelRemove();
+            }
         }
 
         /// <summary>
