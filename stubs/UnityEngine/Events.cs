@@ -86,6 +86,8 @@ namespace UnityEngine.EventSystems
             set { instance = value; }
         }
 
+        public GameObject currentSelectedGameObject { get { return selected; } }
+
         public void SetSelectedGameObject(GameObject selected)
         {
             if (this.selected == selected) return;
@@ -173,12 +175,16 @@ namespace UnityEngine.EventSystems
 
         /// <summary>
         /// The host's pointer click on an object: the pointer leaves what it rested on and enters
-        /// the target, then down, up and click go to the nearest handlers, as the EventSystem sends them.
+        /// the target, then down (which moves the selection), up and click go to the nearest
+        /// handlers, as the EventSystem sends them.
         /// </summary>
         public static void Click(GameObject target, PointerEventData.InputButton button = PointerEventData.InputButton.Left)
         {
             PointerEventData data = new PointerEventData(EventSystem.current) { button = button };
             MoveTo(target, data);
+            // A press away from the selected object clears the selection; a selectable then
+            // selects itself.
+            if (GetEventHandler<ISelectHandler>(target) != EventSystem.current.currentSelectedGameObject) EventSystem.current.SetSelectedGameObject(null);
             data.pointerPress = ExecuteHierarchy<IPointerDownHandler>(target, h => h.OnPointerDown(data)) ?? GetEventHandler<IPointerClickHandler>(target);
             ExecuteHierarchy<IPointerUpHandler>(data.pointerPress ?? target, h => h.OnPointerUp(data));
             if (target && target.activeInHierarchy) ExecuteHierarchy<IPointerClickHandler>(target, h => h.OnPointerClick(data));

@@ -128,6 +128,12 @@ namespace UnityEngine.UI
             return interactableValue;
         }
 
+        /// <summary>
+        /// A press selects a selectable whose navigation is on (in Unity, not None), as this
+        /// program's prefabs leave it; a toggle narrows it.
+        /// </summary>
+        internal virtual bool navigable { get { return true; } }
+
         public virtual void Select() { EventSystem.current.SetSelectedGameObject(gameObject); }
 
         /// <summary>With sprite swap, the target image shows the sprite of the state it is in.</summary>
@@ -141,7 +147,13 @@ namespace UnityEngine.UI
             else img.overrideSprite = null;
         }
 
-        public virtual void OnPointerDown(PointerEventData eventData) { pressed = true; DoStateTransition(); }
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left && IsInteractable() && navigable) Select();
+            pressed = true;
+            DoStateTransition();
+        }
+
         public virtual void OnPointerUp(PointerEventData eventData) { pressed = false; DoStateTransition(); }
         public virtual void OnPointerEnter(PointerEventData eventData) { hovered = true; DoStateTransition(); }
         public virtual void OnPointerExit(PointerEventData eventData) { hovered = false; DoStateTransition(); }
@@ -194,6 +206,12 @@ namespace UnityEngine.UI
         }
 
         public bool isOn { get { return on; } set { Set(value, true); } }
+
+        /// <summary>
+        /// Only a toggle in a group has navigation: the program turns a toggle on when it is
+        /// selected, so a lone toggle that a press selected would be turned back off by the click.
+        /// </summary>
+        internal override bool navigable { get { return toggleGroup != null; } }
 
         public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 

@@ -287,6 +287,12 @@ namespace CaltaDex.Tests
             Game.Click("Canvas/script_confirm/NoButton");
             Game.Frames(100);
             Assert.Equal("Answered no.", Text());
+            // Five arguments show an unnamed OK dialog with no message; OK goes on with the next line.
+            Next(20);
+            Assert.Equal("", Game.Find<TMP_Text>("Canvas//Text").text);
+            Game.Click("Canvas//OkButton");
+            Game.Frames(100);
+            Assert.Equal("Answered OK.", Text());
         }
 
         [Fact]

@@ -355,6 +355,11 @@ namespace CaltaDex.Tests
             Assert.True(AudioManager.Instance.PlayFlag);
             Click(player + "PreviousButton");
             Assert.Equal("01.はじまりの空", name());
+            // A row click selects its row, so Next goes on from it.
+            Click(Gallery + "MusicGalleryController/MusicView/BgmName3");
+            Assert.Equal("03.雨の記憶", name());
+            Click(player + "NextButton");
+            Assert.Equal("01.はじまりの空", name());
 
             // The repeat button steps none, all, one; one loops the track.
             Click(player + "RepeatMultiToggleObject/noRepeat", 5);

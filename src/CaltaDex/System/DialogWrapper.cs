@@ -6,8 +6,8 @@ namespace CaltaDex.System
     /// <summary>
     /// The dialog and notice windows that the script opens (\DIALOG, \NOTICE, \NOTICEACT). They
     /// are built as DialogManager builds its dialogs and notices; a script dialog takes its message
-    /// from the dialog message table, its button type and jump labels from the script, and
-    /// remembers which label the pressed button chose.
+    /// from the dialog message table (none where the name has no row), its button type and jump
+    /// labels from the script, and remembers which label the pressed button chose.
     /// </summary>
     public class DialogWrapper
     {
@@ -37,7 +37,7 @@ namespace CaltaDex.System
             SystemUtility.GetInstance().ResettingControlPanel(canvas, true);
             this.dialog.isScript = true;
             this.dialog.SetPosition(this.dialog.background.GetPosition());
-            this.dialog.Show(dialogMsg.message, dialogType, okLabel, cancelLabel);
+            this.dialog.Show(dialogMsg == null ? string.Empty : dialogMsg.message, dialogType, okLabel, cancelLabel);
             this.dialog.background.SetPosition(Vector3.zero);
 
             // The control panel behind the dialog keeps clicks off the screen below; closing the

@@ -254,8 +254,9 @@ namespace CaltaDex.System {
             // These flags block normal advance until a dialog or menu label is chosen.
             StatusManager.isScriptWait = true;
             if (StatusManager.UserActionWait == UserActionWaitType.Dialog) {
-                // The wait ends once the dialog reports a non-empty target label.
-                yield return new WaitUntil(() => GameManager.Instance.WrapperManager.DialogWrapper.GetDialogTargetLabel() != string.Empty);
+                // The wait ends once the dialog reports a non-empty target label, or closes on a
+                // button that has none.
+                yield return new WaitUntil(() => GameManager.Instance.WrapperManager.DialogWrapper.GetDialogTargetLabel() != string.Empty || GameManager.Instance.WrapperManager.DialogWrapper.GetDialogClose());
             } else if (StatusManager.UserActionWait == UserActionWaitType.Menu) {
                 // The label is cleared first so a leftover choice cannot end the wait at once.
                 GameManager.Instance.WrapperManager.SelectWrapper.Select.SetLabel(string.Empty);
@@ -268,8 +269,9 @@ namespace CaltaDex.System {
 
             if (StatusManager.UserActionWait == UserActionWaitType.Dialog) {
                 // The jump must happen while UserActionWait still names the wait type; it is reset
-                // below.
-                GameManager.Instance.AdvSystemCore.ScriptJump(nextURL, GameManager.Instance.WrapperManager.DialogWrapper.GetDialogTargetLabel());
+                // below. A button with no label goes on with the line after the dialog.
+                if (GameManager.Instance.WrapperManager.DialogWrapper.GetDialogTargetLabel() != string.Empty)
+                    GameManager.Instance.AdvSystemCore.ScriptJump(nextURL, GameManager.Instance.WrapperManager.DialogWrapper.GetDialogTargetLabel());
             } else if (StatusManager.UserActionWait == UserActionWaitType.Menu) {
                 GameManager.Instance.AdvSystemCore.ScriptJump(nextURL, GameManager.Instance.WrapperManager.SelectWrapper.GetSelectLabel());
                 // The menu object is removed only after its label has been read for the jump.
