@@ -313,7 +313,7 @@ namespace CaltaDex.AdvSystem {
         private void AddScene_Create(SceneBase addScene, bool isFade, bool nowSceneActive) {
             // When scenes are already stacked, the sub scene being replaced becomes OldScene;
             // otherwise the main scene does.
-            if (sceneCount > 1) {
+            if (sceneCount > 1 && isSubScene) {
                 OldScene = SubScene;
                 isOldScene = true;
             } else {
