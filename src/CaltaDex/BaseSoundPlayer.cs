@@ -278,9 +278,8 @@ namespace CaltaDex
 
                     });
             }
-            // This is a separate if, not an else: when both sources play, both fades run, action
-            // fires twice, and fadeOutTween keeps only the loop tween.
-            if ((loopSource != null) && (loopSource.isPlaying))
+            // Only one source fades: the intro if it is playing, otherwise the loop.
+            else if ((loopSource != null) && (loopSource.isPlaying))
             {
                 fadeOutTween = loopSource.DOFade(0, calcFadeTime)
                     .SetEase(Ease.Linear)
