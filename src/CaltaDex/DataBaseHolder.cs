@@ -486,10 +486,10 @@ namespace CaltaDex
                 return;
             }
             // Like the visual version, this writes to the loader's event list. The flag argument
-            // is ignored and true is always stored.
+            // is stored as given.
             int index = LoadDataBase.LoadEventList.ToList().FindIndex(x => x.eventLabelName == keyName);
 
-            LoadDataBase.LoadEventList[index].galleryReadingFlag = true;
+            LoadDataBase.LoadEventList[index].galleryReadingFlag = flag;
         }
 
         /// <summary>
