@@ -21,6 +21,8 @@ namespace CaltaDex.Extention
             // Linear speed per second. For example, fading from 0 to 1 over 0.5 s gives a speed of
             // 2. A duration of 0 divides by zero, but the loop is then skipped and the alpha is
             // set straight to the target.
+            // Waits one frame so a callback chained with OnComplete is set before the fade can end.
+            yield return null;
             float speed = (to - this.CanvasGroup.alpha) / duration;
             while((duration -= Time.deltaTime) > 0f)
             {
