@@ -82,8 +82,8 @@ namespace CaltaDex.Shader
         }
 
         /// <summary>
-        /// Needs at least two names: indexes 0 and 1 are read before any length check. A
-        /// single-image list therefore throws here even though ChangeTexture allows it.
+        /// Reads index 1 only when there are at least two names. A single-image list shows the
+        /// first texture and starts no timer.
         /// </summary>
         public void StartFade(Image image, string lastDirectoryName, string[] _thumbnailImage, float speed)
         {
@@ -101,6 +101,10 @@ namespace CaltaDex.Shader
                 return;
             }
             image.material.SetTexture("_Texture1", firstTexture);
+            if(this.thumbnailImage.Count < 2)
+            {
+                return;
+            }
             Texture2D secondTexture = ResourceManager.Instance.GetSprite(lastDirectoryName + this.thumbnailImage[1]).texture;
             if(secondTexture == null)
             {
@@ -108,13 +112,19 @@ namespace CaltaDex.Shader
             }
             image.material.SetTexture("_Texture2", secondTexture);
             image.material.SetFloat("_Blend", 0f);
-            // An endless repeating timer that ignores timeScale. It is never killed here, so it
-            // keeps running after the image is gone.
-            DOVirtual.DelayedCall(this.intervalTime, new TweenCallback(this.ChangeTexture), true).SetLoops(-1);
+            // An endless repeating timer that ignores timeScale. It is targeted at this component,
+            // replaced on a new call and killed when the component is destroyed.
+            DOTween.Kill(this);
+            DOVirtual.DelayedCall(this.intervalTime, new TweenCallback(this.ChangeTexture), true).SetLoops(-1).SetTarget(this);
             // Material and directory are stored only after both textures load. An early return
             // leaves them unset, but the repeating timer has not been created in that case.
             this.material = image.material;
             this.directoryName = lastDirectoryName;
+        }
+
+        private void OnDestroy()
+        {
+            DOTween.Kill(this);
         }
     }
 }
