@@ -189,7 +189,7 @@ namespace CaltaDex.System
             }
 
             //ファイル情報
-            DateTime dt = (DateTime)File.GetLastWriteTime(SaveDataPath + renamefile);
+            DateTime dt = DateTime.Now;
 
             //パック化セーブデータ
             PackSaveData packSaveData = new PackSaveData
