@@ -75,6 +75,7 @@ namespace CaltaDex.System
 
             // byte[]に変換
             binData = texture.EncodeToPNG();
+            UnityEngine.Object.Destroy(texture);
 
             yield return new WaitForSeconds(0.1f);
             texture = null;
