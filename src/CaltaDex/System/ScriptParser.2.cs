@@ -1036,6 +1036,7 @@ namespace CaltaDex.System
                 if (SingletonMonoBehaviour<GlobalManager>.Instance.CheckExistingLabel(moveLabel))
                 {
 
+                    int callerCurrentLine = currentLine;
                     currentLine = 0;//GOSUBを起こすと行数0
 
                     returnURL = nowReadFileName;
@@ -1053,7 +1054,7 @@ namespace CaltaDex.System
 
                     checkLabelMovementFlag = true;
 
-                    goSubValue.SetGoSub(moveLabel, returnURL, returnNum, path, currentLine);
+                    goSubValue.SetGoSub(moveLabel, returnURL, returnNum, path, callerCurrentLine);
 
 
                     GoAnotherSCR(path, moveLabel);
