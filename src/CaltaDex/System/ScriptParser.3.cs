@@ -216,6 +216,11 @@ namespace CaltaDex.System
                             identity_value.Add(i);
                         }
                     }
+                    if (body_and_face_num_value.Count == 0)
+                    {
+                        bodynum = string.Empty;
+                        facenum = string.Empty;
+                    }
                 }
 
                 // With nothing on screen, body and face are cleared, even when the search above
@@ -256,6 +261,7 @@ namespace CaltaDex.System
                                     bodynum = string.Empty;
                                     facenum = string.Empty;
                                 }
+                                break;
                             }
                             else
                             {
@@ -390,7 +396,7 @@ namespace CaltaDex.System
             }
             else
             {
-                SetFacePanel(bodynum, facenum, name1, CharaBodyKey);
+                SetFacePanel(bodynum, facenum, name1, CharaBodyKey, body_and_face_num_value, identity_value);
             }
             #endregion
             // Reads the lines after the header until a line holding "endtext". With no such line,
@@ -641,7 +647,7 @@ namespace CaltaDex.System
                 int j = i + 1;
                 // ロード用に保持しておく
                 facePanelBodyRootPath = rootPassManager.FaceRootPath[charaBody].charaRootPath;
-                facePanelBodyFileName.Add(rootPassManager.BodySetRootPath[(charaBody + j.ToString())].bodyFileName);
+                facePanelBodyFileName.Add(charaBodyFileName);
 
                 // 一番はじめの読み込みだったら
                 if (onLoadFlag == 0)
@@ -810,10 +816,22 @@ namespace CaltaDex.System
             #region ラベル位置まで進める
             if (macroFastenCheck == false)
             {
-                // The second pass starts from the top of the new file. It still uses the read
-                // record found for the old file.
+                // The second pass starts from the top of the new file. It uses the read
+                // record of the new file.
                 nowScriptLine = 0;
                 nowCurrentLine = 0;
+                if (readingEndFlag == true)
+                {
+                    readinglines = null;
+                    for (int i = 0; i < ScriptFileName.Length; i++)
+                    {
+                        string[] filenamecheck = ScriptFileName[i].Split(new char[] { splitSlash[0] });
+                        if (_nextURL == filenamecheck[filenamecheck.Length - 1])
+                        {
+                            readinglines = readingCountFile[i];
+                        }
+                    }
+                }
                 while (true)
                 {
                     if (readingEndFlag == true)
