@@ -387,6 +387,24 @@ namespace CaltaDex.System
 				}
 				else if (this.Permans.ContainsKey(target))
 				{
+					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableLocal[this.variableLine[2]];
+					}
+					if (this.Ingames.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Ingames[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.Permans.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Permans[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableIFLocal[this.variableLine[2]];
+					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
@@ -440,6 +458,24 @@ namespace CaltaDex.System
 				}
 				else if (this.Ingames.ContainsKey(target))
 				{
+					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableLocal[this.variableLine[2]];
+					}
+					if (this.Ingames.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Ingames[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.Permans.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Permans[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableIFLocal[this.variableLine[2]];
+					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
@@ -493,6 +529,24 @@ namespace CaltaDex.System
 				}
 				else if (this.VariableIFLocal.ContainsKey(target))
 				{
+					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableLocal[this.variableLine[2]];
+					}
+					if (this.Ingames.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Ingames[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.Permans.ContainsKey(this.variableLine[2]))
+					{
+						string stored = this.Permans[this.variableLine[2]];
+						int.TryParse(stored, out left);
+					}
+					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
+					{
+						left = this.VariableIFLocal[this.variableLine[2]];
+					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
