@@ -130,7 +130,7 @@ namespace CaltaDex.System
 
                     #endregion << 특수 대입 연산자 >>
                 }
-                else if (Permans.ContainsKey(variableLine[0]))
+                else if (Permans.ContainsKey(variableLine[0]) && !_Operator.Contains("&&") && !_Operator.Contains("||"))
                 {
                     if (VariableLocal.ContainsKey(variableLine[2]))
                     {
@@ -239,7 +239,7 @@ namespace CaltaDex.System
 
                     #endregion << 특수 대입 연산자 >>
                 }
-                else if (Ingames.ContainsKey(variableLine[0]))
+                else if (Ingames.ContainsKey(variableLine[0]) && !_Operator.Contains("&&") && !_Operator.Contains("||"))
                 {
                     if (VariableLocal.ContainsKey(variableLine[2]))
                     {
