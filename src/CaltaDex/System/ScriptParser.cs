@@ -208,7 +208,7 @@ namespace CaltaDex.System
 			{
 				// restarturl keeps its value across calls; the default path is built only while it
 				// is empty.
-				restarturl = Application.dataPath + baseSCRstatus.PathToScriptURL + baseSCRstatus.FileName;
+				restarturl = baseSCRstatus.FileName;
 
 			}
 
@@ -221,6 +221,12 @@ namespace CaltaDex.System
 			if (UserSaveData.ReadingLines.ReadingCountFile != null)
 			{
 				readstflag.SetUserSaveData(UserSaveData.ReadingLines.ReadingCountFile);
+
+				ReadFileFlag = new List<int>();
+				foreach (var value in UserSaveData.ReadingLines.ReadingCountFile)
+				{
+					ReadFileFlag.Add(value != null ? 1 : 0);
+				}
 			}
 			else
             {
@@ -750,6 +756,11 @@ namespace CaltaDex.System
 							panel_Num.Add(i_panel);
 						}
 					}
+					if (body_Num.Count == 0)
+					{
+						userSaveDataBodyName = string.Empty;
+						userSaveDataFaceName = string.Empty;
+					}
 				}
 
 				if (!charaCgValueList.Any())
@@ -787,7 +798,7 @@ namespace CaltaDex.System
 									userSaveDataCharaName = string.Empty;
 								}
 							}
-							else if (saveDataCount == charaCgValueList.Count - 1)
+							else if (saveDataCount == charaCgValueList.Count - 1 && userSaveDataBodyName == string.Empty)
 							{
 								userSaveDataBodyName = string.Empty;
 								userSaveDataFaceName = string.Empty;
@@ -800,15 +811,15 @@ namespace CaltaDex.System
 				}
 			}
 
-			// Panel lists are passed only when body, face and name are all known. Otherwise
-			// SetFacePanel receives null lists.
+			// The panel lists are passed in both cases. A body named without a face (the two-field
+			// header, or a picture shown with no face) also needs them.
 			if ((userSaveDataBodyName != string.Empty) && (userSaveDataFaceName != string.Empty) && (userSaveDataCharaName != string.Empty))
 			{
 				SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, body_Num, panel_Num);
 			}
 			else
 			{
-				SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, null, null);
+				SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, body_Num, panel_Num);
 			}
 
 			//名前、テキスト復元
@@ -960,7 +971,7 @@ namespace CaltaDex.System
 				}
 				else if (value.StartsWith("/*"))
 				{
-					isCommentOut = true;
+					isCommentOut = value.IndexOf("*/", 2) < 0;
 					activescriptLine.Add(string.Empty);
 				}
 				else if (value.Contains("*/"))
