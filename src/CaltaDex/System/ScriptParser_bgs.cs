@@ -94,6 +94,7 @@ namespace CaltaDex.System
                                 else
                                 {
                                     _ifmethodString = GetArrayString(_splitIfAndVariableLine[1]);
+                                    comparison3 = string.Empty;
                                 }
 
                                 if (ReturnIfBoolMethod(_ifmethodString, comparison3))
@@ -154,6 +155,7 @@ namespace CaltaDex.System
                                 else
                                 {
                                     _ifmethodString = GetArrayString(_splitIfAndVariableLine[1]);
+                                    comparison3 = string.Empty;
                                 }
 
                                 //bool型判定
@@ -252,6 +254,7 @@ namespace CaltaDex.System
                                 else
                                 {
                                     _ifmethodString = GetArrayString(_splitIfAndVariableLine[1]);
+                                    comparison3 = string.Empty;
                                 }
 
                                 if (ReturnIfBoolMethod(_ifmethodString, comparison3))
@@ -289,7 +292,7 @@ namespace CaltaDex.System
                         var _splitIfAnd = "||";
                         var __GetIfOrString = _GetIfString.Replace("if(", string.Empty);
                         __GetIfOrString = __GetIfOrString.Replace(")", string.Empty);
-						if(__GetIfOrString.Contains("else　")){ __GetIfOrString = __GetIfOrString.Replace("else ", string.Empty);}
+						if(__GetIfOrString.Contains("else ")){ __GetIfOrString = __GetIfOrString.Replace("else ", string.Empty);}
 						var _splitIf = __GetIfOrString.Split((char)_splitIfAnd[0]);
                         var _getIfBool = new List<string>() {"0"};
                         for (var i = 0; i < _splitIf.Length; i++)
@@ -306,6 +309,7 @@ namespace CaltaDex.System
                                 else
                                 {
                                     _ifmethodString = GetArrayString(_splitIfAndVariableLine[1]);
+                                    comparison3 = string.Empty;
                                 }
 
                                 //bool型判定
