@@ -59,9 +59,10 @@ namespace CaltaDex.System {
 
             //コンフィグ テキスト項目
             Text.OpacityValue = int.Parse(DataBase.GetIniSetting("msg_windowopacity").inisetvalue);
-            // isOpacity takes its flag from the msg_readingfontcolor entry, the same entry that
-            // supplies FontColorValue, not from msg_windowopacity.
-            Text.isOpacity = DataBase.GetIniSetting("msg_readingfontcolor").inisetflag;
+            // isOpacity takes its flag from the msg_windowopacity entry; isFontColor and
+            // FontColorValue both come from msg_readingfontcolor.
+            Text.isOpacity = DataBase.GetIniSetting("msg_windowopacity").inisetflag;
+            Text.isFontColor = DataBase.GetIniSetting("msg_readingfontcolor").inisetflag;
             Text.FontColorValue = DataBase.GetIniSetting("msg_readingfontcolor").inisetvalue;
             // int.Parse throws if a stored value is not a plain integer, so one malformed entry
             // stops the rest of the settings from loading.
