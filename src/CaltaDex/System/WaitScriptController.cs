@@ -47,8 +47,11 @@ namespace CaltaDex.System {
             // The cancel type is published globally before the wait starts, so input handling can
             // read it during the wait.
             StatusManager.WaitCancelType = cancelType;
-            // Only the latest handle is kept; starting a second wait leaves the earlier coroutine
-            // running untracked.
+            // Only the latest handle is kept; an earlier wait that is still running is stopped
+            // first.
+            if (myCoroutine != null) {
+                StopCoroutine(myCoroutine);
+            }
             myCoroutine = StartCoroutine(StartWait_Coroutine(waitTime,cancelType,action));
 
         }
@@ -133,9 +136,13 @@ namespace CaltaDex.System {
         /// WAIT処理強制終了
         /// </summary>
         public void StopWait() {
-            // Stopping by name only reaches coroutines started by name, but Wait starts them from
-            // an IEnumerator.
+            // Stopping by name only reaches coroutines started by name, so the wait started by
+            // Wait is also stopped through its stored handle.
             StopCoroutine("StartWait_Coroutine");
+            if (myCoroutine != null) {
+                StopCoroutine(myCoroutine);
+                myCoroutine = null;
+            }
 
             StatusManager.isNextOrder = true;
             StatusManager.isClickNextOrder = true;
