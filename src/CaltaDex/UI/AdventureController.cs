@@ -756,6 +756,11 @@ namespace CaltaDex.UI
 
                         SingletonMonoBehaviour<SceneManager>.Instance.AddScene(new ConfigSceneController(), true,false);
                         return;
+
+                    case (int)UserConfig.EscRightActionType.UI:
+                    case (int)UserConfig.EscRightActionType.None:
+                        esc = false;
+                        break;
                 }
             }
 
