@@ -330,12 +330,12 @@ namespace CaltaDex.UI
 
                 loopPlayFlag = false;
 
-                // The old loop clip is freed only while it is playing. Otherwise it stays
-                // assigned, and loopSource.clip is not cleared.
-                if (loopSource.isPlaying)
+                // Any old loop clip is stopped, freed and cleared from loopSource.
+                if (loopSource.clip != null)
                 {
                     Stop(loopSource);
                     soundResourceManager.DestroyAudioClip(loopSource.clip.name);
+                    loopSource.clip = null;
                 }
 
                 //loop再生に必要な情報を入れる
@@ -408,8 +408,12 @@ namespace CaltaDex.UI
                 changeBGMFlag = false;
             }
 
-            // fadeOutTween is not null-checked here.
-            fadeOutTween.Complete();
+            // フェードアウトが呼ばれていたら途中でもCompleteをして消す
+            if (fadeOutTween != null)
+            {
+                fadeOutTween.Complete();
+                fadeOutTween = null;
+            }
 
             DataBaseHolder dataBase = GameManager.Instance.AdvSystemCore.DatabaseHolder;
             UiMusicList bgmModeData = dataBase.GetBgmMode(_bgmData);
@@ -437,10 +441,11 @@ namespace CaltaDex.UI
 
                 loopPlayFlag = false;
 
-                if (loopSource.isPlaying)
+                if (loopSource.clip != null)
                 {
                     Stop(loopSource);
                     soundResourceManager.DestroyAudioClip(loopSource.clip.name);
+                    loopSource.clip = null;
                 }
 
                 //loop再生に必要な情報を入れる
@@ -601,8 +606,11 @@ namespace CaltaDex.UI
             // loop part begins.
             loopSource.loop = false;
             
-            // Unlike PlayLoopBGM, this does not stop an earlier coroutine, so calling it twice
-            // leaves two LoopBGM coroutines running.
+            // Like PlayLoopBGM, this stops an earlier coroutine before starting a new one.
+            if (coroutine != null)
+            {
+                StopCoroutine(coroutine);
+            }
             coroutine = StartCoroutine(LoopBGM());
         }
 
