@@ -90,8 +90,8 @@ namespace CaltaDex.UI
 
         public void UpdateScene()
         {
-            // Holding the button counts on every frame, and the wait timer restarts on each press.
-            if (Input.GetMouseButton(0))
+            // A press counts once, on the frame it starts, and the wait timer restarts on each press.
+            if (Input.GetMouseButtonDown(0))
             {
                 isChange = true;
                 waitFrame = 0;
