@@ -565,8 +565,9 @@ namespace CaltaDex.UI
 		{
 			characterImageSub.gameObject.SetActive(value: true);
 			int num = galleryController[(int)mode].CurrentPage + 1;
-			string text = "gallery_tip_visual" + num;
-			string text2 = "gallery_tip2_visual" + num;
+			string modeKey = (mode == GalleryMode.Event) ? "event" : "visual";
+			string text = "gallery_tip_" + modeKey + num;
+			string text2 = "gallery_tip2_" + modeKey + num;
 			sceneCharaNameImage[mode] = text;
 			sceneCharaImage[mode] = text2;
 			DataBaseHolder dataBaseHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
