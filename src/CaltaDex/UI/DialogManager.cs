@@ -49,9 +49,10 @@ namespace CaltaDex.UI
 
             //ダイアログオブジェクト生成
             Dialog_msg dialogMsg = GameManager.Instance.AdvSystemCore.DatabaseHolder.GetDialogMsg(taskname);
-            // An unknown task name yields no dialog, but the user-action block set above stays on.
+            // An unknown task name yields no dialog, and the user-action block set above is lifted.
             if (dialogMsg == null)
             {
+                StatusManager.isNotUserAction = false;
                 return null;
             }
 
