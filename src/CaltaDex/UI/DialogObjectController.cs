@@ -72,6 +72,7 @@ namespace CaltaDex.UI
             StatusManager.isWaiting = false;
             StatusManager.isShowDialog = false;
             StatusManager.isNotUserAction = false;
+            StatusManager.isStopSceneUpdate = false;
         }
 
         public override void SetupComponent(string imageUIName)
