@@ -465,7 +465,10 @@ namespace CaltaDex.UI
                 var tween = TweenEvent();
                 DoTweenOperator.Instance.TweenKill(tween);
                 this.StopWaitCoroutine();
+                GameManager.Instance.AdvSystemCore.ScriptParser.clearDelayFlag = false;
+                GraphicActionHandler.GetInstance().InitializeAllWaitTime();
                 isRunning = false;
+                this.ClearCurrentMessage();
                 messageText.text = GameManager.Instance.AdvSystemCore.ScriptParser.MessageViewText;
                 this.showMessageRoutine = null;
                 this.showMessageRoutine = StartCoroutine(Coroutine_ShowMessage());
