@@ -71,6 +71,8 @@ namespace CaltaDex.UI
 
             canvasGroup = null;
 
+            MessageTextController.TweenEvent -= GetMyTween;
+
             if (waitIconCoroutine != null)
             {
                 StopCoroutine(waitIconCoroutine);
@@ -514,8 +516,9 @@ namespace CaltaDex.UI
 
                 fadeTween = DoTweenOperator.Instance.FadeIn(canvasGroup, time);
 
-                // Adds the handler again on every Show without ever removing it, so the subscriber
-                // list grows with each open and close.
+                // The handler is removed before it is added, so repeated calls keep a single
+                // subscription.
+                MessageTextController.TweenEvent -= GetMyTween;
                 MessageTextController.TweenEvent += GetMyTween;
 
                 mouseWaitFrame = 0;
@@ -530,6 +533,7 @@ namespace CaltaDex.UI
             // they vanish at once instead of fading.
             SetFacePanel(false);
             fadeTween = DoTweenOperator.Instance.FadeOut(canvasGroup, time);
+            MessageTextController.TweenEvent -= GetMyTween;
             MessageTextController.TweenEvent += GetMyTween;
         }
 
