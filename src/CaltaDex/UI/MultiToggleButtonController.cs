@@ -21,6 +21,12 @@ namespace CaltaDex.UI
 
         private bool isChange = false;
 
+        /// <summary> セットアップ時の各ボタンの通常スプライト </summary>
+        private Sprite[] originalSprites;
+
+        /// <summary> セットアップ時の各ボタンのスプライトステート </summary>
+        private SpriteState[] originalSpriteStates;
+
         /// <summary> ボタンが切り替わったときに呼び出すメソッドリスト </summary>
         public UnityEngine.Events.UnityEvent onValueChanged = new UnityEngine.Events.UnityEvent();
 
@@ -59,6 +65,8 @@ namespace CaltaDex.UI
             // Children are found in hierarchy order, and that order sets the cycle order of the
             // toggle.
             multiToggleButtons = this.gameObject.GetComponentsInChildren<ButtonController>();
+            originalSprites = new Sprite[multiToggleButtons.Length];
+            originalSpriteStates = new SpriteState[multiToggleButtons.Length];
             currentButtonIndex = 0;
             for (int i = 0; i < multiToggleButtons.Length; i++)
             {
@@ -73,6 +81,8 @@ namespace CaltaDex.UI
                 // Buttons beyond the given names get an empty name.
                 if (i < imageUINames.Length) { imageUIName = imageUINames[i]; };
                 multiToggleButtons[i].SetupComponent(imageUIName);
+                originalSprites[i] = multiToggleButtons[i].ButtonComponent.image.sprite;
+                originalSpriteStates[i] = multiToggleButtons[i].ButtonComponent.spriteState;
                 // Every button's release moves to the next state, so each click cycles the visible
                 // button.
                 multiToggleButtons[i].onUp.AddListener(Toggle_ValueChanged);
@@ -255,13 +265,13 @@ namespace CaltaDex.UI
             switch (state)
             {
                 case UIImageState.Off:
-                    sprite = multiToggleButtons[index].ButtonComponent.image.sprite;
+                    sprite = originalSprites[index];
                     break;
                 case UIImageState.On:
-                    sprite = multiToggleButtons[index].ButtonComponent.spriteState.pressedSprite;
+                    sprite = originalSpriteStates[index].pressedSprite;
                     break;
                 case UIImageState.Over:
-                    sprite = sprite = multiToggleButtons[index].ButtonComponent.spriteState.highlightedSprite;
+                    sprite = sprite = originalSpriteStates[index].highlightedSprite;
                     break;
             }
             // One sprite is used for normal, pressed and highlighted, so the button keeps the
