@@ -258,8 +258,8 @@ namespace CaltaDex.UI
 		public void ShuffleButtonList()
 		{
 			for(int i = 0; i < this.buttonList.Count; ++i){
-				// Each pass picks from the first Count - i entries and swaps into slot i.
-				int rnd = UnityEngine.Random.Range(0, this.buttonList.Count - i);
+				// Each pass picks from the entries at slot i and after, and swaps into slot i.
+				int rnd = UnityEngine.Random.Range(i, this.buttonList.Count);
 				ToggleButtonController temp = this.buttonList[rnd];
 				this.buttonList[rnd] = this.buttonList[i];
 				this.buttonList[i]   = temp;
