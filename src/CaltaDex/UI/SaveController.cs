@@ -174,15 +174,18 @@ namespace CaltaDex.UI
                     GameObject obj = GameObject.Find("AdventureSceneController");
                     if (obj == null)
                     {
-                        // This yield only waits one frame; obj is still null after it, so the Find
-                        // below would throw.
+                        // Waits one frame, then looks for the controller again.
                         yield return null;
+                        obj = GameObject.Find("AdventureSceneController");
                     }
 
-                    var UIObject = obj.transform.Find("MessageWindowObject").Find("UIObject");
+                    if (obj != null)
+                    {
+                        var UIObject = obj.transform.Find("MessageWindowObject").Find("UIObject");
 
-                    UIObject.gameObject.SetActive(true);
-                    StatusManager.isShowMessageWindow = true;
+                        UIObject.gameObject.SetActive(true);
+                        StatusManager.isShowMessageWindow = true;
+                    }
                 }
 
                 SystemUtility.GetInstance().BackButton_Click(SceneManager.FadeType.Black);
