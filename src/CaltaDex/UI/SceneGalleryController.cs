@@ -47,8 +47,8 @@ namespace CaltaDex.UI
                 GalleryViewList[0].gameObject.SetActive(true);
             }
 
-            // View 0 is always shown here as well, even when another page was restored.
-            GalleryViewList[0].gameObject.SetActive(true);
+            // View 0 stays shown only when no other page was restored.
+            GalleryViewList[0].gameObject.SetActive(StatusManager.isSceneEventPanelNumber <= 0);
         }
 
         public void UpdateScene()
