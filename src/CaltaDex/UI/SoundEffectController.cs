@@ -278,7 +278,7 @@ namespace CaltaDex.UI
                     if (loopCoroutine[n] != null)
                     {
                         StopCoroutine(loopCoroutine[n]);
-                        loopCoroutine[playChannel] = null;
+                        loopCoroutine[n] = null;
                     }
                 }
             }
@@ -430,7 +430,11 @@ namespace CaltaDex.UI
                     DataBaseHolder dataBaseHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
                     SoundEffect soundEffect = dataBaseHolder.GetSoundEffectDB(SeChannelList[channel].clip.name);  //Common.xlsxから指定のseデータ（ボリューム）を取得
 
-                    float seVolume =  (float)soundEffect.volume_value / 100;
+                    float seVolume = 1f;
+                    if (soundEffect != null)
+                    {
+                        seVolume =  (float)soundEffect.volume_value / 100;
+                    }
                     float cahngeVol = (float)changeVolume / 100;
                     SeChannelList[channel].volume = ConfigVolume() * cahngeVol * seVolume;  //AudioSourceから変更
                     this.volumeValue = changeVolume;
@@ -462,7 +466,10 @@ namespace CaltaDex.UI
                         if (SeChannelList[i].clip != null && SeChannelList[i].clip.name != string.Empty)
                         {
                             SoundEffect soundEffect = dataBaseHolder.GetSoundEffectDB(SeChannelList[i].clip.name);  //Common.xlsxから指定のseデータ（ボリューム）を取得
-                            seVolume =  (float)soundEffect.volume_value / 100;
+                            if (soundEffect != null)
+                            {
+                                seVolume =  (float)soundEffect.volume_value / 100;
+                            }
                         }
 
                         float cahngeVol = (float)changeVolume / 100;
@@ -493,7 +500,10 @@ namespace CaltaDex.UI
                     if (SeChannelList[channel].clip != null && SeChannelList[channel].clip.name != string.Empty)
                     {
                         SoundEffect soundEffect = dataBaseHolder.GetSoundEffectDB(SeChannelList[channel].clip.name);  //Common.xlsxから指定のseデータ（ボリューム）を取得
-                        seVolume =  (float)soundEffect.volume_value / 100;
+                        if (soundEffect != null)
+                        {
+                            seVolume =  (float)soundEffect.volume_value / 100;
+                        }
                     }
 
                     float cahngeVol = (float)changeVolume / 100;
@@ -552,7 +562,7 @@ namespace CaltaDex.UI
                 
                 if (loopCoroutine != null)
                 {
-                    if (loopCoroutine[channel] != null)  //Loop中だったら
+                    if (loopCoroutine[playChannel] != null)  //Loop中だったら
                     {
                         StopCoroutine(loopCoroutine[playChannel]);  //ループ再生を終了
                         loopCoroutine[playChannel] = null;
@@ -607,7 +617,7 @@ namespace CaltaDex.UI
             {
                 SeChannelList[playChannel].Play();  //再生
                 FadeIn(SeChannelList[playChannel]);  //フェードイン
-                loopCoroutine[channel] = StartCoroutine(LoopSE(playChannel));  //ループ用コルーチンスタート
+                loopCoroutine[playChannel] = StartCoroutine(LoopSE(playChannel));  //ループ用コルーチンスタート
             }
             else
             {
@@ -665,7 +675,7 @@ namespace CaltaDex.UI
                 Destroy(SeChannelList[channel].clip);  //SoundEffectControllerのAudioSourceのClipを消去
             }
             
-            loopCoroutine[playChannel] = null;
+            loopCoroutine[channel] = null;
             yield return null;
         }
 
@@ -787,7 +797,7 @@ namespace CaltaDex.UI
                             if (loopCoroutine != null && loopCoroutine[i] != null)
                             {
                                 StopCoroutine(loopCoroutine[i]);  //ループ再生を終了
-                                loopCoroutine[playChannel] = null;
+                                loopCoroutine[i] = null;
                             }
 
                             if (removeCoroutine != null && removeCoroutine[i] != null)
@@ -814,11 +824,11 @@ namespace CaltaDex.UI
         /// </summary>
         int VacantChannel()
         {
-            // Channel numbers are 1-based. When index i is idle, i+1 is returned, and 0 means
+            // Channel numbers are 1-based. When index i is idle, i is returned, and 0 means
             // every channel is playing.
             int vacantChannel = 1;
 
-            for (int i = 0; i < SE_MaxChannel; i++)
+            for (int i = 1; i < SE_MaxChannel; i++)
             {
                 // Only isPlaying is checked, so an idle channel that still holds a clip counts as
                 // vacant.
