@@ -209,12 +209,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 0, 0);
+                        ButtonSelect(buttonName0[0], 0, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 0, 0);
+                        ButtonClick(buttonName0[0], 0, 0);
                     });
 
                     buttonName = buttonName0[1];
@@ -236,12 +236,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 1, 0);
+                        ButtonSelect(buttonName1[0], 1, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 1, 0);
+                        ButtonClick(buttonName1[0], 1, 0);
                     });
 
                     buttonName = buttonName1[1];
@@ -263,12 +263,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 2, 0);
+                        ButtonSelect(buttonName2[0], 2, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 2, 0);
+                        ButtonClick(buttonName2[0], 2, 0);
                     });
 
                     buttonName = buttonName2[1];
@@ -290,12 +290,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 3, 0);
+                        ButtonSelect(buttonName3[0], 3, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 3, 0);
+                        ButtonClick(buttonName3[0], 3, 0);
                     });
 
                     buttonName = buttonName3[1];
@@ -317,48 +317,48 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 4, 0);
+                        ButtonSelect(buttonName4[0], 4, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 4, 0);
+                        ButtonClick(buttonName4[0], 4, 0);
                     });
 
                     buttonName = buttonName4[1];
 
                     this.panelList[i].ToggleButtonList[1].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 4, 1);
+                        ButtonSelect(buttonName4[1], 4, 1);
                     });
 
                     this.panelList[i].ToggleButtonList[1].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 4, 1);
+                        ButtonClick(buttonName4[1], 4, 1);
                     });
 
                     buttonName = buttonName4[2];
 
                     this.panelList[i].ToggleButtonList[2].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 4, 2);
+                        ButtonSelect(buttonName4[2], 4, 2);
                     });
 
                     this.panelList[i].ToggleButtonList[2].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 4, 2);
+                        ButtonClick(buttonName4[2], 4, 2);
                     });
 
                     buttonName = buttonName4[3];
 
                     this.panelList[i].ToggleButtonList[3].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 4, 3);
+                        ButtonSelect(buttonName4[3], 4, 3);
                     });
 
                     this.panelList[i].ToggleButtonList[3].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 4, 3);
+                        ButtonClick(buttonName4[3], 4, 3);
                     });
 
                     buttonName = buttonName4[4];
@@ -380,12 +380,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 5, 0);
+                        ButtonSelect(buttonName5[0], 5, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 5, 0);
+                        ButtonClick(buttonName5[0], 5, 0);
                     });
 
                     buttonName = buttonName5[1];
@@ -407,12 +407,12 @@ namespace CaltaDex.UI
 
                     this.panelList[i].ToggleButtonList[0].onEnter.AddListener(() =>
                     {
-                        ButtonSelect(buttonName, 6, 0);
+                        ButtonSelect(buttonName6[0], 6, 0);
                     });
 
                     this.panelList[i].ToggleButtonList[0].onUp.AddListener(() =>
                     {
-                        ButtonClick(buttonName, 6, 0);
+                        ButtonClick(buttonName6[0], 6, 0);
                     });
 
                     buttonName = buttonName6[1];
