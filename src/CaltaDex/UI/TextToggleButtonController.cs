@@ -63,7 +63,6 @@ namespace CaltaDex.UI
 				// normalColor_off is only ever set here, so the off colour stays at its default
 				// until a valid fontColor is given.
 				this.normalColor_off = normalcolor;
-				this.normalColor_on = normalcolor;
 			}
 			else
 			{
