@@ -24,6 +24,7 @@ namespace CaltaDex.UI
         protected Image checkImage = null;
 
         private Text m_label;
+        private bool m_listenerAdded = false;
 
         public UnityEvent onDown = new UnityEvent();
         public UnityEvent onUp = new UnityEvent();
@@ -52,7 +53,11 @@ namespace CaltaDex.UI
             if (!toggle)
             {
                 toggle = GetComponent<Toggle>();
+            }
+            if (!m_listenerAdded)
+            {
                 toggle.onValueChanged.AddListener(ValueChangeImageSprite);
+                m_listenerAdded = true;
             }
 
             m_label = GetComponentInChildren<Text>();
