@@ -19,25 +19,17 @@ public class DoTweenMove : DoTweenBase
         //初期化処理設定
         base.Init();
 
-        // This sequence is built but not returned; the caller only gets the direct move to
-        // middlePos.
+        // The sequence moves to middlePos from the start and to endPos after standByTime,
+        // and is returned so the caller controls the whole move.
         Sequence seq = DOTween.Sequence();
 
-        seq.OnStart(() =>
-        {
-            gameObject.transform.DOLocalMove(middlePos, middleTime);
-
-        });
         seq.AppendInterval(standByTime);
 
-        seq.AppendCallback(() =>
-        {
-            gameObject.transform.DOLocalMove(endPos, endTime);
-        });
+        seq.Append(gameObject.transform.DOLocalMove(endPos, endTime));
 
-        Tween tween = gameObject.transform.DOLocalMove(middlePos, middleTime);
+        seq.Insert(0f, gameObject.transform.DOLocalMove(middlePos, middleTime));
 
-        return tween;
+        return seq;
     }
 
     public override void CompleteAction(GameObject gameObject, Vector3 movePos)

@@ -293,6 +293,7 @@ namespace DG.Tweening
 
         internal Sequence Append(Tween t) { lastAppendStart = duration; Add(duration, t); return this; }
         internal Sequence Join(Tween t) { Add(lastAppendStart, t); return this; }
+        internal Sequence Insert(float at, Tween t) { lastAppendStart = at; Add(at, t); return this; }
 
         internal Sequence AppendInterval(float interval) { lastAppendStart = duration; duration += interval; return this; }
 
@@ -543,6 +544,7 @@ namespace DG.Tweening
 
         public static Sequence Append(this Sequence s, Tween t) { return s.Append(t); }
         public static Sequence Join(this Sequence s, Tween t) { return s.Join(t); }
+        public static Sequence Insert(this Sequence s, float atPosition, Tween t) { return s.Insert(atPosition, t); }
         public static Sequence AppendInterval(this Sequence s, float interval) { return s.AppendInterval(interval); }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { return s.AppendCallback(callback); }
         public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { return s.InsertCallback(atPosition, callback); }
