@@ -48,6 +48,10 @@ public class FileOperation
         {
             Debug.LogError("ファイルの読み取りエラーが発生しました");
         }
+        catch (IOException)
+        {
+            Debug.LogError("ファイルの読み取りエラーが発生しました");
+        }
 
         // Returns an empty string when the read does not complete.
         return readText;
@@ -77,6 +81,10 @@ public class FileOperation
             Debug.Log(readText);
         }
         catch (System.NullReferenceException)
+        {
+            Debug.LogError("ファイルの読み取りエラーが発生しました");
+        }
+        catch (IOException)
         {
             Debug.LogError("ファイルの読み取りエラーが発生しました");
         }
