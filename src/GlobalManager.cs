@@ -361,7 +361,7 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 		// model [100] のような形.
 		if (int.TryParse(strAssocSize, out parsedSize)) {
 			string GlobalName = string.Empty + assocName;
-			AssociateNameNum.Add (GlobalName , parsedSize.ToString());
+			AssociateNameNum[GlobalName] = parsedSize.ToString();
 			if (_setExtern == 0) {
 				UpdatePerman (GlobalName , "[" + parsedSize.ToString ());
 			}
@@ -369,10 +369,9 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 				UpdateIngame (GlobalName , "[" + parsedSize.ToString ());
 			}
 
-			// Every entry stores the same shared AssociateNameNum instance, and Add throws
-			// ArgumentException for a name already present, so each array name can be registered
-			// only once per lifetime of this object.
-			AssociateNameKey.Add( assocName , AssociateNameNum);
+			// Every entry stores the same shared AssociateNameNum instance, and a name already
+			// present is overwritten when the scripts are read again.
+			AssociateNameKey[assocName] = AssociateNameNum;
 		} else {
 		}
 	}
@@ -720,9 +719,8 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 		}
 		FileInfo fi = new FileInfo(path);
 		try {
-			// OpenWrite does not truncate, so bytes past the newly written content remain from the
-			// previous file.
-			using (StreamWriter sw = new StreamWriter(fi.OpenWrite(), Encoding.UTF8)) {
+			// The file is truncated before the new content is written.
+			using (StreamWriter sw = new StreamWriter(fi.Open(FileMode.Create), Encoding.UTF8)) {
 				foreach(KeyValuePair<string, string> kvp in savePermans){
 					sw.WriteLine(kvp.Key + "=" + kvp.Value);
 				}
@@ -744,7 +742,7 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 		}
 		FileInfo fi = new FileInfo(path);
 		try {
-			using (StreamWriter sw = new StreamWriter(fi.OpenWrite(), Encoding.UTF8)) {
+			using (StreamWriter sw = new StreamWriter(fi.Open(FileMode.Create), Encoding.UTF8)) {
 				foreach(KeyValuePair<string, string> kvp in saveIngames){
 					sw.WriteLine(kvp.Key + "=" + kvp.Value);
 				}
@@ -771,8 +769,8 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 					// 1行ずつ読み込み
 					string line = sr.ReadLine();
 
-					// 行に\r\nが含まれているかチェック
-					if (line.Contains("\\r\\n")){
+					// 行に=が含まれているかチェック
+					if (line.Contains("=")){
 							// 含まれれば、=の位置を取得
 							int sp = line.IndexOf('=');
 							// Keyを取得
@@ -780,7 +778,7 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 							// Valueを取得
 							string strValue = VBStrings.Right(line, line.Length - (sp + 1));
 							// Dictionaryに格納
-							savePermans.Add(strKey, strValue); 
+							savePermans[strKey] = strValue; 
 					}
 				}
 			}
@@ -805,8 +803,8 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 				while (sr.Peek() > -1) {
 					// 1行ずつ読み込み
 					string line = sr.ReadLine();
-					// 行に\r\nが含まれているかチェック
-					if (line.Contains("\\r\\n")){
+					// 行に=が含まれているかチェック
+					if (line.Contains("=")){
 						// 含まれれば、=の位置を取得
 						int sp = line.IndexOf('=');
 						// Keyを取得
@@ -814,7 +812,7 @@ public class GlobalManager:SingletonMonoBehaviour<GlobalManager>{
 						// Valueを取得
 						string strValue = VBStrings.Right(line, line.Length - (sp + 1));
 						// Dictionaryに格納
-						saveIngames.Add(strKey, strValue); 
+						saveIngames[strKey] = strValue; 
 					}
 				}
 			}
