@@ -146,7 +146,7 @@ public class SetCgCurrentValue
         // here directly.
         if (cgCurrentValueList.Count == 0)
         {
-            if (screenTypeText == "PosBg")
+            if (screenTypeText == "PosBg" || _cgName == "OFF")
             {
                 charaName = string.Empty;
                 CheckCgName(screenTypeText, _cgName, _faceName, _zAxis, _isStandDelete, _options);
@@ -230,7 +230,7 @@ public class SetCgCurrentValue
             // rather than once per element.
             if (count == cgCurrentValueList.Count - 1)
             {
-                if (screenTypeText == "PosBg")
+                if (screenTypeText == "PosBg" || _cgName == "OFF")
                 {
                     charaName = string.Empty;
                     CheckCgName(screenTypeText, _cgName, _faceName, _zAxis, _isStandDelete, _options);
@@ -413,6 +413,8 @@ public class SetCgCurrentValue
     private void SplitText(string screenTypeText)
     {
         CheckSpType(screenTypeText);
+        screenTextList.Clear();
+        screenTextList.AddRange(screenTypeStringList);
         int count = 0;
         int countLog = 0;
         foreach (string str in screenTypeStringList)
