@@ -133,7 +133,7 @@ public class LoadController : SaveLoadBase
 				string ext = SaveUtility.RenameSaveFileName(type, panel.id.ToString());
 
 				DataEncrypt dataEncrypt = new DataEncrypt();
-				// If reading or decrypting fails, the loop keeps retrying every frame.
+				// If reading or decrypting fails, loading ends without retrying.
 				if (dataEncrypt.ReadAndDecript<PackSaveData>(ext, out decodeData) == true) {
 
 					// Variables and the command list are restored from the save before any scene
@@ -160,6 +160,8 @@ public class LoadController : SaveLoadBase
 
 					yield break;//while抜ける
 				}
+
+				yield break;
 			}
 
 			yield return new WaitForEndOfFrame();
