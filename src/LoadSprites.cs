@@ -402,8 +402,8 @@ public class LoadSprites
         if (mgr.CheckGisSpriteBinFile())
         {
             // An existing thumbsPath slot is reused. This overload never removes it, so the slot
-            // is set up only the first time. The filter here has no ".png" suffix.
-            if (!mgr.spriteDataDic.ContainsKey(thumbsPath))
+            // is set up again only when it holds no entry for fileName. The filter here has no ".png" suffix.
+            if (!mgr.spriteDataDic.ContainsKey(thumbsPath) || !mgr.spriteDataDic[thumbsPath].Any(x => x.fileName.Contains(fileName)))
             {
                 mgr.SetupSpriteData("gis.bin", thumbsPath, thumbsPath + fileName);
             }
