@@ -141,7 +141,7 @@ public class MapScene : MonoBehaviour
 		SetBackGround(bgUINaem);
 
 		// iconUINames and iconPositions need at least as many entries as there are icon buttons.
-		// Every icon is wired to sceneNames[0].
+		// Each icon is wired to the sceneNames entry at its own index.
 		for (int i = 0; i < iconButtons.Count; i++) {
 			CaltaDex.UI.ButtonController button = iconButtons[i];
 
@@ -149,7 +149,7 @@ public class MapScene : MonoBehaviour
 			SetupIconButton(button, iconUINames[i]);
 			SetPosIconButton(button, iconPositions[i]);
 			AdjustmentIconButton(button);
-			SetJumpSecene(button, sceneNames[0]);
+			SetJumpSecene(button, sceneNames[i]);
 		}
 
 		// Each facility object is paired with the icon button of the same index and placed half
