@@ -74,11 +74,11 @@ public class MaterialShaderOperation
     /// </summary>
     public void Clear()
     {
-        // Destroys the materials themselves, then drops the instance so the next Instance call
+        // Unloads the loaded materials, then drops the instance so the next Instance call
         // builds a fresh one.
         foreach (MaterialData data in materialDataList)
         {
-            GameObject.Destroy(data.Material);
+            Resources.UnloadAsset(data.Material);
         }
         materialDataList.Clear();
         materialDataList = null;

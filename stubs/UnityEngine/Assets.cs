@@ -49,6 +49,12 @@ namespace UnityEngine
             return o;
         }
 
+        /// <summary>Drops a loaded asset, so the next Load makes it again.</summary>
+        public static void UnloadAsset(Object asset)
+        {
+            foreach (string key in loaded.Where(x => x.Value == asset).Select(x => x.Key).ToList()) loaded.Remove(key);
+        }
+
         /// <summary>
         /// A placeholder prefab. Where the program ships a view of it (Assets/Resources/PATH.json:
         /// the children that the code counts or names, and their component types), it holds them;
