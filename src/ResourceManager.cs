@@ -628,6 +628,10 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
                     foreach (XmlNode node in list)
                     {
                         atlas.name = node.Attributes["name"].Value.Replace(".png", string.Empty);
+                        if (spriteDic.ContainsKey(lastDirectory + "/" + atlas.name))
+                        {
+                            continue;
+                        }
                         atlas.x = float.Parse(node.Attributes["x"].Value);
                         atlas.y = float.Parse(node.Attributes["y"].Value);
                         atlas.width = float.Parse(node.Attributes["width"].Value);
@@ -635,7 +639,10 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
                         spriteData.Add(atlas);
                     }
 
-                    LoadSpriteAtlas_Coroutine(pngFile, spriteData, lastDirectory, priority);
+                    if (spriteData.Count > 0)
+                    {
+                        LoadSpriteAtlas_Coroutine(pngFile, spriteData, lastDirectory, priority);
+                    }
                 }
             }
         }
@@ -786,9 +793,12 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
         removeList = removeList.FindAll(x => !x.Key.Contains(cgName));
         for (int i = 0; i < removeList.Count; i++)
         {
-            // Atlas frames share one texture, so destroying it here affects every sprite cut from
-            // that sheet, including ones kept in the dictionary.
-            Destroy(removeList[i].Value.sprite.texture);
+            // Atlas frames share one texture, so it is destroyed only when no other sprite in the
+            // dictionary still uses it.
+            if (!spriteDic.Any(x => x.Key != removeList[i].Key && x.Value.sprite != null && x.Value.sprite.texture == removeList[i].Value.sprite.texture))
+            {
+                Destroy(removeList[i].Value.sprite.texture);
+            }
             Destroy(removeList[i].Value.sprite);
             spriteDic.Remove(removeList[i].Key);
         }
@@ -841,7 +851,10 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
     {
         if (sp != null)
         {
-            Destroy(sp.texture);
+            if (!spriteDic.Any(x => x.Key != key && x.Value.sprite != null && x.Value.sprite.texture == sp.texture))
+            {
+                Destroy(sp.texture);
+            }
             Destroy(sp);
         }
         spriteDic.Remove(key);
