@@ -254,7 +254,7 @@ public class ScriptCheckParser
             //開始コメント文
             else if (line.StartsWith("/*"))
             {
-                comment = true;
+                comment = line.IndexOf("*/", 2) < 0;
                 analysisScriptline.Add(string.Empty);
             }
             //終了コメント文
@@ -368,8 +368,8 @@ public class ScriptCheckParser
             Label.Add(label, num);
             analysisScriptline.Add(":" + label);
         }
-        // A label containing GOSUB is registered twice and throws on the duplicate key.
-        if (scriptLine.Contains("GOSUB"))
+        // A label line is registered once, even when its name contains GOSUB.
+        else if (scriptLine.Contains("GOSUB"))
         {
             string label = scriptLine.Replace(":", string.Empty);
 
@@ -403,10 +403,9 @@ public class ScriptCheckParser
             return false;
         }
 
-        while (true)
+        while (nowActiveLine < analysisScriptline.Count)
         {
-            // There is no bounds check: a script without \SCENE_START runs past the end and throws
-            // ArgumentOutOfRangeException.
+            // A script without \SCENE_START stops at the end of the loaded lines and returns false.
             string nowViewLine = analysisScriptline[nowActiveLine];
             //何故か次行の文字列にタブがついていたら削除する
             if (nowViewLine.StartsWith("\t"))
@@ -537,12 +536,8 @@ public class ScriptCheckParser
         {
             if (nowViewLine.StartsWith(@"if"))
             {
-                ifFlag = true;
-            }
-
-            if (nowViewLine.StartsWith(@"else if"))
-            {
-                elseIfFlag = true;
+                ifFlag = false;
+                elseIfFlag = false;
             }
 
             //識別をチェックする
@@ -570,9 +565,8 @@ public class ScriptCheckParser
 
                     if (variablename.StartsWith(@"$"))
                     {
-                        // The in-game value is checked first and must exist; a temporary variable
-                        // is consulted only when that comparison fails.
-                        string nowValue = globalManager.GetAllIngames()[variablename];
+                        // A temporary variable takes precedence over the in-game value.
+                        string nowValue = oneTimeVariableDic.ContainsKey(variablename) ? oneTimeVariableDic[variablename] : globalManager.GetAllIngames()[variablename];
                         int nowIntValue = int.Parse(nowValue);
                         int compar4 = int.Parse(comparisonValue);
                         if (CheckComparisonValue(nowIntValue, symbol, compar4))
@@ -612,7 +606,7 @@ public class ScriptCheckParser
 
                     if (variablename.StartsWith(@"$"))
                     {
-                        string nowValue = globalManager.GetAllIngames()[variablename];
+                        string nowValue = oneTimeVariableDic.ContainsKey(variablename) ? oneTimeVariableDic[variablename] : globalManager.GetAllIngames()[variablename];
                         int nowIntValue = int.Parse(nowValue);
                         int comNum = int.Parse(comparisonValue);
                         if (CheckComparisonValue(nowIntValue, symbol, comNum))
@@ -688,7 +682,7 @@ public class ScriptCheckParser
                     string comparisonValue = script[3];
                     if (variablename.StartsWith(@"$"))
                     {
-                        string nowValue = globalManager.GetAllIngames()[variablename];
+                        string nowValue = oneTimeVariableDic.ContainsKey(variablename) ? oneTimeVariableDic[variablename] : globalManager.GetAllIngames()[variablename];
                         int nowIntValue = int.Parse(nowValue);
                         int comparisonIntvalue = int.Parse(comparisonValue);
                         if (CheckComparisonValue(nowIntValue, symbol, comparisonIntvalue))
@@ -739,24 +733,41 @@ public class ScriptCheckParser
                     }
                 }
             }
+
+            if (flag && nowViewLine.StartsWith(@"if"))
+            {
+                ifFlag = true;
+            }
+
+            if (flag && nowViewLine.StartsWith(@"else if"))
+            {
+                elseIfFlag = true;
+            }
         }
         else
         {
-            // else is taken only when no earlier if or else if ran; both flags persist on the
-            // object and are never reset to false here.
+            // else is taken only when no earlier if or else if ran; both flags are reset
+            // here so the next chain starts clear.
             if (!ifFlag && !elseIfFlag)
             {
                 ifFastenCount++;
                 ifFastenFlag = true;
             }
+            else
+            {
+                flag = false;
+            }
+
+            ifFlag = false;
+            elseIfFlag = false;
         }
 
         //条件に合わなかったらif文の最後まで飛ばす
         if (!flag)
         {
-            // The count starts at -1 so that the block's own "{" brings it to 0, and the matching
-            // "}" ends the skip.
-            int bracecount = -1;
+            // The count starts at 0 when the block's own "{" is on the condition line, or at -1
+            // when it is on the next line (a bare else); the matching "}" brings it below 0.
+            int bracecount = nowViewLine.Contains("{") ? 0 : -1;
             for (int i = nowActiveLine + 1; i < analysisScriptline.Count; i++)
             {
                 string nextLine = analysisScriptline[i];
