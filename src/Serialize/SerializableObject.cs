@@ -87,8 +87,11 @@ namespace Serialize
 
         public void Apply()
         {
-            // If table was never built, ConvertDictionaryToList receives null and list becomes
-            // empty.
+            // If table was never built, list already holds every pair and is left as it is.
+            if (this.table == null)
+            {
+                return;
+            }
             this.list = ConvertDictionaryToList(this.table);
         }
 
