@@ -181,7 +181,7 @@ public class UITransition : MonoBehaviour
 
     IEnumerator FadeinCoroutine(float time, System.Action action)
     {
-        cutOutRange = 1;
+        cutOutRange = 0;
 
         // Example: time = 2 and cutOutRange = 0.5 give endTime = now + 1.
         float endTime = Time.timeSinceLevelLoad + time * (1 - cutOutRange);
@@ -227,6 +227,7 @@ public class UITransition : MonoBehaviour
         // Stored so that FadeoutCanselCoroutine can still run the completion callback.
         compleate = action;
         startFlag = true;
+        endFlag = false;
         while (true)
         {
             if (Time.timeSinceLevelLoad - (time * cutOutRange) > endTime && !endFlag)
@@ -280,7 +281,7 @@ public class UITransition : MonoBehaviour
         startFlag = false;
         endFlag = true;
 
-        // Needs fadeTransition to be set, which only FadeOutUITransition with a callback does.
+        // Needs fadeTransition to be set, which FadeOut does when it starts the fade.
         StopCoroutine(fadeTransition);
         fadeTransition = null;
     }
@@ -312,7 +313,8 @@ public class UITransition : MonoBehaviour
     public Coroutine FadeOut(float time, System.Action action)
     {
         StopAllCoroutines();
-        return StartCoroutine(FadeoutCoroutine(time, action));
+        fadeTransition = StartCoroutine(FadeoutCoroutine(time, action));
+        return fadeTransition;
     }
 
     #endregion
