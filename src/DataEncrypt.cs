@@ -200,6 +200,8 @@ public class DataEncrypt
         RenderTexture.ReleaseTemporary(renderTexture);
 
         changeBinData = resized.EncodeToPNG();
+        UnityEngine.Object.Destroy(source);
+        UnityEngine.Object.Destroy(resized);
     }
 
     #endregion
