@@ -181,6 +181,15 @@ namespace CaltaDex.Tests
             Game.Click("Canvas/PopUpMenuController/UI/adv_btn_popupmenu_qload");
             Game.Frames(400);
             Assert.Equal(Second, Line());
+
+            // A save on a line whose speaker's picture has no face loads back to that line.
+            GameManager.Instance.AdvSystemCore.LoadScenarioFile("debug.snr", "d_text", string.Empty, -1, true);
+            GameManager.Instance.AdvSystemCore.ScriptProgress();
+            Game.Frames(200);
+            Next("My picture has no face.");
+            WindowButton("QuickSaveButton", 60);
+            Assert.DoesNotContain("Exception", Game.Errors(() => WindowButton("QuickLoadButton", 400)));
+            Assert.Equal("My picture has no face.", Line());
         }
 
         [Fact]

@@ -44,6 +44,8 @@ namespace CaltaDex.Tests
 
         private static string Text() { return Game.Find<TMP_Text>(Ui + "/MessageTextController/TextMeshProUGUI")?.text; }
 
+        private static int MessageNo() { return GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.TextCurrentValue.GetTextCurrentValue().MessageNo; }
+
         private static string Name() { return Game.Find<TMP_Text>(Ui + "/MessageWindowController/NamePlate").text; }
 
         private static string Sprite(string path) { return Game.Find<Image>(path)?.sprite.name; }
@@ -128,6 +130,10 @@ namespace CaltaDex.Tests
             Next();
             Assert.Equal("Kei", Name());
             Assert.Equal("", Face());
+            // A name and a picture with no face: the panel shows the body alone.
+            Next();
+            Assert.Equal("A name and a picture with no face.", Text());
+            Assert.Equal("aoi_fp_body", Face());
         }
 
         [Fact]
@@ -161,12 +167,12 @@ namespace CaltaDex.Tests
         {
             Play("d_vars");
             List<string> shown = new List<string> { Text() };
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < 5; i++)
             {
                 Next();
                 shown.Add(Text());
             }
-            Assert.Equal(new[] { "Count : 21", "Word : abcdef", "Bits : 10", "Twenty-one.", "The flag is one." }, shown);
+            Assert.Equal(new[] { "Count : 21", "Word : abcdef", "Bits : 10", "Twenty-one.", "The flag is one.", "Flag : 22" }, shown);
         }
 
         [Fact]
@@ -176,12 +182,15 @@ namespace CaltaDex.Tests
         {
             Play("d_labels");
             Assert.Equal("Landed after the jump.", Text());
+            int before = MessageNo();
             Next(200);
             Assert.Equal("Ren here, speaking from sub.snr. The subroutine returns right after this line.", Text());
             Assert.Equal("Ren", Name());
             Next();
             Assert.Equal("Back from the subroutine; the macro set the street.", Text());
             Assert.Equal("bg_street", Sprite(Bg + "/CgImage"));
+            // The caller's message counter comes back with the return and goes on from the line before the call.
+            Assert.Equal(before + 1, MessageNo());
         }
 
         [Fact]
@@ -233,6 +242,14 @@ namespace CaltaDex.Tests
             Next();
             Assert.Equal("Aoi left.", Text());
             Assert.Null(Game.Find(Sp));
+            // "OFF" on an empty slot does nothing; a '|' list clears each layer named.
+            Next();
+            Assert.Equal("Aoi is back.", Text());
+            Assert.NotNull(Game.Find(Sp));
+            Next();
+            Assert.Equal("The room and Aoi are gone.", Text());
+            Assert.Null(Game.Find(Sp));
+            Assert.Null(Game.Find(Bg));
         }
 
         [Fact]
