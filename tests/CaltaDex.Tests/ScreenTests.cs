@@ -88,6 +88,15 @@ namespace CaltaDex.Tests
             Assert.NotNull(Game.Find("Canvas/SaveLoadController"));
             Click("Canvas/SaveLoadController/CommonSystem/SystemCommonUI/SystemButtonGrid/BackButton", 200);
 
+            // Escape set to the window action (UI) hides and shows the message window.
+            UserSaveData.UserConfig.System.EscRightAction = (int)UserConfigData.EscRightActionType.UI;
+            Game.Do("key Escape");
+            Game.Frames(1);
+            Assert.Null(Game.Find(Text));
+            Game.Do("key Escape");
+            Assert.NotNull(Game.Find(Text));
+            UserSaveData.UserConfig.System.EscRightAction = (int)UserConfigData.EscRightActionType.Popup;
+
             // Its quick save and quick load are tested with the save data, its title with the menu choice.
             Press("Mouse1");
             Click(Menu + "exit");
@@ -107,6 +116,7 @@ namespace CaltaDex.Tests
             Game.Do("wheel 1");
             Game.Frames(100);
             string log = "Canvas/BacklogController/LogPanelView/Content/BacklogController";
+            Assert.Same(CaltaDex.AdvSystem.SceneManager.Instance.NowScene, CaltaDex.AdvSystem.SceneManager.Instance.OldScene);
             string screen = Game.Screen();
             Assert.Contains(log + "0/Text text=\"Good morning! Today we walk through every command of the scenario engine.", screen);
             Assert.Contains(log + "0/NamePlate text=\"Aoi\"", screen);
@@ -305,6 +315,10 @@ namespace CaltaDex.Tests
             Click(Gallery + "CGGalleryController/CharacterTab/btn_chara2");
             Assert.Contains(Gallery + "CGGalleryController/CGViewController1/ViewPage0/Panel/ThumbnailPanel0/thumbs/th_ren_01 sprite=th_ren_01", Game.Screen());
             Assert.Null(Game.Find(Gallery + "CGGalleryController/CGViewController0"));
+
+            // The Event tab shows the event gallery's character picture.
+            Click(Gallery + "CommonSystemPanel/GalleryMode/gallery_btn_event", 30);
+            Assert.Contains("sprite=gallery_tip2_event1", Game.Screen());
         }
 
         [Fact]

@@ -110,6 +110,12 @@ namespace CaltaDex.Tests
             Game.Frames(30);
             Assert.False(steps.isPlaying);
             Assert.True(chime.isPlaying);
+
+            // Channel 0 takes a free channel and leaves the chime on channel 1 playing.
+            Run("@se_free");
+            Game.Frames(5);
+            Assert.True(IsPlaying("se_chime"));
+            Assert.True(IsPlaying("se_footsteps"));
         }
 
         [Fact]

@@ -27,6 +27,27 @@ namespace CaltaDex.Tests
         }
 
         [Fact]
+        public void AHeldButtonPassesOneBootStage() { Isolated.Run(AHeldButtonPassesOneBootStageBody); }
+
+        private static void AHeldButtonPassesOneBootStageBody()
+        {
+            // Holding the button over several frames counts as one press: the boot screen stays.
+            Game.Start();
+            Game.Frames(120);
+            for (int i = 0; i < 12; i++)
+            {
+                Input.PressForOneFrame(KeyCode.Mouse0);
+                Game.Frames(1);
+            }
+            Game.Frames(300);
+            Assert.Null(Game.Find("Canvas/TitleController"));
+            Assert.NotNull(Game.Find("Canvas/BootController"));
+            Game.Do("mouse");
+            Game.Frames(200);
+            Assert.NotNull(Game.Find("Canvas/TitleController"));
+        }
+
+        [Fact]
         public void RightClickGoesBackFromASubScreen() { Isolated.Run(RightClickGoesBackFromASubScreenBody); }
 
         private static void RightClickGoesBackFromASubScreenBody()
