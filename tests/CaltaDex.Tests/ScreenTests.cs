@@ -11,7 +11,7 @@ using Xunit;
 
 namespace CaltaDex.Tests
 {
-    /// <summary>The screens a player opens from the title or the adventure screen (issue 9).</summary>
+    /// <summary>The screens a player opens from the title or the adventure screen.</summary>
     public class ScreenTests
     {
         private const string Title = "Canvas/TitleController/ButtonObject/";
