@@ -742,9 +742,8 @@ namespace CaltaDex.System
             else if (getKey.Contains("]"))
             {
 
-                const string f45 = "[";
                 string[] devideString;
-                devideString = getKey.Split(f45[0]);
+                devideString = getKey.Split(splitPreParenthesis[0]);
                 string name = devideString[0];
                 if (Ingames.ContainsKey(name))
                 {
@@ -829,8 +828,8 @@ namespace CaltaDex.System
                 variableLine = labelLine[0].Split(splitHalfSpace[0]);
 
 
-                const string f46 = "(";
-                variableLine = labelLine[0].Split(f46[0]);
+                const string splitLeftBrace = "(";
+                variableLine = labelLine[0].Split(splitLeftBrace[0]);
 
             }
             else
@@ -840,15 +839,15 @@ namespace CaltaDex.System
 
                 variableLine = labelLine[0].Split(splitHalfSpace[0]);
 
-                const string f46 = "(";
-                variableLine = labelLine[0].Split(f46[0]);
+                const string splitLeftBrace = "(";
+                variableLine = labelLine[0].Split(splitLeftBrace[0]);
             }
 
             variableLine[0] = variableLine[0].Replace(" ", string.Empty);
             variableLine[0] = variableLine[0].Replace("\t", string.Empty);
 
 
-            const string f51 = ")";
+            const string splitRightBrace = ")";
 
             SetGoSubValue goSubValue = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.GoSubValue;
 
@@ -881,7 +880,7 @@ namespace CaltaDex.System
 
                 // The closing ')' and any quotes are removed, so \GO("name") and \GO(name) reach
                 // the same label.
-                string moveLabel = variableLine[1].Replace(f51, string.Empty);
+                string moveLabel = variableLine[1].Replace(splitRightBrace, string.Empty);
 
                 if (moveLabel.Contains("\""))
                 {
@@ -953,7 +952,6 @@ namespace CaltaDex.System
                     ReadingLines[] reading
                         = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.ReadingLines.ReadingCountFile;
 
-                    const string f48 = "/";
                     // Defaults to the first file's reading record when no script file name matches
                     // the current file.
                     ReadingLines returnRead
@@ -963,7 +961,7 @@ namespace CaltaDex.System
                     for (int numCheck = 0; numCheck < ScriptFileName.Length; numCheck++)
                     {
 
-                        string[] GetFile = ScriptFileName[numCheck].Split(f48[0]);
+                        string[] GetFile = ScriptFileName[numCheck].Split(splitSlash[0]);
 
                         if (nowReadFileName == GetFile[(GetFile.Length - 1)])
                         {
@@ -1025,7 +1023,7 @@ namespace CaltaDex.System
                 // The GOSUB line itself is recorded as a label under its own text.
                 createLocalLabel(_nowViewLine);
 
-                string moveLabel = variableLine[1].Replace(f51, string.Empty);
+                string moveLabel = variableLine[1].Replace(splitRightBrace, string.Empty);
 
                 resetIF();
 
@@ -1048,8 +1046,7 @@ namespace CaltaDex.System
 
                     //但し時にfileNameにフルパスが入ってるのでファイル名だけ取得するように調整
 
-                    const string f49 = "/";
-                    string[] fileName = path.Split(f49[0]);
+                    string[] fileName = path.Split(splitSlash[0]);
                     path = fileName[(fileName.Length - 1)];
 
                     checkLabelMovementFlag = true;
@@ -1149,13 +1146,13 @@ namespace CaltaDex.System
             {
                 //読み込む最初の行に指定行数に戻るという文章が入ってないと戻らない
 
-                const string f59 = ",";
+                const string splitComma1 = ",";
                 variableLine[1] = variableLine[1].Substring(0, variableLine[1].Length - 1);
-                intoMacroDefine = variableLine[1].Split(f59[0]);//macro.snr⇒$1を$2にのパターン
+                intoMacroDefine = variableLine[1].Split(splitComma1[0]);//macro.snr⇒$1を$2にのパターン
 
 
 
-                const string f61 = "=";
+                const string splitEqual = "=";
 
                 // When the caller passed arguments, a non-empty argument replaces the default of
                 // the parameter at the same position. This happens only at the top nesting levels.
@@ -1167,10 +1164,10 @@ namespace CaltaDex.System
 
                         // The loop runs over the caller's argument count, so every argument needs
                         // a matching "name=default" entry in the header.
-                        for (int l3 = 0; intoMacro.Length > l3; l3++)
+                        for (int paramIndex = 0; intoMacro.Length > paramIndex; paramIndex++)
                         {
 
-                            intoMacroDefineSet = intoMacroDefine[l3].Split(f61[0]);
+                            intoMacroDefineSet = intoMacroDefine[paramIndex].Split(splitEqual[0]);
 
                             if (intoMacroDefineSet[0].Contains(" "))
                             {
@@ -1181,10 +1178,10 @@ namespace CaltaDex.System
                             string number = null;
 
 
-                            if (intoMacro[l3] != string.Empty)
+                            if (intoMacro[paramIndex] != string.Empty)
                             {
 
-                                number = intoMacro[l3];
+                                number = intoMacro[paramIndex];
 
                             }
                             else
@@ -1204,10 +1201,10 @@ namespace CaltaDex.System
                 else
                 {
 
-                    for (int l3 = 0; intoMacroDefine.Length > l3; l3++)
+                    for (int paramIndex = 0; intoMacroDefine.Length > paramIndex; paramIndex++)
                     {
 
-                        intoMacroDefineSet = intoMacroDefine[l3].Split(f61[0]);
+                        intoMacroDefineSet = intoMacroDefine[paramIndex].Split(splitEqual[0]);
 
                         if (intoMacroDefineSet[0].Contains(" "))
                         {
@@ -1713,10 +1710,10 @@ namespace CaltaDex.System
 
                     if (activescriptLine[nowViewLine].Contains("("))
                     {
-                        const string f63 = ",";
+                        const string splitComma1 = ",";
                         variableLine[1] = variableLine[1].Substring(0, variableLine[1].Length - 1);
 
-                        intoMacro = variableLine[1].Split(f63[0]);//macro.snr⇒$1を$2にのパターン
+                        intoMacro = variableLine[1].Split(splitComma1[0]);//macro.snr⇒$1を$2にのパターン
                     }
 
 
