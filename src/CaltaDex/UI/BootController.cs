@@ -38,15 +38,15 @@ namespace CaltaDex.UI
         private ImageController bg;
         private List<ImageController> boot_main_image;
 
-        private Coroutine b;
+        private Coroutine fadeBootCoroutine;
 
         bool isChange = false;
 
         protected override void OnDestroy()
         {
-            if (b != null)
+            if (fadeBootCoroutine != null)
             {
-                StopCoroutine(b);
+                StopCoroutine(fadeBootCoroutine);
             }
 
             // Destroying the own gameObject from OnDestroy covers the case where only the
@@ -85,7 +85,7 @@ namespace CaltaDex.UI
          
             // The handle is kept so OnDestroy can stop the sequence if the screen goes away
             // mid-fade.
-            b = StartCoroutine(FadeBoot());
+            fadeBootCoroutine = StartCoroutine(FadeBoot());
         }
 
         public void UpdateScene()

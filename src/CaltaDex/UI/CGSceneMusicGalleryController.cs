@@ -75,7 +75,7 @@ namespace CaltaDex.UI
 		/// Tracks which portrait holds the current picture: false means characterImage is in front,
 		/// true means characterImageSub is. SelectCharacter_Change flips it on every swap.
 		/// </summary>
-		private bool flag = false;
+		private bool isSubImageFront = false;
 
 		/// <summary>
 		/// Child object names of the character tab buttons; Enum.GetName maps index i to
@@ -313,9 +313,9 @@ namespace CaltaDex.UI
 				musicFlag = true;
 			}
 			galleryController[(int)galleryMode].gameObject.SetActive(value: true);
-			// Sibling index 10 puts the active panel last in the hierarchy so it draws on top.
+			// Sibling index HierarchyLastIndex puts the active panel last in the hierarchy so it draws on top.
 			// Switching away sends it back to index 0.
-			galleryController[(int)galleryMode].transform.SetSiblingIndex(10);
+			galleryController[(int)galleryMode].transform.SetSiblingIndex(HierarchyLastIndex);
 			galleryModeTab.GetToggleButton((int)galleryMode).GetComponent<Toggle>().isOn = true;
 			if (sceneType == SceneManager.TabType.Music)
 			{
@@ -323,8 +323,7 @@ namespace CaltaDex.UI
 			}
 			// Computed only for the starting panel. PageTab_ValueChange recalculates it on every
 			// mode change.
-			string text2 = Calculation_AchievementRate(galleryController[(int)galleryMode].GetReleaseCount(), galleryController[(int)galleryMode].GetTotalCount()).ToString();
-			achievementRate.text = text2;
+			achievementRate.text = Calculation_AchievementRate(galleryController[(int)galleryMode].GetReleaseCount(), galleryController[(int)galleryMode].GetTotalCount()).ToString();
 			SetBackGround(galleryMode);
 		}
 
@@ -501,7 +500,7 @@ namespace CaltaDex.UI
 						musicFlag = true;
 						break;
 					}
-					galleryController[activeToggleIndex].transform.SetSiblingIndex(10);
+					galleryController[activeToggleIndex].transform.SetSiblingIndex(HierarchyLastIndex);
 					achievementRate.text = Calculation_AchievementRate(galleryController[activeToggleIndex].GetReleaseCount(), galleryController[activeToggleIndex].GetTotalCount()).ToString();
 					SetBackGround(galleryMode);
 					// musicFlag is never cleared before this point within this method.
@@ -540,7 +539,7 @@ namespace CaltaDex.UI
 			{
 				characterImageSub.gameObject.SetActive(value: false);
 				musicFlag = (visualFlag = (eventFlag = false));
-				if (flag)
+				if (isSubImageFront)
 				{
 					characterImageSub.transform.SetSiblingIndex(2);
 				}
@@ -548,7 +547,7 @@ namespace CaltaDex.UI
 				{
 					characterImage.transform.SetSiblingIndex(2);
 				}
-				flag = false;
+				isSubImageFront = false;
 				DOTween.ToAlpha(() => characterImage.ImageComponent.color, delegate(Color color)
 				{
 					characterImage.ImageComponent.color = color;
@@ -558,7 +557,7 @@ namespace CaltaDex.UI
 
 		/// <summary>
 		/// Cross-fades to the current page's character. The hidden portrait gets the new sprite and
-		/// fades in, while the visible one fades out and flag flips. Keys are one-based: page 0
+		/// fades in, while the visible one fades out and isSubImageFront flips. Keys are one-based: page 0
 		/// uses "gallery_tip2_visual1".
 		/// </summary>
 		private void SelectCharacter_Change(GalleryMode mode, int oldPage, bool isAnimation = true)
@@ -566,61 +565,61 @@ namespace CaltaDex.UI
 			characterImageSub.gameObject.SetActive(value: true);
 			int num = galleryController[(int)mode].CurrentPage + 1;
 			string modeKey = (mode == GalleryMode.Event) ? "event" : "visual";
-			string text = "gallery_tip_" + modeKey + num;
-			string text2 = "gallery_tip2_" + modeKey + num;
-			sceneCharaNameImage[mode] = text;
-			sceneCharaImage[mode] = text2;
+			string nameImageKey = "gallery_tip_" + modeKey + num;
+			string charaImageKey = "gallery_tip2_" + modeKey + num;
+			sceneCharaNameImage[mode] = nameImageKey;
+			sceneCharaImage[mode] = charaImageKey;
 			DataBaseHolder dataBaseHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-			UiDataSourse uigis = dataBaseHolder.GetUigis(text2);
+			UiDataSourse uigis = dataBaseHolder.GetUigis(charaImageKey);
 			// A character marked not visible keeps the old portrait and only hides the sub image.
-			// flag is not flipped.
+			// isSubImageFront is not flipped.
 			if (!uigis.uigisvisible)
 			{
 				characterImageSub.gameObject.SetActive(value: false);
 				return;
 			}
-			characterNameImage.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(text)
+			characterNameImage.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(nameImageKey)
 				.uigismodulename);
-			float num2;
-			float num3;
-			float num4;
-			float num5;
-			if (flag)
+			float mainImageX;
+			float subImageX;
+			float mainImageAlpha;
+			float subImageAlpha;
+			if (isSubImageFront)
 			{
-				characterImage.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(text2)
+				characterImage.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(charaImageKey)
 					.uigismodulename);
-				num2 = 0f;
-				num3 = -70f;
-				num4 = 1f;
-				num5 = 0f;
-				flag = false;
+				mainImageX = 0f;
+				subImageX = InitImageOutPosX;
+				mainImageAlpha = 1f;
+				subImageAlpha = 0f;
+				isSubImageFront = false;
 				characterImageSub.transform.SetSiblingIndex(2);
 			}
 			else
 			{
-				characterImageSub.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(text2)
+				characterImageSub.ChangeSprite("extra/" + DBUtility.GetInstance().DataBaseHolder().GetUigis(charaImageKey)
 					.uigismodulename);
-				// The outgoing image slides to -70 (InitImageOutPosX) while the incoming one
+				// The outgoing image slides to InitImageOutPosX while the incoming one
 				// returns to x 0.
-				num2 = -70f;
-				num3 = 0f;
-				num4 = 0f;
-				num5 = 1f;
-				flag = true;
+				mainImageX = InitImageOutPosX;
+				subImageX = 0f;
+				mainImageAlpha = 0f;
+				subImageAlpha = 1f;
+				isSubImageFront = true;
 				characterImage.transform.SetSiblingIndex(2);
 			}
 			DOTween.ToAlpha(() => characterImage.ImageComponent.color, delegate(Color color)
 			{
 				characterImage.ImageComponent.color = color;
-			}, num4, 0.5f);
+			}, mainImageAlpha, 0.5f);
 			DOTween.ToAlpha(() => characterImageSub.ImageComponent.color, delegate(Color color)
 			{
 				characterImageSub.ImageComponent.color = color;
-			}, num5, 0.5f);
+			}, subImageAlpha, 0.5f);
 			if (isAnimation)
 			{
-				characterImage.GetComponent<RectTransform>().DOLocalMoveX(num2, 0.5f);
-				characterImageSub.GetComponent<RectTransform>().DOLocalMoveX(num3, 0.5f);
+				characterImage.GetComponent<RectTransform>().DOLocalMoveX(mainImageX, 0.5f);
+				characterImageSub.GetComponent<RectTransform>().DOLocalMoveX(subImageX, 0.5f);
 				return;
 			}
 			// Without animation, both portraits jump to x 0 and keep their current y.
