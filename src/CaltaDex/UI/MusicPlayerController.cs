@@ -424,14 +424,14 @@ namespace CaltaDex.UI
             for (var i = 0; i < panelButtonList.Count; i++)
             {
                 var objectIndex = i;
-                // This fires on button release, despite the name of the handler it calls.
+                // This fires on button release.
                 panelButtonList[objectIndex].onUp.AddListener(() =>
                 {
-                    OnButtonDownEvent(panelButtonList[objectIndex]);
+                    OnButtonUpEvent(panelButtonList[objectIndex]);
                 });
             }
         }
-        public void OnButtonDownEvent(ButtonController buttonObj)
+        public void OnButtonUpEvent(ButtonController buttonObj)
         {
             // Dispatch depends on the GameObject names. The mute button matches no case and does
             // nothing here.

@@ -172,16 +172,16 @@ namespace CaltaDex.UI
             waittime = viewTime;
         }
 
-        private bool flag = false;
+        private bool isCloseStarted = false;
         private void Update()
         {
             // Exact comparison with 1 works because the alpha tween ends exactly at its target
-            // value. The flag makes sure the close coroutine starts only once.
+            // value. isCloseStarted makes sure the close coroutine starts only once.
             if (backgroundImage.ImageComponent.color.a == 1)
             {
-                if (!flag)
+                if (!isCloseStarted)
                 {
-                    flag = true;
+                    isCloseStarted = true;
                     StartCoroutine(Coroutine_Show(waittime));
                 }
             }

@@ -199,10 +199,10 @@ namespace CaltaDex.UI
 
                 // UIGISデータベースより情報取得
                 DataBaseHolder DbHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-                UiDataSourse text2 = DbHolder.GetUigis("sl_btn_save");
+                UiDataSourse uigis = DbHolder.GetUigis("sl_btn_save");
 
                 // ヘルプ表示
-                systemCommonUI.HelpWindow.helpWindowText.SetText(text2.uigishelptext);
+                systemCommonUI.HelpWindow.helpWindowText.SetText(uigis.uigishelptext);
             });
             // Same as the Save tab, but for Load.
             pageTab.ToggleButtonList[1].onEnter.AddListener(() =>
@@ -211,10 +211,10 @@ namespace CaltaDex.UI
 
                 // UIGISデータベースより情報取得
                 DataBaseHolder DbHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-                UiDataSourse text2 = DbHolder.GetUigis("sl_btn_load");
+                UiDataSourse uigis = DbHolder.GetUigis("sl_btn_load");
 
                 // ヘルプ表示
-                systemCommonUI.HelpWindow.helpWindowText.SetText(text2.uigishelptext);
+                systemCommonUI.HelpWindow.helpWindowText.SetText(uigis.uigishelptext);
             });
 
             // ボタンのコールバック登録

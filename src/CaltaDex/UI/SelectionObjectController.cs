@@ -373,11 +373,11 @@ namespace CaltaDex.UI
         }
 
         /// <summary>
-        /// ボタンオブジェクトにクリックリスナー登録(ダウン)
+        /// ボタンオブジェクトにクリックリスナー登録(アップ)
         /// </summary>
         /// <param name="index"></param>
         /// <param name="function"></param>
-        public void SetOnDownRegisterButton(int index, Function function)
+        public void SetOnUpRegisterButton(int index, Function function)
         {
             // Only permit 1 buttons get handlers, so hidden or disabled choices never jump the
             // script.
@@ -385,8 +385,7 @@ namespace CaltaDex.UI
             {
                 return;
             }
-            // Despite the name the handler goes on onUp, so the choice fires on release of the
-            // left mouse button.
+            // The handler goes on onUp, so the choice fires on release of the left mouse button.
             buttonList[index].button.onUp.AddListener(() =>
             {
                 UiDataSourse uiDataSource = GameManager.Instance.AdvSystemCore.DatabaseHolder.GetUigis("adv_bg_select");
@@ -479,7 +478,7 @@ namespace CaltaDex.UI
         {
             for (int i = 0; i < buttonList.Count; i++)
             {
-                SetOnDownRegisterButton(i, GetSelectLable);
+                SetOnUpRegisterButton(i, GetSelectLable);
                 SetOnEnterRegisterButton(i, GetHelpText);
             }
         }
