@@ -16,12 +16,12 @@ namespace CaltaDex.System
 		private void RunIfMethod(int _nowViewLine, int _ifRange)
         {
             {
-                labelLine = ifscriptLine[0].Split((char)splitLinefeedn[0]); //ifしか入ってない
+                labelLine = ifscriptLine[0].Split(splitLinefeedn[0]); //ifしか入ってない
                 var _GetIfString = labelLine[0];
 
                 _GetIfString = _GetIfString.TrimStart();
 
-                variableLine = _GetIfString.Split((char)splitHalfSpace[0]);
+                variableLine = _GetIfString.Split(splitHalfSpace[0]);
 
 
                 var comparison1 = 0;
@@ -74,11 +74,11 @@ namespace CaltaDex.System
 						// b == 2" becomes "a == 1 ", "" and " b == 2". The empty middle piece
 						// splits into one element, matches neither length branch and adds no
 						// result.
-						var _splitIf = __GetIfAndString.Split((char)_splitIfAnd[0]);
+						var _splitIf = __GetIfAndString.Split(_splitIfAnd[0]);
                         var _getIfBool = new List<string>() {"0"};
                         for (var i = 0; i < _splitIf.Length; i++)
                         {
-                            var _splitIfAndVariableLine = _splitIf[i].Split((char)splitHalfSpace[0]);
+                            var _splitIfAndVariableLine = _splitIf[i].Split(splitHalfSpace[0]);
                             // Three tokens mean a boolean clause, such as a space-padded variable
                             // name with an optional "!". More than three tokens mean a numeric
                             // comparison, with the operands at indexes 1 and 3 and the operator at
@@ -139,11 +139,11 @@ namespace CaltaDex.System
                         var __GetIfOrString = _GetIfString.Replace("if(", string.Empty);
                         __GetIfOrString = __GetIfOrString.Replace(")", string.Empty);
 						if(__GetIfOrString.Contains("else　")){ __GetIfOrString = __GetIfOrString.Replace("else ", string.Empty);}
-                        var _splitIf = __GetIfOrString.Split((char)_splitIfAnd[0]);
+                        var _splitIf = __GetIfOrString.Split(_splitIfAnd[0]);
                         var _getIfBool = new List<string>() {"0"};
                         for (var i = 0; i < _splitIf.Length; i++)
                         {
-                            var _splitIfAndVariableLine = _splitIf[i].Split((char)splitHalfSpace[0]);
+                            var _splitIfAndVariableLine = _splitIf[i].Split(splitHalfSpace[0]);
                             if (_splitIfAndVariableLine.Length == 3)
                             {
                                 if (_splitIfAndVariableLine[1].Contains("!"))
@@ -238,11 +238,11 @@ namespace CaltaDex.System
                         var __GetIfAndString = _GetIfString.Replace("if(", string.Empty);
                         __GetIfAndString = __GetIfAndString.Replace(")", string.Empty);
 						if(__GetIfAndString.Contains("else ")){__GetIfAndString = __GetIfAndString.Replace("else ", string.Empty);}
-						var _splitIf = __GetIfAndString.Split((char)_splitIfAnd[0]);
+						var _splitIf = __GetIfAndString.Split(_splitIfAnd[0]);
                         var _getIfBool = new List<string>() {"0"};
                         for (var i = 0; i < _splitIf.Length; i++)
                         {
-                            var _splitIfAndVariableLine = _splitIf[i].Split((char)splitHalfSpace[0]);
+                            var _splitIfAndVariableLine = _splitIf[i].Split(splitHalfSpace[0]);
                             if (_splitIfAndVariableLine.Length == 3)
                             {
                                 if (_splitIfAndVariableLine[1].Contains("!"))
@@ -293,11 +293,11 @@ namespace CaltaDex.System
                         var __GetIfOrString = _GetIfString.Replace("if(", string.Empty);
                         __GetIfOrString = __GetIfOrString.Replace(")", string.Empty);
 						if(__GetIfOrString.Contains("else ")){ __GetIfOrString = __GetIfOrString.Replace("else ", string.Empty);}
-						var _splitIf = __GetIfOrString.Split((char)_splitIfAnd[0]);
+						var _splitIf = __GetIfOrString.Split(_splitIfAnd[0]);
                         var _getIfBool = new List<string>() {"0"};
                         for (var i = 0; i < _splitIf.Length; i++)
                         {
-                            var _splitIfAndVariableLine = _splitIf[i].Split((char)splitHalfSpace[0]);
+                            var _splitIfAndVariableLine = _splitIf[i].Split(splitHalfSpace[0]);
                             if (_splitIfAndVariableLine.Length == 3)
                             {
                                 if (_splitIfAndVariableLine[1].Contains("!"))
@@ -601,13 +601,13 @@ namespace CaltaDex.System
 			// Every command here uses the same parsing. It keeps the first line, strips any '\r',
 			// takes the text after '(', removes ')' and splits on ','. For example,
 			// "BGM_Play(\"a\",500)" gives "\"a\"" and "500". A line with no '(' throws at index 1.
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			string variableString1 = variableLine[0];
 			string variableString2 = "AllTypeCancel";
 			int variableInt1 = 0;
@@ -695,13 +695,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void BGM_Play(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			// Arguments are name, fade, volume and start time. Volume defaults to 100, and the
 			// others default to 0 when missing or not numeric.
 			string variableString1 = variableLine[0];
@@ -795,13 +795,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void BGM_Stop(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			int variableInt1 = 0;
 			var variableTmep = 0;
 
@@ -829,13 +829,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void BGM_Pause(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			bool varbool1 = false;
 			int variableInt5 = 0;
 			int variableInt4 = 1;
@@ -892,13 +892,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void BGM_Volume(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			int variableInt2 = 100;
 			int variableInt5 = 0;
 			int variableInt4 = 1;
@@ -947,13 +947,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void SE_Play(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			var variableInt1 = 0;
 			string variableString2 = string.Empty;
 			var variableInt2 = 1;
@@ -1081,13 +1081,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void SE_Stop(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			var variableInt1 = 0;
 			var variableInt2 = 0;
 			var variableInt3 = 1;
@@ -1152,13 +1152,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void SE_Volume(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			var variableInt1 = 0;
 			var variableInt2 = 100;
 			var variableInt3 = 0;
@@ -1220,13 +1220,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void SE_Wait(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			string variableString1 = "AllTypeCancel";
 			var variableInt1 = 0;
 			WaitScriptController.CancelType cancelType;
@@ -1278,13 +1278,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void SE_Effect(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			String yscmd = "NONE";
 
 			//配列検索
@@ -1318,13 +1318,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void ENV_Play(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			string variableString1 = string.Empty;
 			var variableInt1 = 0;
 			var variableInt2 = 100;
@@ -1401,13 +1401,13 @@ namespace CaltaDex.System
 		/// </summary>
 		private void ENV_Stop(int _nowViewLine)
 		{
-			labelLine = activescriptLine[_nowViewLine].Split((char) splitLinefeedn[0]);
-			labelLine = labelLine[0].Split((char) splitLinefeedr[0]);
+			labelLine = activescriptLine[_nowViewLine].Split(splitLinefeedn[0]);
+			labelLine = labelLine[0].Split(splitLinefeedr[0]);
 			string splitLeftBrace = "(";
 			string splitComma1 = ",";
-			variableLine = labelLine[0].Split((char) splitLeftBrace[0]);
+			variableLine = labelLine[0].Split(splitLeftBrace[0]);
 			variableLine[1] = variableLine[1].Replace(")", string.Empty);
-			variableLine = variableLine[1].Split((char) splitComma1[0]);
+			variableLine = variableLine[1].Split(splitComma1[0]);
 			var variableInt1 = 0;
 			var variableTmep = 0;
 

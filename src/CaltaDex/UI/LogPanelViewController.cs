@@ -48,7 +48,7 @@ namespace CaltaDex.UI
 			imageController = DBUtility.GetInstance().UISetupFromDB(imageController, "backlog/", "adv_backlog_bg");
 			// There are ten fixed decoration slots, adv_backlog_image1 to adv_backlog_image10, and
 			// the numbering starts at 1 to match the object names.
-			adv_backlog_image = new ImageController[10];
+			adv_backlog_image = new ImageController[BacklogImageMax];
 			for (int i = 0; i < adv_backlog_image.Length; i++)
 			{
 				int num = i + 1;

@@ -417,7 +417,7 @@ namespace CaltaDex.UI
 
                         // changeVolume is a percentage (0–100), while volumeValue stores the raw
                         // percentage rather than the computed level.
-                        float cahngeVol = (float)changeVolume / 100;
+                        float cahngeVol = changeVolume / 100;
                         SeChannelList[i].volume = ConfigVolume() * cahngeVol * seVolume;  //AudioSourceから変更
 
                         this.volumeValue = changeVolume;
@@ -435,7 +435,7 @@ namespace CaltaDex.UI
                     {
                         seVolume =  (float)soundEffect.volume_value / 100;
                     }
-                    float cahngeVol = (float)changeVolume / 100;
+                    float cahngeVol = changeVolume / 100;
                     SeChannelList[channel].volume = ConfigVolume() * cahngeVol * seVolume;  //AudioSourceから変更
                     this.volumeValue = changeVolume;
 
@@ -472,7 +472,7 @@ namespace CaltaDex.UI
                             }
                         }
 
-                        float cahngeVol = (float)changeVolume / 100;
+                        float cahngeVol = changeVolume / 100;
                         // Here volumeValue becomes the absolute target level that FadeIn moves
                         // toward.
                         volumeValue = ConfigVolume() * cahngeVol * seVolume;  //AudioSourceから変更
@@ -506,7 +506,7 @@ namespace CaltaDex.UI
                         }
                     }
 
-                    float cahngeVol = (float)changeVolume / 100;
+                    float cahngeVol = changeVolume / 100;
                     volumeValue = ConfigVolume() * cahngeVol * seVolume;  //AudioSourceから変更
 
                     SeVolumeValue svv = bufChannel.Find(x => x.PlayChannel == channel);
