@@ -234,14 +234,14 @@ namespace CaltaDex.UI
 			// Only the Visual (0) and Event (1) panels have character tabs; Music is skipped.
 			for (int j = 0; j < 2; j++)
 			{
-				Transform transform2 = galleryController[j].transform.Find("CharacterTab");
+				Transform characterTab = galleryController[j].transform.Find("CharacterTab");
 				string text = string.Empty;
 				List<string> temp = new List<string>();
 				List<ToggleButtonController> list = new List<ToggleButtonController>();
-				ToggleButtonController[] componentsInChildren = transform2.GetComponentsInChildren<ToggleButtonController>();
+				ToggleButtonController[] componentsInChildren = characterTab.GetComponentsInChildren<ToggleButtonController>();
 				for (int i = 0; i < componentsInChildren.Length; i++)
 				{
-					list.Add(FindChild(transform2.gameObject, Enum.GetName(typeof(CharacterTabName), i)).GetComponent<ToggleButtonController>());
+					list.Add(FindChild(characterTab.gameObject, Enum.GetName(typeof(CharacterTabName), i)).GetComponent<ToggleButtonController>());
 				}
 				SystemCommonUI systemCommonUI = FindChild(galleryController[j].gameObject, "SystemCommonUI").GetComponent<SystemCommonUI>();
 				for (int i = 0; i < list.Count; i++)
@@ -259,7 +259,7 @@ namespace CaltaDex.UI
 					temp.Add(text + (i + 1));
 					DBUtility.GetInstance().SetHelpTextFromDB(systemCommonUI.HelpWindow, list[i], temp[i]);
 				}
-				galleryController[j].characterTab = transform2.GetComponent<RadioButtonController>();
+				galleryController[j].characterTab = characterTab.GetComponent<RadioButtonController>();
 				DBUtility.GetInstance().UISetupFromDB(galleryController[j].characterTab, "extra/", temp.ToArray());
 				galleryController[j].characterTab.SetActive(isActive: true);
 				galleryController[j].characterTab.SetAddListener(CharacterTab_ValueChange);

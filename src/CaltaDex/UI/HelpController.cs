@@ -43,55 +43,55 @@ namespace CaltaDex.UI
 			mgr = GameObject.Find("ResourceManager").GetComponent<ResourceManager>();
 			mgr.SetupPackInfoData();
 			StatusManager.isShowHelp = true;
-			GameObject gameObject = GameObject.Find("HelpSceneController");
-			Transform transform = gameObject.transform.Find("ImageObject");
+			GameObject helpScene = GameObject.Find("HelpSceneController");
+			Transform imageObject = helpScene.transform.Find("ImageObject");
 			imageList = new List<ImageController>();
-			ImageController component = transform.Find("BackGround").GetComponent<ImageController>();
+			ImageController component = imageObject.Find("BackGround").GetComponent<ImageController>();
 			DBUtility.GetInstance().UISetupFromDB(component, "help/", "help_area_bg");
-			ImageController[] componentsInChildren = transform.GetComponentsInChildren<ImageController>();
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			ImageController[] helpImageComponents = imageObject.GetComponentsInChildren<ImageController>();
+			for (int i = 0; i < helpImageComponents.Length; i++)
 			{
-				int num = i + 1;
+				int helpNumber = i + 1;
 				// Page images are collected as HelpImage1, HelpImage2 and so on until the first
 				// number with no matching child.
-				Transform transform2 = FindChild(transform.gameObject, "HelpImage" + num);
-				if (transform2 == null)
+				Transform helpImage = FindChild(imageObject.gameObject, "HelpImage" + helpNumber);
+				if (helpImage == null)
 				{
 					break;
 				}
-				imageList.Add(transform2.GetComponent<ImageController>());
+				imageList.Add(helpImage.GetComponent<ImageController>());
 			}
 			for (int j = 0; j < imageList.Count; j++)
 			{
-				int num2 = j + 1;
-				DBUtility.GetInstance().UISetupFromDB(imageList[j], "help/", "help_image" + num2);
+				int helpNumber = j + 1;
+				DBUtility.GetInstance().UISetupFromDB(imageList[j], "help/", "help_image" + helpNumber);
 			}
 
-			Transform transform3 = gameObject.transform.Find("InfoImageObject");
+			Transform infoImageObject = helpScene.transform.Find("InfoImageObject");
 			infoImageList = new List<ImageController>();
 			infoImageDictionary = new Dictionary<string, ImageController>();
-			ImageController[] componentsInChildren2 = transform3.GetComponentsInChildren<ImageController>();
-			for (int k = 0; k < componentsInChildren2.Length; k++)
+			ImageController[] infoImageComponents = infoImageObject.GetComponentsInChildren<ImageController>();
+			for (int k = 0; k < infoImageComponents.Length; k++)
 			{
-				int num3 = k + 1;
-				Transform transform4 = FindChild(transform3.gameObject, "InfoImage" + num3);
-				if (transform4 == null)
+				int infoNumber = k + 1;
+				Transform infoImage = FindChild(infoImageObject.gameObject, "InfoImage" + infoNumber);
+				if (infoImage == null)
 				{
 					break;
 				}
-				infoImageList.Add(transform4.GetComponent<ImageController>());
+				infoImageList.Add(infoImage.GetComponent<ImageController>());
 			}
 			for (int l = 0; l < infoImageList.Count; l++)
 			{
-				int num4 = l + 1;
+				int infoNumber = l + 1;
 				infoImageList[l].SetActive(false);
 				// The keys help_info_imageN match the uigishelptext values that ButtonClick uses
 				// to look up the page.
-				infoImageDictionary.Add("help_info_image" + num4, infoImageList[l]);
+				infoImageDictionary.Add("help_info_image" + infoNumber, infoImageList[l]);
 			}
 
-			Transform transform5 = gameObject.transform.Find("ButtonObject");
-			ButtonController backButton = transform5.Find("BackButton").GetComponent<ButtonController>();
+			Transform buttonObject = helpScene.transform.Find("ButtonObject");
+			ButtonController backButton = buttonObject.Find("BackButton").GetComponent<ButtonController>();
 			DBUtility.GetInstance().UISetupFromDB(backButton, "help/", "help_btn_back");
 			backButton.onEnter.AddListener(delegate
 			{
@@ -111,32 +111,32 @@ namespace CaltaDex.UI
 			{
 				backButton.onUp.AddListener(delegate
 				{
-					GameObject gameObject2 = GameObject.Find("AdventureSceneController");
-					if (!(gameObject2 == null))
+					GameObject adventureScene = GameObject.Find("AdventureSceneController");
+					if (!(adventureScene == null))
 					{
-						Transform transform6 = gameObject2.transform.Find("MessageWindowObject").Find("UIObject");
-						transform6.gameObject.SetActive(true);
+						Transform uiObject = adventureScene.transform.Find("MessageWindowObject").Find("UIObject");
+						uiObject.gameObject.SetActive(true);
 					}
 				});
 			}
-			radioButton = transform5.Find("SelectHelpButton").GetComponent<RadioButtonController>();
+			radioButton = buttonObject.Find("SelectHelpButton").GetComponent<RadioButtonController>();
 			DBUtility.GetInstance().UISetupFromDB(radioButton, "help/", helpButton);
 			radioButton.SetActive(true);
 			for (int m = 0; m < helpButton.Length; m++)
 			{
-				// Only active toggles get listeners; num5 and taskName are copied per iteration so
+				// Only active toggles get listeners; index and taskName are copied per iteration so
 				// each closure keeps its own index and name.
 				if (radioButton.ToggleButtonList[m].IsActive())
 				{
 					string taskName = helpButton[m];
-					int num5 = m;
+					int index = m;
 					radioButton.ToggleButtonList[m].onEnter.AddListener(delegate
 					{
 						NormalButtonSelect(taskName);
 					});
 					radioButton.ToggleButtonList[m].onUp.AddListener(delegate
 					{
-						ButtonClick(taskName, num5);
+						ButtonClick(taskName, index);
 					});
 				}
 			}
@@ -144,10 +144,10 @@ namespace CaltaDex.UI
 			// The starting page is the active toggle, so the toggle order must match the InfoImage
 			// numbering.
 			infoImageList[activeToggleIndex].SetActive(true);
-			int num6 = activeToggleIndex + 1;
+			int activeNumber = activeToggleIndex + 1;
 			DataBaseHolder databaseHolder = GameManager.Instance.AdvSystemCore.DatabaseHolder;
-			UiDataSourse uigis = databaseHolder.GetUigis("help_info_image" + num6);
-			SetHelpImage(infoImageList[activeToggleIndex], num6, uigis);
+			UiDataSourse uigis = databaseHolder.GetUigis("help_info_image" + activeNumber);
+			SetHelpImage(infoImageList[activeToggleIndex], activeNumber, uigis);
 		}
 
 		protected override void OnDestroy()

@@ -78,7 +78,7 @@ namespace CaltaDex.UI
             GameObject systemConfig = GameObject.Find("ConfigScene");
 
             // オブジェクトを表示
-            GameObject item1 = systemConfig.transform.Find("SystemConfig").gameObject;
+            GameObject systemConfigPanel = systemConfig.transform.Find("SystemConfig").gameObject;
 
             // 予めオブジェクトを取得しておいて表示にかかる時間を早くする
             this.panelList = new List<RadioButtonController>();
@@ -97,7 +97,7 @@ namespace CaltaDex.UI
                 var index = i.ToString();
 
                 // ラジオボタンと子オブジェクトのコンポーネント取得
-                this.panelList.Add(item1.transform.Find("Item" + index).Find("ToggleButton").GetComponent<RadioButtonController>());
+                this.panelList.Add(systemConfigPanel.transform.Find("Item" + index).Find("ToggleButton").GetComponent<RadioButtonController>());
 
                 // テキスト、ボタン画像
                 string text = string.Empty;
@@ -142,7 +142,7 @@ namespace CaltaDex.UI
                 }
 
                 // パネルの中の部品も探す
-                GameObject panel = item1.transform.Find("Item" + i).gameObject;
+                GameObject panel = systemConfigPanel.transform.Find("Item" + i).gameObject;
                 // Uses the first ImageController found under the row, taken to be the label image;
                 // its size and position place the collider below.
                 ImageController textImage = panel.GetComponentInChildren<ImageController>();
@@ -164,7 +164,7 @@ namespace CaltaDex.UI
             {
                 // The example images are SystemImage1 to SystemImage10, so the loop runs from 1 to
                 // 10 inclusive.
-                DBUtility.GetInstance().UISetupFromDB(item1.transform.Find("SystemImage" + i).GetComponent<ImageController>(), LastDirectryName, "config_system_image" + i);
+                DBUtility.GetInstance().UISetupFromDB(systemConfigPanel.transform.Find("SystemImage" + i).GetComponent<ImageController>(), LastDirectryName, "config_system_image" + i);
             }
 
             // イベントを追加
