@@ -231,7 +231,7 @@ namespace CaltaDex.System
                     int count = 0;
                     foreach (string name in files)
                     {
-                        DateTime dt = (DateTime)File.GetLastWriteTime(name);
+                        DateTime dt = File.GetLastWriteTime(name);
                         int result = dt.CompareTo(old); //比較
                         if (result > 0)
                         {
