@@ -317,26 +317,26 @@ namespace CaltaDex.System
 				// replaces either one, with the same precedence as above.
 				int left = this.transNum(this.variableLine[2]);
 				int right = this.transNum(this.variableLine[4]);
+				if (this.VariableLocal.ContainsKey(this.variableLine[2]))
+				{
+					left = this.VariableLocal[this.variableLine[2]];
+				}
+				if (this.Ingames.ContainsKey(this.variableLine[2]))
+				{
+					string stored = this.Ingames[this.variableLine[2]];
+					int.TryParse(stored, out left);
+				}
+				if (this.Permans.ContainsKey(this.variableLine[2]))
+				{
+					string stored = this.Permans[this.variableLine[2]];
+					int.TryParse(stored, out left);
+				}
+				if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
+				{
+					left = this.VariableIFLocal[this.variableLine[2]];
+				}
 				if (this.VariableLocal.ContainsKey(target))
 				{
-					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableLocal[this.variableLine[2]];
-					}
-					if (this.Ingames.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Ingames[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.Permans.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Permans[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableIFLocal[this.variableLine[2]];
-					}
 					// The second operand uses the same override order as the first:
 					// VariableIFLocal wins last.
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
@@ -387,24 +387,6 @@ namespace CaltaDex.System
 				}
 				else if (this.Permans.ContainsKey(target))
 				{
-					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableLocal[this.variableLine[2]];
-					}
-					if (this.Ingames.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Ingames[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.Permans.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Permans[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableIFLocal[this.variableLine[2]];
-					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
@@ -458,24 +440,6 @@ namespace CaltaDex.System
 				}
 				else if (this.Ingames.ContainsKey(target))
 				{
-					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableLocal[this.variableLine[2]];
-					}
-					if (this.Ingames.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Ingames[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.Permans.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Permans[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableIFLocal[this.variableLine[2]];
-					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
@@ -529,24 +493,6 @@ namespace CaltaDex.System
 				}
 				else if (this.VariableIFLocal.ContainsKey(target))
 				{
-					if (this.VariableLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableLocal[this.variableLine[2]];
-					}
-					if (this.Ingames.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Ingames[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.Permans.ContainsKey(this.variableLine[2]))
-					{
-						string stored = this.Permans[this.variableLine[2]];
-						int.TryParse(stored, out left);
-					}
-					if (this.VariableIFLocal.ContainsKey(this.variableLine[2]))
-					{
-						left = this.VariableIFLocal[this.variableLine[2]];
-					}
 					if (this.VariableLocal.ContainsKey(this.variableLine[4]))
 					{
 						right = this.VariableLocal[this.variableLine[4]];
