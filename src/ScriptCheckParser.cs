@@ -573,16 +573,6 @@ public class ScriptCheckParser
                         {
                             trueCount++;
                         }
-                        else if (oneTimeVariableDic.ContainsKey(variablename))
-                        {
-                            nowValue = oneTimeVariableDic[variablename];
-                            nowIntValue = int.Parse(nowValue);
-                            compar4 = int.Parse(comparisonValue);
-                            if (CheckComparisonValue(nowIntValue, symbol, compar4))
-                            {
-                                trueCount++;
-                            }
-                        }
                     }
                     //ゲームメソッドの場合
                     else
@@ -612,16 +602,6 @@ public class ScriptCheckParser
                         if (CheckComparisonValue(nowIntValue, symbol, comNum))
                         {
                             trueCount++;
-                        }
-                        else if (oneTimeVariableDic.ContainsKey(variablename))
-                        {
-                            nowValue = oneTimeVariableDic[variablename];
-                            nowIntValue = int.Parse(nowValue);
-                            comNum = int.Parse(comparisonValue);
-                            if (CheckComparisonValue(nowIntValue, symbol, comNum))
-                            {
-                                trueCount++;
-                            }
                         }
                     }
                     //ゲームメソッドの場合
@@ -689,21 +669,6 @@ public class ScriptCheckParser
                         {
                             ifFastenCount++;
                             ifFastenFlag = true;
-                        }
-                        else if (oneTimeVariableDic.ContainsKey(variablename))
-                        {
-                            nowValue = oneTimeVariableDic[variablename];
-                            nowIntValue = int.Parse(nowValue);
-                            comparisonIntvalue = int.Parse(comparisonValue);
-                            if (CheckComparisonValue(nowIntValue, symbol, comparisonIntvalue))
-                            {
-                                ifFastenCount++;
-                                ifFastenFlag = true;
-                            }
-                            else
-                            {
-                                flag = false;
-                            }
                         }
                         else
                         {
