@@ -793,9 +793,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
         removeList = removeList.FindAll(x => !x.Key.Contains(cgName));
         for (int i = 0; i < removeList.Count; i++)
         {
-            // Atlas frames share one texture, so it is destroyed only when no other sprite in the
-            // dictionary still uses it.
-            if (!spriteDic.Any(x => x.Key != removeList[i].Key && x.Value.sprite != null && x.Value.sprite.texture == removeList[i].Value.sprite.texture))
+            if (!IsTextureShared(removeList[i].Value.sprite.texture, removeList[i].Key))
             {
                 Destroy(removeList[i].Value.sprite.texture);
             }
@@ -851,7 +849,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
     {
         if (sp != null)
         {
-            if (!spriteDic.Any(x => x.Key != key && x.Value.sprite != null && x.Value.sprite.texture == sp.texture))
+            if (!IsTextureShared(sp.texture, key))
             {
                 Destroy(sp.texture);
             }
@@ -860,6 +858,15 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
         spriteDic.Remove(key);
         sp = null;
         System.GC.Collect();
+    }
+
+    /// <summary>
+    /// Atlas frames share one texture, so a texture is destroyed only when no sprite under
+    /// another key still uses it.
+    /// </summary>
+    private bool IsTextureShared(Texture2D texture, string key)
+    {
+        return spriteDic.Any(x => x.Key != key && x.Value.sprite != null && x.Value.sprite.texture == texture);
     }
 
     public Sprite GetSprite(string name)
