@@ -387,15 +387,12 @@ namespace CaltaDex.System
             {
                 SetFacePanel(bodynum, facenum, name1, CharaBodyKey);
             }
-            else if (bodynum != string.Empty && facenum != string.Empty && name1 != string.Empty)
+            else
             {
                 // The parameters are declared as _identity_value then _bodyFaceValue, but here the
                 // bodyFaceValue list is passed first. SetFacePanel uses the first list to build
-                // face keys and the second to build body keys.
-                SetFacePanel(bodynum, facenum, name1, CharaBodyKey, body_and_face_num_value, identity_value);
-            }
-            else
-            {
+                // face keys and the second to build body keys. A body given without a face needs
+                // the lists too.
                 SetFacePanel(bodynum, facenum, name1, CharaBodyKey, body_and_face_num_value, identity_value);
             }
             #endregion

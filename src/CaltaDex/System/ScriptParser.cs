@@ -811,16 +811,9 @@ namespace CaltaDex.System
 				}
 			}
 
-			// The panel lists are passed in both cases. A body named without a face (the two-field
-			// header, or a picture shown with no face) also needs them.
-			if ((userSaveDataBodyName != string.Empty) && (userSaveDataFaceName != string.Empty) && (userSaveDataCharaName != string.Empty))
-			{
-				SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, body_Num, panel_Num);
-			}
-			else
-			{
-				SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, body_Num, panel_Num);
-			}
+			// The panel lists are always passed: a body named without a face (the two-field
+			// header, or a picture shown with no face) needs them as well.
+			SetFacePanel(userSaveDataBodyName, userSaveDataFaceName, userSaveDataCharaName, BodyFaceKeyName, body_Num, panel_Num);
 
 			//名前、テキスト復元
 			PushMessage(textCurrentValue.GetTextCurrentValue().SendMessage, textCurrentValue.GetTextCurrentValue().CharaName);
