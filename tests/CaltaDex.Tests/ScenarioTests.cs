@@ -220,6 +220,8 @@ namespace CaltaDex.Tests
             Assert.Equal("smile", Sprite(Sp + "/FaceImage"));
             Assert.Equal(1f, Alpha(Sp));
             Assert.Equal(-200f, Game.Find(Sp).transform.localPosition.x);
+            // Two background moves add up on the background, not on the stands.
+            Assert.Equal(80f, Game.Find(Bg).transform.localPosition.x);
             Vector3 still = Game.Find(Ui).transform.position;
             bool shook = false;
             Game.Click(Adv + "/ClickArea");
@@ -236,6 +238,9 @@ namespace CaltaDex.Tests
             Assert.Equal(new Color(128 / 255f, 128 / 255f, 1f), Game.Find<Image>(Bg + "/CgImage").color);
             Next();
             Assert.Equal("bg_park_evening", Sprite(Bg + "/CgImage"));
+            // A move of every screen keeps each one's own place when the pictures are drawn again.
+            Assert.Equal(90f, Game.Find(Bg).transform.localPosition.x);
+            Assert.Equal(110f, Game.Find(Sp).transform.localPosition.x);
             Assert.Equal(Color.white, Game.Find<Image>(Bg + "/CgImage").color);
             Assert.Equal("sad", Sprite(Sp + "/FaceImage"));
             Assert.Equal(new Color(1f, 200 / 255f, 160 / 255f), Game.Find<Image>(Sp + "/CgImage").color);

@@ -253,8 +253,9 @@ namespace CaltaDex.System
                 }
                 else
                 {
-                    // Both branches target PosSp; only the SpType differs.
-                    drawScreenType = DrawPriority.ScreenType.PosSp;
+                    // A whole-layer move keeps the screen it was reserved for: PosAll, PosBg or
+                    // PosSp.
+                    drawScreenType = (DrawPriority.ScreenType)global::System.Enum.Parse(typeof(DrawPriority.ScreenType), moveCount[i].ScreenType);
                     spType = DrawPriority.SpType.SpNon;
                 }
                 // Cgキャラクター配置命令からの位置移動命令に使用するSetCgCurrentValueクラスを相対指定に切替え
@@ -267,11 +268,25 @@ namespace CaltaDex.System
                 // ここから次の移動予約に備えてcgPositionの位置を更新していく
                 SetCgPositionValue setCgPosition = GameManager.Instance.WrapperManager.SetCommandWrapper.CommandManager.SetCgPositionValue;
 
+                // A move of every screen shifts every stored position by its offset.
+                if (drawScreenType == DrawPriority.ScreenType.PosAll)
+                {
+                    foreach (CgPositionValue position in setCgPosition.CgPositionValueList)
+                    {
+                        position.PosXValue += xValueSum;
+                        position.PosYValue += yValueSum;
+                    }
+                    continue;
+                }
+
                 // The stored position becomes the current position plus the reserved offset, so
                 // later reservations build on it. Example: at (100, 50), a move of (10, -20)
-                // stores (110, 30).
-                xValueSum += setCgPosition.GetCgPositionValue(spType.ToString()).PosXValue;
-                yValueSum += setCgPosition.GetCgPositionValue(spType.ToString()).PosYValue;
+                // stores (110, 30). A PosBg move builds on the background's entry.
+                CgPositionValue currentPosition = drawScreenType == DrawPriority.ScreenType.PosSp
+                    ? setCgPosition.GetCgPositionValue(spType.ToString())
+                    : setCgPosition.CgPositionValueList.Find(x => x.CgPosition == DrawPriority.ScreenType.PosBg.ToString());
+                xValueSum += currentPosition.PosXValue;
+                yValueSum += currentPosition.PosYValue;
 
                 setCgPosition.SetCgPosition(drawScreenType.ToString(), spType.ToString(), xValueSum, yValueSum);
             }
