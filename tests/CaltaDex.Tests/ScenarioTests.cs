@@ -181,6 +181,9 @@ namespace CaltaDex.Tests
         private static void LabelsSubroutineAndMacroBody()
         {
             Play("d_labels");
+            Assert.Equal("In the local subroutine.", Text());
+            // A local \RETURN comes back to the line after its \GOSUB.
+            Next();
             Assert.Equal("Landed after the jump.", Text());
             int before = MessageNo();
             Next(200);

@@ -1062,12 +1062,13 @@ namespace CaltaDex.System
 
 
 
-                    // A local subroutine only sets the return line to the next line. No frame is
-                    // pushed, so \RETURN will not come back here.
+                    // A local subroutine pushes a return frame in this file, so \RETURN comes
+                    // back to the line after the call with the caller's message count.
                     int moveLine = Label[moveLabel];//現在のラベル行数取得
 
                     returnNum = _nowViewLine + 1;
                     returnURL = nowReadFileName;
+                    goSubValue.SetGoSub(moveLabel, returnURL, _nowViewLine, returnURL, currentLine);
 
                     nowViewLine = moveLine;
 
@@ -1096,9 +1097,10 @@ namespace CaltaDex.System
 
 
                     checkLabelMovementFlag = false;
-                    // The file is reloaded first, because loading it would otherwise overwrite
-                    // nowViewLine and currentLine set below.
-                    GoAnotherSCR(returnURL, string.Empty);
+                    // The caller's file is reloaded first, because loading it would otherwise
+                    // overwrite nowViewLine and currentLine set below. A call within one file
+                    // returns without a reload.
+                    if (returnURL != nowReadFileName) GoAnotherSCR(returnURL, string.Empty);
 
                     nowViewLine = fastGoSubValue.ReturnLine;
 
@@ -1115,7 +1117,7 @@ namespace CaltaDex.System
                     restartIf();
 
                     checkLabelMovementFlag = false;
-                    GoAnotherSCR(returnURL, string.Empty);
+                    if (returnURL != nowReadFileName) GoAnotherSCR(returnURL, string.Empty);
 
                     nowViewLine = fastGoSubValue.ReturnLine;
 
