@@ -248,6 +248,9 @@ namespace CaltaDex.System {
                 }
                 break;
             }
+            if (action != null) {
+                action();
+            }
             yield return null;
         }
 
