@@ -68,22 +68,19 @@ namespace CaltaDex.UI
         public void Show(int siblingindex,float alpha)
         {
             isClose = false;
-            // image is used here before the null check below, so Show needs Start or
-            // SetupComponent to have run first.
-            image.raycastTarget = true;
             this.transform.SetSiblingIndex(siblingindex);
             if(image==null)
             {
                 panel = this.gameObject.GetComponent<ControlPanel>();
                 image = panel.GetComponent<Image>();
             }
+            image.raycastTarget = true;
             image.color = new Color(0, 0, 0,alpha);
         }
 
         public void LastShow(float alpha)
         {
             isClose = false;
-            image.raycastTarget = true;
             // Drawn last, the panel sits on top of every sibling and catches clicks meant for
             // them.
             this.transform.SetAsLastSibling();
@@ -92,6 +89,7 @@ namespace CaltaDex.UI
                 panel = this.gameObject.GetComponent<ControlPanel>();
                 image = panel.GetComponent<Image>();
             }
+            image.raycastTarget = true;
             image.color = new Color(0, 0, 0, alpha);
         }
 
