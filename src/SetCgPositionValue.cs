@@ -60,6 +60,7 @@ public class SetCgPositionValue
                 continue;
             }
             cgPositionValueList.Remove(cgPositionValueList[index]);
+            index--;
         }
     }
 
