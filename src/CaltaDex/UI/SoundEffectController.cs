@@ -114,9 +114,8 @@ namespace CaltaDex.UI
 
             soundSource.clip = audioClip;
 
-            // This puts the shared soundSource into the slot, so several slots can end up
-            // referring to the same AudioSource afterwards.
-            SeChannelList[playChannel] = soundSource;
+            // The clip goes on the channel's own AudioSource, so each channel keeps its sound.
+            SeChannelList[playChannel].clip = audioClip;
             // The clip name is overwritten with the lookup key because later volume lookups and
             // DestroyAudioClip find the clip by clip.name.
             SeChannelList[playChannel].clip.name = regFile;
@@ -153,7 +152,7 @@ namespace CaltaDex.UI
             float setVolume = ConfigVolume() * seVolume;
 
             soundSource.clip = audioClip;  //soundSourceクリップにseAudioをセット
-            SeChannelList[0] = soundSource;
+            SeChannelList[0].clip = audioClip;
             SeChannelList[0].volume = setVolume;
             SeChannelList[0].time = 0;
 
@@ -356,7 +355,7 @@ namespace CaltaDex.UI
             }
 
             soundSource.clip = audioClip;  //soundSourceクリップにseAudioをセット
-            SeChannelList[playChannel] = soundSource;
+            SeChannelList[playChannel].clip = audioClip;
             SeChannelList[playChannel].volume = setVolume;
             SeChannelList[playChannel].time = 0;
 
